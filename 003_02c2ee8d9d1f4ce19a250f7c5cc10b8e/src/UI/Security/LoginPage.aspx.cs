@@ -11,7 +11,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using System.Web.SessionState;
-using System.Web.UI.WebControls.Expressions;
 using System.DirectoryServices;
 using System.Data.OracleClient;
 using System.Text;
@@ -20,29 +19,13 @@ public partial class Security_LoginPage : System.Web.UI.Page, System.Web.Session
 {
     private String LM = "";
 
-    #region
-    protected System.Web.Profile.DefaultProfile Profile
-    {
-        get
-        {
-            return (System.Web.Profile.DefaultProfile)this.Context.Profile;
-        }
-    }
-    protected System.Web.HttpApplication ApplicationInstance
-    {
-        get
-        {
-            return (System.Web.HttpApplication)this.Context.ApplicationInstance;
-        }
-    }
-    #endregion
     protected void Page_Load(object sender, EventArgs e)
     {
         this.HyperLink1.Visible = false;
 
         if (!this.IsPostBack)
         {
-            String strPath = Environment.GetEnvironmentVariable("path");
+            String strPath = Environment.GetEnvironmentVariable("path") ?? "";
             String binPath = AppDomain.CurrentDomain.BaseDirectory + "/bin";
             if (!strPath.Contains(binPath))
             {

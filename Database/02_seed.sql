@@ -1,0 +1,88 @@
+-- Seed: the admin user and group, the system parameters the code reads, the lookup rows.
+-- Admin login: ADMIN / Admin@123 (stored as the login page sends it: each character moved up by 3).
+insert into sec_users (uid, user_id, user_name, password) values (1, 'ADMIN', 'System Administrator', 'DgplqC456');
+insert into sec_groups (gid, group_name, group_desc) values (1, 'RECONSS 9- SUPER USER', 'Every page');
+insert into sec_user_groups values (1, 1);
+
+insert into system_parameters (param_id, param_name, param_value) values
+  (2, 'Password Validity Period', '90'),
+  (4, 'Other Claim Account', '0'),
+  (5, 'Cash Recon Single ON', 'N'),
+  (10, 'Use Current Session', 'N'),
+  (14, 'VAT Rate', '14'),
+  (200, 'Login Method', 'DB'),
+  (201, 'LDAP Path', 'LDAP://127.0.0.1/dc=reconss,dc=local'),
+  (315, 'Multi Currency Products', '');
+
+insert into cards values
+  ('4000123412341234', 'VISA', 'AHMED ALI'),
+  ('4000123499998888', 'VISA', 'SARA SAAD'),
+  ('5200567856785678', 'MASTERCARD', 'OMAR FAHAD');
+
+-- every page of the site (../shared/pages.md), all open to the admin group
+insert into pages (pid, name_en, url) values
+  (1, 'Security_LoginPage', 'Security/LoginPage.aspx'),
+  (2, 'Security_ExecSecurityBanner', 'Security/ExecSecurityBanner.aspx'),
+  (3, 'ErrorPage', 'Security/ErrorPage.aspx'),
+  (4, 'Business_Default', 'Business/Default.aspx'),
+  (5, 'ASP.Reports_Default', 'Reports/Default.aspx'),
+  (6, 'Security_Users', 'Security/Users.aspx'),
+  (7, 'Groups', 'Security/Groups.aspx'),
+  (8, 'GroupPermissions', 'Security/GroupPermissions.aspx'),
+  (9, 'GroupPermissions', 'Security/ReportsGroupPermissions.aspx'),
+  (10, 'Pages', 'Security/Pages.aspx'),
+  (11, 'Security_SecurityReports', 'Security/SecurityReports.aspx'),
+  (12, 'Business_SetParam', 'Business/SetParam.aspx'),
+  (13, 'sysparams', 'ReconSS/sysparams.aspx'),
+  (14, 'Business_ATM', 'Business/ATM.aspx'),
+  (15, 'Business_ATMCashReconS', 'Business/ATMCashReconS.aspx'),
+  (16, 'Business_ManageBranch', 'Business/ManageBranch.aspx'),
+  (17, 'Business_ATM_Jard', 'Business/ATM_Jard.aspx'),
+  (18, 'Business_ViewConfiguration', 'Business/ViewConfiguration.aspx'),
+  (19, 'Business_Repl_1', 'Business/Repl_1.aspx'),
+  (20, 'Business_Repl_2', 'Business/Repl_2.aspx'),
+  (21, 'Business_ManualGLEntry', 'Business/ManualGLEntry.aspx'),
+  (22, 'Business_GLSetup', 'Business/GLSetup.aspx'),
+  (23, 'Business_GLS', 'Business/GLS.aspx'),
+  (24, 'Business_GLS1', 'Business/GLS1.aspx'),
+  (25, 'Business_GLPosting', 'Business/GLPosting.aspx'),
+  (26, 'Business_GENERATE_GL_FILES', 'Business/GENERATE_GL_FILES.aspx'),
+  (27, 'Business_GENERATE_GATEWAY', 'Business/GENERATE_GATEWAY.aspx'),
+  (28, 'Business_T24Setttl', 'Business/T24Setttl.aspx'),
+  (29, 'Business_Checker', 'Business/Checker.aspx'),
+  (30, 'Business_DailySettlement', 'Business/DailySettlement.aspx'),
+  (31, 'Business_DailySettlementGCC', 'Business/DailySettlementGCC.aspx'),
+  (32, 'Business_DiscoveryDailySettlement', 'Business/DiscoveryDailySettlement.aspx'),
+  (33, 'Business_MonthlySettlement', 'Business/MonthlySettlement.aspx'),
+  (34, 'SettlSearch', 'Business/SettlSearch.aspx'),
+  (35, 'VisaSettlSearch', 'Business/VisaSettlSearch.aspx'),
+  (36, 'Business_CSBilling', 'Business/CSBilling.aspx'),
+  (37, 'UpdateVisaBilling', 'ReconSS/UpdateVisaBilling.aspx'),
+  (38, 'Business_Monitor', 'Business/Monitor.aspx'),
+  (39, 'Business_MonitorRecon', 'Business/MonitorRecon.aspx'),
+  (40, 'Business_MonitorHistory', 'Business/MonitorHistory.aspx'),
+  (41, 'Business_EJHistory', 'Business/EJHistory.aspx'),
+  (42, 'Business_FLS', 'Business/FLS.aspx'),
+  (43, 'Business_RECONS', 'Business/RECONS.aspx'),
+  (44, 'Business_Archive', 'Business/Archive.aspx'),
+  (45, 'POS_POSMonitor', 'POS/POSMonitor.aspx'),
+  (46, 'Business_ReconResult', 'Business/ReconResult.aspx'),
+  (47, 'POS_ReconResult', 'POS/ReconResult.aspx'),
+  (48, 'POS_Slip', 'POS/Slip.aspx'),
+  (49, 'POS_SpanExtractor', 'POS/SpanExtractor.aspx'),
+  (50, 'merchantMain', 'ReconSS/merchantMain.aspx'),
+  (51, 'Business_AddMerchant', 'Business/AddMerchant.aspx'),
+  (52, 'Business_UpdateMerchant', 'Business/UpdateMerchant.aspx'),
+  (53, 'POS_Comment', 'Business/Comment.aspx'),
+  (54, 'POS_MerchantSettle', 'POS/MerchantSettle.aspx'),
+  (55, 'POS_ClaimsATM', 'POS/ClaimsATM.aspx'),
+  (56, 'POS_ClaimHistory', 'POS/ClaimHistory.aspx'),
+  (57, 'ClaimsSummary', 'ReconSS/ClaimsSummary.aspx'),
+  (58, 'Business_AutomaticClaims', 'Business/AutomaticClaims.aspx'),
+  (59, 'CPS_MD5', 'CPS/MD5.aspx'),
+  (60, 'SettlSearch', 'Business/AmexSettlSearch.aspx'),
+  (61, 'SettlSearch', 'Business/MCacqSettlSearch.aspx'),
+  (62, 'SettlSearch', 'Business/MaestroSettlSearch.aspx'),
+  (63, 'SettlSearch', 'Business/CSSettlSearch.aspx'),
+  (64, 'Card Lookup Example', 'UserControls/LOVExample.aspx');
+insert into sec_group_pages (gid, pid) select 1, pid from pages;
