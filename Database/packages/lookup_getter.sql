@@ -12,3 +12,40 @@ language plpgsql as $$
 begin
   select min(gid) into p_group_id from sec_user_groups where uid = p_user_id;
 end $$;
+
+create or replace function lookup_getter.get_pages(p_url varchar, out p_pages refcursor)
+language plpgsql as $$
+begin
+  open p_pages for select pid, name_en, url from pages where lower(url) = lower(p_url);
+end $$;
+
+create or replace function lookup_getter.get_curr(out p_repl_curr refcursor)
+language plpgsql as $$
+begin
+  open p_repl_curr for select curr_code, curr_name from currency_lkp order by curr_code desc;
+end $$;
+
+create or replace function lookup_getter.get_atm_groups(out p_atm_groups refcursor)
+language plpgsql as $$
+begin
+  open p_atm_groups for select gid, group_name from atm_group_tbl order by gid;
+end $$;
+
+create or replace function lookup_getter.get_branches(p_lang varchar, out p_branches refcursor)
+language plpgsql as $$
+begin
+  open p_branches for select branch_code, case when upper(p_lang) = 'AR' then coalesce(ar_branch, en_branch) else en_branch end as branch_name
+    from branch_info order by branch_code;
+end $$;
+
+create or replace function lookup_getter.get_atm_types(p_lang varchar, out p_types refcursor)
+language plpgsql as $$
+begin
+  open p_types for select type_code, type_name from atm_types order by type_code;
+end $$;
+
+create or replace function lookup_getter.get_services(out p_output refcursor)
+language plpgsql as $$
+begin
+  open p_output for select service_id, service_name from card_services order by service_id;
+end $$;
