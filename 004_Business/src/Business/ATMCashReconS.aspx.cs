@@ -32,11 +32,11 @@ public partial class Business_ATMCashReconS : System.Web.UI.Page
             DatePicker1.date = dd + "-" + mm + "-20" + yy;
             if (Request.QueryString["atm_type"] == "009")
             {
-                ddlRecordType.SelectedItem.Text = "Dispense";
+                ddlRecordType.SelectedValue = "009";
             }
             else
             {
-                ddlRecordType.SelectedItem.Text = "Deposit";
+                ddlRecordType.SelectedValue = "030";
             }
             Button1_Click(sender, e);
         }
