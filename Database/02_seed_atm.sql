@@ -10,6 +10,10 @@ insert into atm_group_tbl (gid, group_name, cass1_curr, cass1_value, cass2_curr,
   (1, 'SAR Standard', 682, 50, 682, 100, 682, 500, 682, 10),
   (2, 'SAR and USD', 682, 100, 682, 500, 840, 100, null, null)
   on conflict do nothing;
+insert into atm_group_tbl (gid, group_name, cass1_curr, cass1_value, cass2_curr, cass2_value, cass3_curr, cass3_value,
+    cass4_curr, cass4_value, cass5_curr, cass5_value) values
+  (3, 'SAR Full', 682, 10, 682, 20, 682, 50, 682, 100, 682, 500)
+  on conflict do nothing;
 select setval('atm_group_seq', greatest((select max(gid) from atm_group_tbl), 1)::bigint);
 
 insert into branch_info (branch_code, en_branch, ar_branch, created_by) values
@@ -25,7 +29,7 @@ insert into atm_data_table (atm_number, term_id, branch_code, type_code, atm_gro
   ('0101', 'RSS00101', '101', '009', 1, '1010000101', '1020000101', '1030000101', '1040000101', '1050000101', '1060000101', 'ADMIN', '2024-03-01 09:00'),
   ('0102', 'RSS00102', '101', '009', 2, '1010000102', '1020000102', '1030000102', '1040000102', '1050000102', '1060000102', 'ADMIN', '2024-03-01 09:05'),
   ('0201', 'RSS00201', '102', '030', 1, '1010000201', '1020000201', '1030000201', '1040000201', '1050000201', '1060000201', 'ADMIN', '2024-03-02 10:00'),
-  ('0301', 'RSS00301', '103', '009', 1, '1010000301', '1020000301', '1030000301', '1040000301', '1050000301', '1060000301', 'ADMIN', '2024-03-02 10:30')
+  ('0301', 'RSS00301', '103', '009', 3, '1010000301', '1020000301', '1030000301', '1040000301', '1050000301', '1060000301', 'ADMIN', '2024-03-02 10:30')
   on conflict do nothing;
 
 insert into atm_repl_match_status values ('1', 'Matched'), ('2', 'Unmatched'), ('3', 'Partially Matched') on conflict do nothing;
