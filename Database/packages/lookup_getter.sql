@@ -12,3 +12,8 @@ language plpgsql as $$
 begin
   select min(gid) into p_group_id from sec_user_groups where uid = p_user_id;
 end $$;
+
+create or replace function lookup_getter.get_sys_param(p_param_id numeric) returns varchar
+language sql stable as $$
+  select param_value from system_parameters where param_id = p_param_id
+$$;
