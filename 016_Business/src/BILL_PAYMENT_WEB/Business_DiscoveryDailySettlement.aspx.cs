@@ -763,7 +763,7 @@ public partial class Business_DiscoveryDailySettlement : System.Web.UI.Page
                         int p = FileUpload1.FileName.Split('.').Length;
                         if (p > 2)
                         {
-                            lbl_error.Text = "Uploaded file has more than one extension. Please check the file and upload again";
+                            lbl_error.Text = "Uploaded file has more than one extension. Please check the file and upload again"; return;
 
                         }
                         for (int i = 0; i < validFileTypes.Length; i++)
@@ -815,8 +815,8 @@ public partial class Business_DiscoveryDailySettlement : System.Web.UI.Page
         string xmlPath = GetXmlPath(this.JobName);
 
         ExceptionUtility.LogEvent_Errors(0, "", "btnUpload_Click", "Load '" + JobName + "' File");
-        string path1 = ConfigurationSettings.AppSettings["CSLoader_Files"] + "\\" + xmlPath + "\\";
-        FileUpload1.SaveAs(path1 + FileUpload1.PostedFile.FileName);
+        string path1 = System.IO.Path.Combine(ConfigurationSettings.AppSettings["CSLoader_Files"], xmlPath);
+        FileUpload1.SaveAs(System.IO.Path.Combine(path1, FileUpload1.PostedFile.FileName));
         string ret = "";
         if (JobName.Length > 1)
         {
