@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/MasterPages/Main.master" CodeFile="~/016_Business/src/BILL_PAYMENT_WEB/Business_DiscoveryDailySettlement.aspx.cs" Inherits="Business_DiscoveryDailySettlement" Title="Discovery Daily Settlement" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPages/Main.master" CodeFile="~/016_Business/src/BILL_PAYMENT_WEB/Business_DiscoveryDailySettlement.aspx.cs" Inherits="Business_DiscoveryDailySettlement" Title="Discovery Daily Settlement" EnableEventValidation="false" %>
 <%@ Register Src="~/UserControls/DatePicker.ascx" TagName="DatePicker" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>Discovery Daily Settlement</h3>
@@ -7,7 +7,7 @@
             <tr>
                 <td>Settlement Date</td>
                 <td><uc:DatePicker ID="dtp_filter_sttlDate" runat="server" /></td>
-                <td><asp:RadioButton ID="rdATM" runat="server" GroupName="product" Text="ATM" Checked="true" />
+                <td><asp:RadioButton ID="rdATM" runat="server" GroupName="product" Text="ATM" />
                     <asp:RadioButton ID="rdPOS" runat="server" GroupName="product" Text="POS" /></td>
                 <td>
                     <asp:Button ID="btnSearch" runat="server" Text="Search" OnClick="btnSearch_Click" />
