@@ -1,7 +1,5 @@
 -- Seed of the SAMA daily and monthly settlement pages (issue 7).
 set client_min_messages = warning;
-alter table application_jobs add column if not exists load_type varchar(10);
-alter table application_jobs add column if not exists directroy varchar(200);
 alter table application_jobs add column if not exists xml_directory varchar(200);
 
 insert into system_parameters (param_id, param_name, param_value) values
@@ -11,7 +9,8 @@ insert into system_parameters (param_id, param_name, param_value) values
 on conflict (param_id) do nothing;
 
 -- the Discovery settlement PDF loader (EvlevexCSLoader, folder <CSLoader_Files>/MADADGN, cs_loader.load_madadgn)
-insert into application_jobs (job_name, load_type, directroy, xml_directory) values ('LOAD_MADADGN_WIN', 'DLL', 'MADADGN', 'MADADGN')
+insert into application_jobs (job_name, job_desc, job_type, load_type, directroy, xml_directory)
+values ('LOAD_MADADGN_WIN', 'Discovery (DGN) settlement PDF', 'L', 'DLL', 'MADADGN', 'MADADGN')
 on conflict (job_name) do nothing;
 
 -- SPAN daily settlement of 15-03-2025 (SAMA file and the bank's switch), and of 16-03-2025 (SAMA file only)
