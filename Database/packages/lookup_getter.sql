@@ -49,3 +49,7 @@ language plpgsql as $$
 begin
   open p_output for select service_id, service_name from card_services order by service_id;
 end $$;
+create or replace function lookup_getter.get_sys_param(p_param_id numeric) returns varchar
+language sql stable as $$
+  select param_value from system_parameters where param_id = p_param_id
+$$;
