@@ -8,7 +8,9 @@ STATE=$(mkdir -p "${1:-$ROOT/var}" && cd "${1:-$ROOT/var}" && pwd)
 PGBIN=/usr/lib/postgresql/15/bin
 PGPORT=5433 SITEPORT=8080 FCGIPORT=9001
 cd "$ROOT"
-mkdir -p "$STATE/run" var/log var/mwlog var/processed
+mkdir -p "$STATE/run"
+# the folders web.config names (values under var/ that are folders)
+for d in $(grep -o 'value="var/[^".]*"' web.config | sed 's/value="//; s/"$//'); do mkdir -p "$d"; done
 dotnet build ReconSS.csproj -nologo -v q -clp:ErrorsOnly
 
 # PostgreSQL, run as the postgres user
@@ -32,6 +34,11 @@ if [ "${fresh:-0}" = 1 ]; then
     done
   done
 fi
+
+# the loader's folder of each job loaded by EvlevexCSLoader
+for d in $(command psql -h 127.0.0.1 -p $PGPORT -U reconss -d reconss -Atc "select directroy from application_jobs where load_type = 'DLL' union select xml_directory from application_jobs where xml_directory is not null" 2>/dev/null); do
+  mkdir -p "var/csloader/$d"
+done
 
 # fastcgi-mono-server4 with the site in /ReconSS/, and nginx in front of it
 if ! { [ -f "$STATE/run/fastcgi.pid" ] && kill -0 "$(cat "$STATE/run/fastcgi.pid")" 2>/dev/null; }; then
