@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.OracleClient;
 using EvlevexCSLoader;
-using ExceptionHandling;
 using System.Data.SqlClient;
 using System.IO;
 using System.Drawing;

@@ -12,3 +12,45 @@ language plpgsql as $$
 begin
   select min(gid) into p_group_id from sec_user_groups where uid = p_user_id;
 end $$;
+
+create or replace function lookup_getter.get_recon_channels(out p_recon_channels refcursor)
+language plpgsql as $$
+begin
+  open p_recon_channels for select rc_code, rc_name from recon_channels order by rc_code;
+end $$;
+
+create or replace function lookup_getter.get_list_jobtype(p_job_type varchar, p_load_type varchar, out p_jobs refcursor)
+language plpgsql as $$
+begin
+  open p_jobs for select job_name, job_desc from application_jobs
+    where job_type = p_job_type and load_type = p_load_type order by job_name;
+end $$;
+
+create or replace function lookup_getter.get_job_file_types(p_job_name varchar, out p_file_types refcursor)
+language plpgsql as $$
+begin
+  open p_file_types for select file_type, file_type_desc from job_file_types
+    where job_name = p_job_name order by file_type;
+end $$;
+
+create or replace function lookup_getter.get_recon_job_channels(out p_recon_channels refcursor)
+language plpgsql as $$
+begin
+  open p_recon_channels for select c.rc_code, c.rc_name from recon_channel c
+    where c.status = '1' and exists (select 1 from application_jobs j where j.job_type = 'R' and j.rc_code = c.rc_code)
+    order by c.rc_code;
+end $$;
+
+create or replace function lookup_getter.get_recon_events_on_reconpage(p_rc_code varchar, out p_recon_events refcursor)
+language plpgsql as $$
+begin
+  open p_recon_events for select re_code, re_name from recon_event
+    where rc_code::varchar = p_rc_code and status = '1' and on_recon_page = 'Y' order by re_code;
+end $$;
+
+create or replace function lookup_getter.get_recon_channel_events(p_rc_code numeric, out p_recon_events refcursor)
+language plpgsql as $$
+begin
+  open p_recon_events for select re_code, re_name from recon_event
+    where rc_code = p_rc_code and status = '1' order by re_code;
+end $$;
