@@ -121,7 +121,7 @@ create or replace function application_monitor.progress_jobs() returns void
 language plpgsql as $$
 declare r record; v_records numeric; v_message varchar;
 begin
-  update job_runs set status = 'RUNNING', running_time = clock_timestamp()
+  update job_runs set status = 'RUNNING', running_time = start_time + interval '1 second'
    where status = 'STARTED' and start_time <= clock_timestamp() - interval '1 second';
   for r in select * from job_runs where status = 'RUNNING' and running_time <= clock_timestamp() - interval '1 second'
            order by run_id for update skip locked loop
@@ -171,7 +171,7 @@ begin
            to_char(r.start_time, 'DD-MM-YYYY HH24:MI:SS') as start_time, to_char(r.end_time, 'DD-MM-YYYY HH24:MI:SS') as end_time,
            r.records, r.message, u.user_name as started_by
       from job_runs r left join recon_event e on e.re_code = r.re_code left join sec_users u on u.uid = r.started_by
-     order by r.run_id desc;
+     order by r.start_time desc, r.run_id desc;
   p_res_code := 0; p_res_type := 'S'; p_res_msg := 'Success';
 end $$;
 
