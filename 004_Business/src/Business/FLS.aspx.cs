@@ -340,6 +340,7 @@ public class Business_FLS : System.Web.UI.Page
         cmd.Parameters.Add("p_res_type", OracleType.VarChar, 250).Direction = ParameterDirection.Output;
         cmd.Parameters.Add("p_res_msg", OracleType.VarChar, 250).Direction = ParameterDirection.Output;
 
+        cmd.Parameters["p_channel"].Value = ddlChannels.SelectedValue;
         cmd.Parameters["p_file_id"].Value = ddlFile.SelectedValue;
         cmd.Parameters["p_file_number"].Value = lblFileNumber.Text;
         cmd.Parameters["p_file_date"].Value = ddlDates.SelectedValue;
