@@ -60,6 +60,7 @@ namespace System.Data.OracleClient
         public int Size { get; set; }
         public ParameterDirection Direction { get; set; }
         public object Value { get; set; }
+        public bool IsNullable { get; set; }
     }
 
     public sealed class OracleParameterCollection : IEnumerable
