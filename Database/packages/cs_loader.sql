@@ -34,6 +34,8 @@ begin
     n := n + 1;
   end loop;
   p_res_code := 0; p_res_msg := n || ' amounts loaded from ' || p_file_name;
+end $$;
+
 -- The ATMs' electronic journals (job EJ_LOADER, folder EJ): one line per EJ run of an ATM,
 -- "terminal|cut-off yyyy-mm-dd hh:mi:ss|replenishment yyyy-mm-dd hh:mi:ss|transactions", loaded into the EJ runs of the
 -- business date p_date (yyMMdd), and the load is recorded as a run of the job. A run already loaded (same ATM and cut-off) is left as it is; bad lines are skipped.
