@@ -27,6 +27,7 @@ public class Business_SetParam : System.Web.UI.Page
         {
             SecurityAgent.AuthenticateArchive();
             getParams();
+            getParamByID("200");
         }
         lblError.Text = ""; 
     }
