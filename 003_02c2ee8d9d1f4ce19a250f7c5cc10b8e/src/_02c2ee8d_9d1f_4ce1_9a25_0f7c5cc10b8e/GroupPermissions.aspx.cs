@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.OracleClient;
 
-public class GroupPermissions : System.Web.UI.Page
+public class ReportsGroupPermissions : System.Web.UI.Page
 {
     protected Literal LiteralGroupName;
     protected Label lbl_error;
@@ -23,6 +23,7 @@ public class GroupPermissions : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        lbl_error.Text = "";
         if (!IsPostBack)
         {
             loadReportsGroups();
@@ -32,7 +33,6 @@ public class GroupPermissions : System.Web.UI.Page
 
         }
 
-        lbl_error.Text = "";
     }
 
     private void loadReportsGroups()
