@@ -6,8 +6,7 @@
     <asp:DropDownList ID="ddl_reports" runat="server" AutoPostBack="true" DataTextField="report_name" DataValueField="report_id"
         OnSelectedIndexChanged="ddl_reports_SelectedIndexChanged" />
     <table id="tbl_rpt_userProfile" runat="server">
-        <tr><td>Group</td><td><asp:DropDownList ID="ddl_userProfile_userGroup" runat="server" DataTextField="group_name" DataValueField="gid"
-            OnSelectedIndexChanged="ddl_userProfile_userGroup_SelectedIndexChanged" /></td></tr>
+        <tr><td>Group</td><td><asp:DropDownList ID="ddl_userProfile_userGroup" runat="server" DataTextField="group_name" DataValueField="gid" /></td></tr>
     </table>
     <table id="tbl_rpt_userActivities" runat="server">
         <tr><td>User ID</td><td><asp:TextBox ID="txt_userActivities_userId" runat="server" /></td></tr>
