@@ -558,4 +558,23 @@ public class SecurityTests
         }
         finally { Db.Exec("update system_parameters set param_value = 'DB' where param_id = 200"); }
     }
+
+    // Login mode neither AU nor DB: LDAP through System.DirectoryServices. Mono's DirectoryEntry.NativeObject is not
+    // implemented, so the bind the page forces with it fails before any directory is asked: its message shows and the
+    // violation is logged, as for any LDAP error.
+    [Fact]
+    public void Login_LdapMode_ShowsTheLdapErrorAndLogsAViolation()
+    {
+        Db.Exec("update system_parameters set param_value = 'AD' where param_id = 200; delete from login_violations where user_id = 'TSTLDAP'");
+        try
+        {
+            var w = new WebForm();
+            w.Get("Security/LoginPage.aspx");
+            w.Post("btnLogin", new() { ["txtUserID"] = "tstldap", ["txtPass1"] = "Ldap@123" });
+            Assert.EndsWith("Security/LoginPage.aspx", w.Url.AbsolutePath);
+            Assert.Contains("The method or operation is not implemented.", w.Text);
+            Assert.Equal(1L, N("select count(*) from login_violations where user_id = 'TSTLDAP'"));
+        }
+        finally { Db.Exec("update system_parameters set param_value = 'DB' where param_id = 200; delete from login_violations where user_id = 'TSTLDAP'"); }
+    }
 }
