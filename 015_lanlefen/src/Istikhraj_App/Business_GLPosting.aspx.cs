@@ -1703,7 +1703,7 @@ pKey + "','Report')", true);
 
             ViewState["JID"] = null;
 
-            if (!request.Equals("000"))
+            if (!respcodeDoubt.Equals("000"))
             {
                 ViewState["MESSAGE"] = respcode.Trim();
                 error = "Posting Failed. Check MW Response";
@@ -2348,7 +2348,6 @@ pKey + "','Report')", true);
         int index = 0;
         for (int currentRow = 0; currentRow < GridView1.Rows.Count; currentRow++)
         {
-            lblError.Text = "";
             chkRow = (GridView1.Rows[currentRow].Cells[0].FindControl("chkRow") as CheckBox);
             if (chkRow.Checked || Session["PostAllSamaClaim"] == "Y" || Session["ApproveAndCreateGL"] == "Y")
             {
