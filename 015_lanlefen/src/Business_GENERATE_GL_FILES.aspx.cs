@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.OracleClient;
-using ExceptionHandling;
 public partial class Business_GENERATE_GL_FILES : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
@@ -63,6 +62,7 @@ public partial class Business_GENERATE_GL_FILES : System.Web.UI.Page
         dbCommand.ExecuteNonQuery();
         dbConn.Close();
         string resCode = dbCommand.Parameters["v_res"].Value.ToString();
+        error = resCode;
         
 
         if (resCode == "Successful")
