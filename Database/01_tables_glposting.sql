@@ -106,3 +106,42 @@ create table if not exists atm_types (
   type_code varchar(3) primary key,
   type_name varchar(100) not null
 );
+
+-- maker-checker tables of issue 4 (ATM.aspx makes the requests Checker.aspx approves), as that issue defines them
+create sequence if not exists maker_checker_seq start 1;
+create table if not exists maker_checker (
+  id serial primary key,
+  chg_id numeric not null,
+  chg_type numeric not null,
+  page_id numeric,
+  table_name varchar(100),
+  column_name varchar(100),
+  old_value varchar(500),
+  new_value varchar(500),
+  maker_id numeric,
+  made_on_date timestamp default now(),
+  checker_id numeric,
+  checked_on_date timestamp,
+  changed_rec_id varchar(100),              -- key of the changed row ('' for an add)
+  chg_status numeric default 0,
+  checker_notes varchar(500),
+  old_number numeric,
+  new_number numeric
+);
+create table if not exists maker_checker_chg_types (chg_type numeric primary key, chg_type_desc varchar(50));
+create table if not exists maker_checker_chg_status (chg_status numeric primary key, chg_status_desc varchar(50));
+-- the tables a request may change, with the key column its changed_rec_id names
+create table if not exists maker_checker_tables (table_name varchar(100) primary key, key_column varchar(100) not null);
+create sequence if not exists atm_group_seq start 1;
+create table if not exists atm_group_tbl (
+  gid numeric primary key default nextval('atm_group_seq'),
+  group_name varchar(100) not null,
+  status varchar(1) default '1',
+  cass1_curr numeric, cass1_value numeric,
+  cass2_curr numeric, cass2_value numeric,
+  cass3_curr numeric, cass3_value numeric,
+  cass4_curr numeric, cass4_value numeric,
+  cass5_curr numeric, cass5_value numeric,
+  cass6_curr numeric, cass6_value numeric,
+  app_status numeric default 1
+);

@@ -58,3 +58,9 @@ insert into t24_settlement_entries (settle_date, debit_account, credit_account, 
   ('20240310', '0103100200300403', '0103900000000003', '15300000', 'POS SETTLEMENT 10-03-2024', '001', '20240311', '201'),
   ('20240310', '0101100200300401', '0101900000000001', '248000000', 'ATM CASH 10-03-2024', '002', '20240311', '101'),
   ('20240311', '0104100200300404', '0104900000000004', '39500500', 'VISA SETTLEMENT 11-03-2024', '001', '20240312', '401');
+
+-- maker-checker lookups (as issue 4 seeds them); branch_info may be changed through maker-checker too
+insert into maker_checker_chg_types values (0, 'Add'), (1, 'Update'), (2, 'Delete') on conflict do nothing;
+insert into maker_checker_chg_status values (0, 'Pending'), (1, 'Approved'), (2, 'Declined') on conflict do nothing;
+insert into maker_checker_tables values ('atm_group_tbl', 'gid') on conflict do nothing;
+insert into maker_checker_tables values ('branch_info', 'branch_code') on conflict do nothing;

@@ -49,3 +49,34 @@ language plpgsql as $$
 begin
   open p_ch_types for select ch_type, ch_type_name from channel_types order by ch_type;
 end $$;
+
+-- the pages whose changes go through maker-checker
+create or replace function lookup_getter.get_configuration_pages(out p_pages refcursor)
+language plpgsql as $$
+begin
+  open p_pages for select pid, name_en from pages
+    where url = 'Business/ATM.aspx' or pid in (select page_id from maker_checker) order by name_en;
+end $$;
+
+create or replace function lookup_getter.get_change_type(out p_chg_types refcursor)
+language plpgsql as $$
+begin
+  open p_chg_types for select chg_type, chg_type_desc from maker_checker_chg_types order by chg_type;
+end $$;
+
+create or replace function lookup_getter.get_change_status(out p_chg_status refcursor)
+language plpgsql as $$
+begin
+  open p_chg_status for select chg_status, chg_status_desc from maker_checker_chg_status order by chg_status;
+end $$;
+
+-- a table's columns, upper case, with Oracle's type names (VARCHAR2 for text)
+create or replace function lookup_getter.get_column_names(p_table_name varchar, out p_columns refcursor)
+language plpgsql as $$
+begin
+  open p_columns for select upper(column_name::text) as column_name,
+      case when data_type in ('character varying', 'character', 'text') then 'VARCHAR2'
+           when data_type like 'timestamp%' or data_type = 'date' then 'DATE' else 'NUMBER' end as data_type
+    from information_schema.columns where table_schema = 'public' and table_name = lower(p_table_name)
+    order by ordinal_position;
+end $$;
