@@ -29,7 +29,7 @@ public partial class Business_T24Setttl : System.Web.UI.Page
         }
         string userID = Session["uid"].ToString();
         DataSet dsRole = new System.Data.DataSet();
-        SecurityAgent.authenticateUserPage(userID, strPagename, out sRedirectURL, out sAttributeValue);
+        SecurityAgent.authenticateUserPage(userID, strPagename, ref sRedirectURL, ref sAttributeValue);
         if (!sRedirectURL.Equals("0"))
         {
             Response.Redirect("../Business/default.aspx?err=1");
