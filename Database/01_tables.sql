@@ -74,6 +74,28 @@ create table system_parameters (
   param_desc varchar(500)
 );
 
+-- reconciliation channels and their events: one table each (recon_channel is the name FLS' SQL uses); the lookups
+-- that name them recon_channels / recon_events read the same rows through views
+create table recon_channel (
+  rc_code numeric primary key,
+  rc_name varchar(100) not null,
+  revert_flag varchar(1) default 'N',    -- Y: a loaded file of this channel may be reverted (FLS)
+  status varchar(1) default '1'
+);
+create table recon_event (
+  re_code numeric primary key,
+  rc_code numeric,
+  re_name varchar(200) not null,
+  re_type varchar(20),                   -- ISSUER / ACQUIRER (RECONS' event types)
+  master_file_type varchar(20),          -- the "recon" side (Master / host / GL)
+  tran_file_type varchar(20),            -- the "transaction" side (Switch)
+  on_recon_page varchar(1) default 'Y',  -- offered on the recon monitor
+  status varchar(1) default '1',
+  ch_type numeric                        -- the GL posting channel type of the event
+);
+create view recon_channels as select rc_code, rc_name from recon_channel;
+create view recon_events as select re_code, re_name, ch_type from recon_event;
+
 -- cards (the card-number lookup)
 create table cards (
   card_no varchar(19) primary key,

@@ -2,15 +2,6 @@
 -- T24 settlement entries, the GL files written, and the core-banking host the MQ stand-ins answer from.
 
 -- reconciliation channels and events, channel types, posting account types
-create table if not exists recon_channels (
-  rc_code numeric primary key,
-  rc_name varchar(100) not null
-);
-create table if not exists recon_events (
-  re_code numeric primary key,
-  re_name varchar(200) not null,
-  ch_type numeric
-);
 create table if not exists channel_types (
   ch_type numeric primary key,
   ch_type_name varchar(100) not null

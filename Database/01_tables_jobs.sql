@@ -1,28 +1,7 @@
 -- issue 9: jobs, loading and monitoring (Monitor, MonitorRecon, MonitorHistory, EJHistory, FLS, RECONS, Archive,
 -- POSMonitor).
 
--- reconciliation channels and their events (the lookups of the recon pages); recon_channels is the channel list
--- LOOKUP_GETTER.Get_Recon_Channels reads (shared with issue 6), recon_channel the table FLS' SQL names.
-create table if not exists recon_channels (
-  rc_code numeric primary key,
-  rc_name varchar(100) not null
-);
-create table if not exists recon_channel (
-  rc_code numeric primary key,
-  rc_name varchar(100) not null,
-  revert_flag varchar(1) default 'N',    -- Y: a loaded file of this channel may be reverted (FLS)
-  status varchar(1) default '1'
-);
-create table if not exists recon_event (
-  re_code numeric primary key,
-  rc_code numeric not null,
-  re_name varchar(200) not null,
-  re_type varchar(20),                   -- ISSUER / ACQUIRER (RECONS' event types)
-  master_file_type varchar(20),          -- the "recon" side (Master / host / GL)
-  tran_file_type varchar(20),            -- the "transaction" side (Switch)
-  on_recon_page varchar(1) default 'Y',  -- offered on the recon monitor
-  status varchar(1) default '1'
-);
+-- reconciliation channels and events: recon_channel and recon_event (Database/01_tables.sql).
 
 -- the jobs: load jobs (L, regular database jobs 'AA' or the CS loader 'DLL') and recon jobs (R, one per channel)
 create table if not exists application_jobs (

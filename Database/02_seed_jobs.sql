@@ -2,8 +2,8 @@
 -- D-1: files received, waiting for their load job; D-2: ATM files loaded and reconciled; D-200: old rows to archive.
 
 insert into recon_channel (rc_code, rc_name, revert_flag) values
-  (1, 'ATM', 'Y'), (2, 'POS', 'Y'), (3, 'MasterCard', 'N'), (6, 'Finacle', 'Y');
-insert into recon_channels (rc_code, rc_name) select rc_code, rc_name from recon_channel on conflict do nothing;
+  (1, 'ATM', 'Y'), (2, 'POS', 'Y'), (3, 'MasterCard', 'N'), (6, 'Finacle', 'Y')
+  on conflict (rc_code) do update set rc_name = excluded.rc_name, revert_flag = excluded.revert_flag;
 insert into recon_event (re_code, rc_code, re_name, re_type, master_file_type, tran_file_type) values
   (11, 1, 'ATM Switch vs GL', 'ISSUER', 'ATM_GL', 'ATM_SW'),
   (12, 1, 'ATM Switch vs Host', 'ACQUIRER', 'ATM_HOST', 'ATM_SW'),

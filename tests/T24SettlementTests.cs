@@ -37,7 +37,7 @@ public class T24SettlementTests : IDisposable
         var w = WebForm.LoggedIn();
         w.Get("Business/T24Setttl.aspx");
         Assert.Contains($"User: System Administrator Date: {DateTime.Now:dd-MM-yyyy} Time:", w.Text);
-        Assert.Contains("------ All Events ------ ATM On-Us Withdrawal", w.Text);
+        Assert.Matches("------ All Events ------ .*ATM On-Us Withdrawal", w.Text);
         w.Post("btnSearch");
         Assert.EndsWith("Business/default.aspx", w.Url.AbsolutePath);
     }

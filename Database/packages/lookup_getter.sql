@@ -93,6 +93,8 @@ language plpgsql as $$
 begin
   open p_recon_events for select re_code, re_name from recon_event
     where rc_code = p_rc_code and status = '1' order by re_code;
+end $$;
+
 create or replace function lookup_getter.get_recon_events(out p_recon_events refcursor)
 language plpgsql as $$
 begin

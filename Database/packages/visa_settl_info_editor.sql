@@ -14,6 +14,8 @@ begin
     return;
   end if;
   p_res_code := 0; p_res_type := 'S'; p_res_msg := 'Entry deleted';
+end $$;
+
 create or replace function visa_settl_info_editor.get_currency_lookup(out p_output_cur refcursor)
 language plpgsql as $$
 begin
