@@ -27,6 +27,120 @@ public class MerchantsTests
         }
         finally { M.Drop(9001); }
     }
+
+    // ---- merchantMain (merchant_reg_main) ----
+
+    [Fact]
+    public void MerchantMain_SearchesByRetailerId_AndPages()
+    {
+        for (int i = 0; i < 11; i++) M.Merchant(9100 + i, $"T11P{i:00}");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("merchantMain.aspx");
+            Assert.Contains("900001001", w.Text);
+            w.Post("Button1", new() { ["txtRetailerID"] = " T11P " });
+            Assert.Contains("T11P00", w.Text);
+            Assert.DoesNotContain("T11P10", w.Text);
+            Assert.DoesNotContain("900001001", w.Text);
+            Assert.Contains("<option value=\"2\">2</option>", w.Html);
+            w.Event("ddlPages", "", new() { ["ddlPages"] = "2" });
+            Assert.Contains("T11P10 Test Merchant 9110", w.Text);
+            Assert.DoesNotContain("T11P00", w.Text);
+        }
+        finally { for (int i = 0; i < 11; i++) M.Drop(9100 + i); }
+    }
+
+    [Fact]
+    public void MerchantMain_AddsEditsAndDeletesAMerchant_AddShowsTheAccountAgainAfterAnEdit()
+    {
+        Db.Exec("delete from merchants where retailer_id = 'T11MAIN'");
+        var w = WebForm.LoggedIn();
+        w.Get("merchantMain.aspx");
+        w.Post("btnAdd");
+        w.Post("btnSave", new() { ["txtRetailer"] = "T11MAIN", ["txtMerchantName"] = "Main Street Cafe", ["txtAccNo"] = "T11ACC1" });
+        Assert.Contains("Merchant saved", w.Text);
+        Assert.Equal("Main Street Cafe|T11ACC1", Db.Scalar("select retailer_name || '|' || acct_number from merchants where retailer_id = 'T11MAIN'"));
+        w.Post("btnAdd");
+        w.Post("btnSave", new() { ["txtRetailer"] = "T11MAIN", ["txtMerchantName"] = "Twice", ["txtAccNo"] = "T11ACC2" });
+        Assert.Contains("Retailer ID T11MAIN already exists", w.Text);
+
+        w.Post("Button1", new() { ["txtRetailerID"] = "T11MAIN" });
+        w.Event("GridView1", "u$0");
+        Assert.Null(w.Value("txtAccNo"));
+        Assert.Equal("Main Street Cafe", w.Value("txtMerchantName"));
+        w.Post("btnSave", new() { ["txtMerchantName"] = "Main Street Coffee" });
+        Assert.Contains("Merchant saved", w.Text);
+        Assert.Equal("Main Street Coffee|T11ACC1", Db.Scalar("select retailer_name || '|' || acct_number from merchants where retailer_id = 'T11MAIN'"));
+        w.Post("btnAdd");
+        Assert.Equal("", w.Value("txtAccNo"));
+
+        w.Event("GridView1", "d$0");
+        w.Post("btn_del_Merch_conf_ok");
+        Assert.Matches("Merchant \\d+ deleted", w.Text);
+        Assert.Equal(0L, Db.Scalar("select count(*) from merchants where retailer_id = 'T11MAIN'"));
+    }
+
+    [Fact]
+    public void MerchantMain_Terminals_AddListDelete_ALinkedTerminalIsRefused_AMerchantWithTerminalsStays()
+    {
+        M.Merchant(9002, "T11TERM");
+        Db.Exec("delete from devices where terminal_id = 'T1100002'");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("merchantMain.aspx");
+            w.Post("Button1", new() { ["txtRetailerID"] = "T11TERM" });
+            w.Event("GridView1", "vt$0");
+            w.Post("btnAddTerminal");
+            w.Post("btnSaveTerminal", new() { ["txtTerminalID"] = "T1100002" });
+            Assert.Contains("Terminal saved", w.Text);
+            Assert.Contains("T1100002 Installed", w.Text);
+            Assert.Equal("L", Db.Scalar("select status from devices where terminal_id = 'T1100002'"));
+            w.Post("btnAddTerminal");
+            w.Post("btnSaveTerminal", new() { ["txtTerminalID"] = "60010001" });
+            Assert.Contains("Terminal 60010001 is already linked to a merchant", w.Text);
+
+            w.Event("GridView1", "d$0");
+            w.Post("btn_del_Merch_conf_ok");
+            Assert.Contains("Merchant 9002 still has terminals: delete them first", w.Text);
+
+            w.Event("gvTerminals", "d$0");
+            w.Post("btn_del_terminal_conf_ok");
+            Assert.DoesNotContain("T1100002 Installed", w.Text);
+            Assert.Equal(0L, Db.Scalar("select count(*) from device_links where terminal_id = 'T1100002'"));
+            Assert.Equal("A", Db.Scalar("select status from devices where terminal_id = 'T1100002'"));
+        }
+        finally { M.Drop(9002); Db.Exec("delete from devices where terminal_id = 'T1100002'"); }
+    }
+
+    [Fact]
+    public void MerchantMain_Services_AddListDelete_ASecondSameServiceIsRefused()
+    {
+        M.Merchant(9003, "T11SERV");
+        Db.Exec("insert into device_links (dvl_code, client_number, terminal_id, status) values (nextval('device_links_seq'), 9003, 'T1100003', '004')");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("merchantMain.aspx");
+            w.Post("Button1", new() { ["txtRetailerID"] = "T11SERV" });
+            w.Event("GridView1", "vt$0");
+            w.Event("gvTerminals", "v$0");
+            w.Post("btnAddService");
+            w.Post("btnSaveService", new() { ["ddlServices"] = "002", ["txtAccountNoService"] = "ACC9003", ["txtMerchantFee"] = "1.25" });
+            Assert.Contains("Service saved", w.Text);
+            Assert.Contains("002 VISA ACC9003 1.25", w.Text);
+            w.Post("btnAddService");
+            w.Post("btnSaveService", new() { ["ddlServices"] = "002", ["txtAccountNoService"] = "ACC9003", ["txtMerchantFee"] = "1" });
+            Assert.Contains("The merchant already has this service", w.Text);
+
+            w.Event("gvServices", "d$0");
+            w.Post("btn_del_service_conf_ok");
+            Assert.DoesNotContain("002 VISA", w.Text);
+            Assert.Equal(0L, Db.Scalar("select count(*) from merchant_services where client_number = 9003"));
+        }
+        finally { M.Drop(9003); }
+    }
 }
 
 // Rows of the tests' own.

@@ -140,6 +140,7 @@ public partial class merchantMain : System.Web.UI.Page
     {
         pnlControls.Visible = true;
         ViewState["mode"] = "a";
+        txtAccNo.Visible = true;
         txtAccNo.Text = "";
         txtMerchantName.Text = "";
         txtRetailer.Text = "";
