@@ -141,6 +141,70 @@ public class MerchantsTests
         }
         finally { M.Drop(9003); }
     }
+
+    // ---- AddMerchant (merchant_reg.add_merchant_details, Inherit_Parent_Merchant) ----
+
+    [Fact]
+    public void AddMerchant_RegistersTheMerchantAndOpensItInUpdateMerchant()
+    {
+        Db.Exec("delete from merchants where acct_number = 'T11ADD1'");
+        var w = WebForm.LoggedIn();
+        w.Get("Business/AddMerchant.aspx");
+        Assert.Equal(DateTime.Now.ToString("dd-MM-yyyy"), w.Value("txtDate"));
+        w.Event("ddlBusinessUnit", "", new() { ["ddlBusinessUnit"] = "10" });
+        w.Post("btnSave", new()
+        {
+            ["txtRetailName"] = "Olaya Bakery", ["txtRetailNameAr"] = "مخبز العليا", ["txtAccNo"] = "T11ADD1", ["ddlCity"] = "01",
+            ["ddlBusinessClass"] = "5812", ["txtManualAppNo"] = "321", [w.Name("txtDate")] = "05-02-2024",
+            ["FeeGroup"] = "rdDynamic", ["ddlDynamicG"] = "D2",
+        });
+        var no = Db.Scalar("select client_number from merchants where acct_number = 'T11ADD1'").ToString();
+        try
+        {
+            Assert.EndsWith("Business/UpdateMerchant.aspx", w.Url.AbsolutePath);
+            Assert.Equal("?clID=" + no, w.Url.Query);
+            Assert.Equal("Olaya Bakery|مخبز العليا|01|10|5812|2024-02-05|321|D2||001|9" + no.PadLeft(8, '0'), Db.Scalar(
+                $@"select concat_ws('|', retailer_name, retailer_name_ar, city_code, business_unit, business_class, registration_date,
+                   manual_application_number, dynamic_group_code, coalesce(fixed_group_code, ''), client_level, retailer_id)
+                   from merchants where client_number = {no}"));
+        }
+        finally { M.Drop(int.Parse(no)); }
+    }
+
+    [Fact]
+    public void AddMerchant_NeedsNameAccountCityAndUnit_AndAFreeAccount()
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("Business/AddMerchant.aspx");
+        w.Post("btnSave", new() { ["txtRetailName"] = "No City", ["txtAccNo"] = "T11ADD2", ["ddlBusinessUnit"] = "10" });
+        Assert.Contains("please enter Merchant Name City Name Business Unit", w.Text);
+        w.Post("btnSave", new() { ["txtRetailName"] = "Same Account", ["txtAccNo"] = "1111222233334444", ["ddlBusinessUnit"] = "10", ["ddlCity"] = "01" });
+        Assert.Contains("Account 1111222233334444 is already registered to merchant 1001", w.Text);
+        Assert.EndsWith("Business/AddMerchant.aspx", w.Url.AbsolutePath);
+    }
+
+    [Fact]
+    public void AddMerchant_ChainMemberCopiesItsParent_UnknownParentIsRefused_UnitShowsItsAccount_AccountVerifies()
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("Business/AddMerchant.aspx");
+        Assert.Null(w.Value("txtParent"));
+        w.Event("ddlBusinessUnit", "", new() { ["ddlBusinessUnit"] = "20" });
+        Assert.Equal("2000200020002", w.Value("txtBUAcc"));
+        w.Event("ddlClientLevel", "", new() { ["ddlClientLevel"] = "002" });
+        Assert.Contains("Retailer Name", w.Text);
+        Assert.Equal("", w.Value("txtParent"));
+        w.Post("btnParentData", new() { ["txtParent"] = "999999999" });
+        Assert.Contains("Parent ID not valid...", w.Text);
+        w.Post("btnParentData", new() { ["txtParent"] = "900001002" });
+        Assert.Contains("Root name: Red Sea Pharmacy", w.Text);
+        Assert.Equal("Red Sea Pharmacy", w.Value("txtRetailName"));
+        Assert.Equal("5555666677778888", w.Value("txtAccNo"));
+        Assert.Equal("02", w.Fields()[w.Name("ddlCity")]);
+        Assert.Equal("F2", w.Fields()[w.Name("ddlFixedG")]);
+        w.Post("btnMW");
+        Assert.Contains("Account Verification Done...", w.Text);
+    }
 }
 
 // Rows of the tests' own.
