@@ -205,6 +205,119 @@ public class MerchantsTests
         w.Post("btnMW");
         Assert.Contains("Account Verification Done...", w.Text);
     }
+
+    // ---- UpdateMerchant: general data (merchant_reg) and notes ----
+
+    [Fact]
+    public void UpdateMerchant_Open_ShowsTheMerchantItsNotes_AndSubmittedValuesOnlyWhereChanged()
+    {
+        M.Merchant(9010, "T11UPD0");
+        Db.Exec(@"update merchants set retailer_name = 'Renamed Shop', city_code = '02' where client_number = 9010;
+            insert into merchant_reg_notes (note_id, client_number, act_name, note, created_by)
+            values (nextval('merchant_reg_notes_seq'), 9010, 'Update Merchant', 'Name changed on request', 1)");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9010");
+            Assert.Equal("Renamed Shop", w.Value("txtRetailName"));
+            Assert.Equal("T11UPD0", w.Value("txtRetailerID"));
+            Assert.Equal("31-01-2024", w.Value("txtDate"));
+            Assert.Equal("1000100010001", w.Value("txtBUAcc"));
+            Assert.Equal("Test Merchant 9010", w.Value("txtRetailNameOld"));
+            Assert.Equal("01", w.Fields()[w.Name("ddlCityOld")]);
+            Assert.Null(w.Value("txtAccNoGeneralOld"));
+            Assert.Null(w.Value("dateRegDateOld"));
+            Assert.Contains("System Administrator Update Merchant Name changed on request", w.Text);
+        }
+        finally { M.Drop(9010); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_Save_StoresTheGeneralData_NeedsNameAndUnit_UnitShowsItsAccount()
+    {
+        M.Merchant(9011, "T11UPD1");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9011");
+            w.Post("btnSave", new() { ["txtRetailName"] = "" });
+            Assert.Contains("Merchant Name and Business Unit cannot be empty", w.Text);
+            w.Event("ddlBusinessUnit", "", new() { ["ddlBusinessUnit"] = "20" });
+            Assert.Equal("2000200020002", w.Value("txtBUAcc"));
+            w.Post("btnSave", new()
+            {
+                ["txtRetailName"] = "Corner Shop", ["txtStreet"] = "Tahlia St", ["ddlCity"] = "02", [w.Name("txtDate")] = "01-03-2024",
+                ["FeeGroup"] = "rdDynamic", ["ddlDynamicG"] = "D2", ["txtManualAppNo"] = "",
+            });
+            Assert.Contains("Merchant saved", w.Text);
+            Assert.Contains("window.open('Comment.aspx?clID=9011&action=Update Merchant'", w.Html);
+            Assert.Equal("Corner Shop|Tahlia St|02|20|2024-03-01|D2|-|001", Db.Scalar(
+                @"select concat_ws('|', retailer_name, street, city_code, business_unit, registration_date, dynamic_group_code,
+                  coalesce(fixed_group_code, '-'), status) from merchants where client_number = 9011"));
+        }
+        finally { M.Drop(9011); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_Submit_NeedsAnAddressAndAService_ThenTheValuesAreTheSubmittedOnes()
+    {
+        M.Merchant(9012, "T11UPD2");
+        Db.Exec("update merchants set retailer_name = 'Changed' where client_number = 9012");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9012");
+            w.Post("btnSubmit");
+            Assert.Contains("The merchant has no address", w.Text);
+            Db.Exec(@"insert into merchant_addresses (ma_code, client_number, english_address1, city) values (nextval('merchant_addresses_seq'), 9012, 'Olaya St', '01');
+                insert into merchant_services (as_code, client_number, service_id, acct_number) values (nextval('merchant_services_seq'), 9012, '001', 'ACC9012')");
+            w.Post("btnSubmit");
+            Assert.Contains("Merchant Submitted", w.Text);
+            Assert.Contains("window.open('Comment.aspx?clID=9012&action=Submit Merchant'", w.Html);
+            Assert.Equal("002|Changed|0|0", Db.Scalar(@"select concat_ws('|', status, retailer_name_old,
+                (select sum(rec_flag) from merchant_addresses where client_number = 9012),
+                (select sum(rec_flag) from merchant_services where client_number = 9012)) from merchants where client_number = 9012"));
+            w.Get("Business/UpdateMerchant.aspx?clID=9012");
+            Assert.Null(w.Value("txtRetailNameOld"));
+        }
+        finally { M.Drop(9012); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_Duplicate_NeedsANewAccount_ThenOpensTheCopy()
+    {
+        M.Merchant(9013, "T11UPD3");
+        Db.Exec("insert into merchant_services (as_code, client_number, service_id, acct_number) values (nextval('merchant_services_seq'), 9013, '002', 'ACC9013')");
+        Db.Exec("delete from merchants where acct_number = 'T11DUP'");
+        string copy = null;
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9013");
+            w.Post("btnDuplicate");
+            w.Post("btnSaveDuplicate", new() { ["txtNewAcctNo"] = "" });
+            Assert.Contains("You have to enter the new Account No", w.Text);
+            w.Post("btnSaveDuplicate", new() { ["txtNewAcctNo"] = "T11DUP" });
+            copy = Db.Scalar("select client_number from merchants where acct_number = 'T11DUP'").ToString();
+            Assert.EndsWith("Business/updateMerchant.aspx", w.Url.AbsolutePath);
+            Assert.Equal("?clID=" + copy, w.Url.Query);
+            Assert.Equal("T11DUP", w.Value("txtAccNoGeneral"));
+            Assert.Equal("Test Merchant 9013", w.Value("txtRetailName"));
+            Assert.Contains("T11DUP No Active", w.Text);
+        }
+        finally { M.Drop(9013); if (copy != null) M.Drop(int.Parse(copy)); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_HistoryButtonsOpenTheMerchantAndAccountReports()
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("Business/UpdateMerchant.aspx?clID=1001");
+        w.Post("btnHistory");
+        Assert.Contains("window.open('../Reports/Default.aspx?rpt=105&p1=1001','Report')", w.Html);
+        w.Post("btnAccHistory");
+        Assert.Contains("window.open('../Reports/Default.aspx?rpt=109&p1=1001','Report')", w.Html);
+    }
 }
 
 // Rows of the tests' own.

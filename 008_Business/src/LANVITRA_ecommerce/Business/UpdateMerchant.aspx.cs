@@ -1492,7 +1492,7 @@ public partial class Business_UpdateMerchant : System.Web.UI.Page
         }
 
 
-        txtFaxOld.Text = ds.Tables[0].Rows[0]["fax"].ToString();
+        txtFaxOld.Text = ds.Tables[0].Rows[0]["fax_old"].ToString();
         if (txtFaxOld.Text == txtFax.Text)
         {
             txtFaxOld.Visible = false;
@@ -1869,6 +1869,7 @@ public partial class Business_UpdateMerchant : System.Web.UI.Page
         lblPercent.Text = ds.Tables[0].Rows[0]["def_fee_percent"].ToString();
         ddlCurrancy.SelectedValue = ds.Tables[0].Rows[0]["fee_curr"].ToString();
         txtAccNo.Text = ds.Tables[0].Rows[0]["acct_number"].ToString();
+        chkKeyEntry.Checked = false;
         if (ds.Tables[0].Rows[0]["key_entry_service"].ToString().Equals("1"))
         {
             chkKeyEntry.Checked = true;
@@ -1914,6 +1915,7 @@ public partial class Business_UpdateMerchant : System.Web.UI.Page
         {
             txtAccNoOld.Visible = true;
         }
+        chkKeyEntryOld.Checked = false;
         if (ds.Tables[0].Rows[0]["key_entry_service_old"].ToString().Equals("1"))
         {
             chkKeyEntryOld.Checked = true;
@@ -2085,7 +2087,7 @@ public partial class Business_UpdateMerchant : System.Web.UI.Page
                 bool result = updateTerminal(rowid, ref error);
                 if (result)
                 {
-                    lblError.Text = "Service data Saved";
+                    lblError.Text = "Terminal data Saved";
                 }
                 else
                 {

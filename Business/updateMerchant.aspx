@@ -1,0 +1,1 @@
+UpdateMerchant.aspx
