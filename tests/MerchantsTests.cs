@@ -318,6 +318,87 @@ public class MerchantsTests
         w.Post("btnAccHistory");
         Assert.Contains("window.open('../Reports/Default.aspx?rpt=109&p1=1001','Report')", w.Html);
     }
+
+    // ---- UpdateMerchant: addresses (MER_ADDRESS_EDITOR) ----
+
+    [Fact]
+    public void UpdateMerchant_AddAddress_SavesItAndOpensTheNotePopup_NeedsTheFirstLineAndCity()
+    {
+        M.Merchant(9020, "T11ADR0");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9020");
+            w.Post("btnAddAddress");
+            w.Post("btnSaveAddress", new() { ["txtContactname"] = "Hind" });
+            Assert.Contains("The first English address line and the city are required", w.Text);
+            w.Post("btnAddAddress");
+            w.Post("btnSaveAddress", new() { ["ddlAddressCat"] = "02", ["txtContactname"] = "Hind", ["txtEngAdd1"] = "Tahlia St 5", ["ddlAddressCity"] = "02", ["txtFax"] = "0126660000" });
+            Assert.Contains("Address data Saved", w.Text);
+            Assert.Contains("window.open('Comment.aspx?clID=9020&action=Add Address'", w.Html);
+            Assert.Contains("Branch Hind Tahlia St 5 Jeddah Edit", w.Text);
+            Assert.Equal("02|Hind|Tahlia St 5|02|682|0126660000|1", Db.Scalar(
+                "select concat_ws('|', address_category, contact_name, english_address1, city, country, fax, rec_flag) from merchant_addresses where client_number = 9020"));
+        }
+        finally { M.Drop(9020); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_EditAddress_ShowsTheSubmittedValuesThatDiffer_IncludingTheFax()
+    {
+        M.Merchant(9021, "T11ADR1");
+        Db.Exec(@"insert into merchant_addresses (ma_code, client_number, address_category, contact_name, english_address1, city, fax, mobile,
+            address_category_old, contact_name_old, english_address1_old, city_old, fax_old, mobile_old)
+            values (nextval('merchant_addresses_seq'), 9021, '01', 'Ali', 'Olaya St', '01', '0114440000', '0550000000',
+            '01', 'Ali', 'Olaya St', '01', '0113330000', '0550000000')");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9021");
+            w.Event("gvAddresses", "u$0");
+            Assert.Equal("0114440000", w.Value("txtFax"));
+            Assert.Equal("0113330000", w.Value("txtFaxOld"));
+            Assert.Null(w.Value("txtMobileOld"));
+            w.Post("btnSaveAddress", new() { ["txtContactname"] = "Ali Saad", ["txtMobile"] = "0551234567" });
+            Assert.Contains("Address data Saved", w.Text);
+            Assert.Contains("window.open('Comment.aspx?clID=9021&action=Update Address'", w.Html);
+            Assert.Equal("Ali Saad|0551234567|0114440000", Db.Scalar("select concat_ws('|', contact_name, mobile, fax) from merchant_addresses where client_number = 9021"));
+            w.Event("gvAddresses", "u$0");
+            Assert.Equal("Ali", w.Value("txtContactnameOld"));
+            Assert.Equal("0550000000", w.Value("txtMobileOld"));
+        }
+        finally { M.Drop(9021); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_DeleteAddress_RemovesIt_AnAddressAlreadyGoneIsReported()
+    {
+        M.Merchant(9022, "T11ADR2");
+        Db.Exec(@"insert into merchant_addresses (ma_code, client_number, english_address1, city) values (nextval('merchant_addresses_seq'), 9022, 'First St', '01');
+            insert into merchant_addresses (ma_code, client_number, english_address1, city) values (nextval('merchant_addresses_seq'), 9022, 'Second St', '01')");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9022");
+            var second = Db.Scalar("select ma_code from merchant_addresses where english_address1 = 'Second St' and client_number = 9022");
+            w.Event("gvAddresses", "d$0");
+            Assert.Contains("Address deleted", w.Text);
+            Assert.DoesNotContain("First St", w.Text);
+            Db.Exec("delete from merchant_addresses where client_number = 9022");
+            w.Event("gvAddresses", "d$0");
+            Assert.Contains($"Address {second} of merchant 9022 not found", w.Text);
+        }
+        finally { M.Drop(9022); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_AddressHistoryOpensItsReport()
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("Business/UpdateMerchant.aspx?clID=1001");
+        w.Event("gvAddresses", "h$0");
+        Assert.Contains("window.open('../Reports/Default.aspx?rpt=106&p1=1','Report')", w.Html);
+    }
 }
 
 // Rows of the tests' own.
