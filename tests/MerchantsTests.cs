@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace ReconSS.Tests;
@@ -398,6 +399,88 @@ public class MerchantsTests
         w.Get("Business/UpdateMerchant.aspx?clID=1001");
         w.Event("gvAddresses", "h$0");
         Assert.Contains("window.open('../Reports/Default.aspx?rpt=106&p1=1','Report')", w.Html);
+    }
+
+    // ---- UpdateMerchant: services (merchant_service) ----
+
+    [Fact]
+    public void UpdateMerchant_AddService_DefaultsFromTheMerchant_SavesIt_ASecondSameServiceIsRefused()
+    {
+        M.Merchant(9030, "T11SRV0");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9030");
+            w.Post("btnAddServices");
+            Assert.Equal("ACC9030", w.Value("txtAccNo"));
+            Assert.Equal("0", w.Value("txtPercentM"));
+            w.Event("ddlServices", "", new() { ["ddlServices"] = "003" });
+            Assert.Equal("1.5", w.Value("txtPercentM"));
+            w.Post("btnSaveService", new() { ["txtPercentB"] = "0.3", ["chkKeyEntry"] = "on" });
+            Assert.Contains("Service data Saved", w.Text);
+            Assert.Contains("MasterCard 1.5 0.3 ACC9030 Yes Active", w.Text);
+            Assert.Equal("003|1.5|0.3|682|1", Db.Scalar("select concat_ws('|', service_id, fee_percent, bank_fee_percent, fee_curr, key_entry_service) from merchant_services where client_number = 9030"));
+            w.Post("btnAddServices");
+            w.Event("ddlServices", "", new() { ["ddlServices"] = "003" });
+            w.Post("btnSaveService");
+            Assert.Contains("The merchant already has this service", w.Text);
+        }
+        finally { M.Drop(9030); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_EditService_LoadsItsKeyEntryTickedOrNot_SavesIt_ShowsTheSubmittedValues()
+    {
+        M.Merchant(9031, "T11SRV1");
+        Db.Exec(@"insert into merchant_services (as_code, client_number, service_id, fee_percent, bank_fee_percent, fee_curr, acct_number, key_entry_service,
+              fee_percent_old, bank_fee_percent_old, fee_curr_old, acct_number_old, key_entry_service_old)
+            values (nextval('merchant_services_seq'), 9031, '001', 0, 0, '682', 'ACC9031', 0, 0, 0, '682', 'ACC9031', 0),
+                   (nextval('merchant_services_seq'), 9031, '002', 2, 0.5, '682', 'ACC9031', 1, 2, 0.5, '682', 'ACC9031', 1)");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9031");
+            w.Event("gvServices", "u$1");
+            Assert.Contains("checked", Regex.Match(w.Html, "<input[^>]*chkKeyEntry\"[^>]*>").Value);
+            w.Event("gvServices", "u$0");
+            Assert.DoesNotContain("checked", Regex.Match(w.Html, "<input[^>]*chkKeyEntry\"[^>]*>").Value);
+            w.Post("btnSaveService", new() { ["txtPercentB"] = "0.1", ["txtAccNo"] = "ACC9031B" });
+            Assert.Contains("Service data Saved", w.Text);
+            Assert.Equal("0.1|ACC9031B|0|1", Db.Scalar("select concat_ws('|', bank_fee_percent, acct_number, key_entry_service, rec_flag) from merchant_services where client_number = 9031 and service_id = '001'"));
+            w.Event("gvServices", "u$0");
+            Assert.Equal("0", w.Value("txtPercentBOld"));
+            Assert.Equal("ACC9031", w.Value("txtAccNoOld"));
+            Assert.Null(w.Value("txtPercentMOld"));
+        }
+        finally { M.Drop(9031); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_DisableService_MarksItDisabled_ADisabledOneIsRefused()
+    {
+        M.Merchant(9032, "T11SRV2");
+        Db.Exec("insert into merchant_services (as_code, client_number, service_id, acct_number) values (nextval('merchant_services_seq'), 9032, '002', 'ACC9032')");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9032");
+            w.Event("gvServices", "d$0");
+            Assert.Contains("Service disabled", w.Text);
+            Assert.Contains("ACC9032 No Disabled", w.Text);
+            Assert.Equal("0|1", Db.Scalar("select status || '|' || rec_flag from merchant_services where client_number = 9032"));
+            w.Event("gvServices", "d$0");
+            Assert.Matches("Service \\d+ is not active", w.Text);
+        }
+        finally { M.Drop(9032); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_ServiceHistoryOpensItsReport()
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("Business/UpdateMerchant.aspx?clID=1001");
+        w.Event("gvServices", "h$1");
+        Assert.Contains("window.open('../Reports/Default.aspx?rpt=107&p1=2','Report')", w.Html);
     }
 }
 
