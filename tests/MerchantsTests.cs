@@ -482,6 +482,271 @@ public class MerchantsTests
         w.Event("gvServices", "h$1");
         Assert.Contains("window.open('../Reports/Default.aspx?rpt=107&p1=2','Report')", w.Html);
     }
+
+    // ---- UpdateMerchant: terminals / device links (MER_DEVICE_LINK_EDITOR, DEVICE_REPOSITORY_EDITOR) ----
+
+    [Fact]
+    public void UpdateMerchant_LinkTerminal_LinksAnAvailableDeviceWaitingForSama()
+    {
+        M.Merchant(9040, "T11TRM0");
+        M.Device("T11D0001", "A");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9040");
+            w.Post("btnAddTerminal");
+            Assert.Contains("T11D0001 -", w.Text);
+            w.Post("btnSaveTerminal", new() { ["ddlTerminals"] = "T11D0001", ["ddlRegion"] = "W", ["txtTerminalLocation"] = "Front desk", ["txtPrimHostAcc"] = "GPRS" });
+            Assert.Contains("Terminal data Saved", w.Text);
+            Assert.Contains("T11D0001 Front desk New - waiting for SAMA", w.Text);
+            Assert.Equal("001|W|Front desk|GPRS|L", Db.Scalar(@"select concat_ws('|', l.status, l.region, l.terminal_location, l.primary_host_access, d.status)
+                from device_links l join devices d using (terminal_id) where l.client_number = 9040"));
+        }
+        finally { M.Drop(9040); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_LinkTerminal_WithNoDeviceFree_SaysSo()
+    {
+        M.Merchant(9041, "T11TRM1");
+        Db.Exec("update devices set status = 'Z' where status = 'A'");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9041");
+            w.Post("btnAddTerminal");
+            Assert.Contains("No Terminals Available Now", M.PostLikeABrowser(w, "btnSaveTerminal", "ddlTerminals"));
+            Assert.Equal(0L, Db.Scalar("select count(*) from device_links where client_number = 9041"));
+        }
+        finally { Db.Exec("update devices set status = 'A' where status = 'Z'"); M.Drop(9041); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_EditTerminal_SavesIt_AndShowsTheSubmittedLocation()
+    {
+        M.Merchant(9042, "T11TRM2");
+        M.Link(9042, "T11D0002", "004");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9042");
+            w.Event("gvTerminals", "u$0");
+            Assert.Equal("Cashier", w.Value("txtTerminalLocation"));
+            Assert.Null(w.Value("txtTerminalLocationOld"));
+            w.Post("btnSaveTerminal", new() { ["txtTerminalLocation"] = "Cashier 2", ["DropDownList1"] = "AR" });
+            Assert.Contains("Terminal data Saved", w.Text);
+            Assert.Equal("Cashier 2|AR|1", Db.Scalar("select concat_ws('|', terminal_location, language, rec_flag) from device_links where client_number = 9042"));
+            w.Event("gvTerminals", "u$0");
+            Assert.Equal("Cashier", w.Value("txtTerminalLocationOld"));
+        }
+        finally { M.Drop(9042); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_CancelTerminal_FreesItAndLinksTheReplacement_AnUnavailableReplacementIsRefused()
+    {
+        M.Merchant(9043, "T11TRM3");
+        M.Link(9043, "T11D0003", "004");
+        M.Device("T11D0004", "A");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9043");
+            w.Event("gvTerminals", "d$0");
+            w.Post("btnSaveReplace", new() { ["txtNewTerminalID"] = "60010001" });
+            Assert.Contains("Replacement terminal 60010001 is not available", w.Text);
+            w.Event("gvTerminals", "d$0");
+            w.Post("btnSaveReplace", new() { ["txtNewTerminalID"] = "T11D0004" });
+            Assert.Contains("Terminal Canceled", w.Text);
+            Assert.Contains("window.open('Comment.aspx?clID=9043&action=Cancel Terminal'", w.Html);
+            Assert.Contains("T11D0003 Cashier Cancelled", w.Text);
+            Assert.Contains("T11D0004 Cashier New - waiting for SAMA", w.Text);
+            Assert.Equal("006|T11D0004|A", Db.Scalar("select concat_ws('|', l.status, l.replacement_term_id, d.status) from device_links l join devices d using (terminal_id) where l.terminal_id = 'T11D0003'"));
+            Assert.Equal("L", Db.Scalar("select status from devices where terminal_id = 'T11D0004'"));
+        }
+        finally { M.Drop(9043); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_ResetTerminal_StartsADeclinedLinkOver_AnInstalledOneCantBeReset()
+    {
+        M.Merchant(9044, "T11TRM4");
+        M.Link(9044, "T11D0005", "003", "A");
+        M.Link(9044, "T11D0006", "004");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9044");
+            w.Event("gvTerminals", "r$0");
+            Assert.Contains("reset ok", w.Text);
+            Assert.Contains("window.open('Comment.aspx?clID=9044&action=reset '", w.Html);
+            Assert.Equal("001|L", Db.Scalar("select l.status || '|' || d.status from device_links l join devices d using (terminal_id) where l.terminal_id = 'T11D0005'"));
+            w.Event("gvTerminals", "r$1");
+            Assert.Contains("Terminal T11D0006 can't be reset in its status", w.Text);
+        }
+        finally { M.Drop(9044); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_TransferTerminal_AsksToMoveItToAnotherMerchant_NotToItsOwn()
+    {
+        M.Merchant(9045, "T11TRM5");
+        M.Merchant(9046, "T11TRM6");
+        M.Link(9045, "T11D0007", "004");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9045");
+            w.Event("gvTerminals", "t$0");
+            w.Post("btnSaveTransfer", new() { ["txtNewClientNo"] = "9045" });
+            Assert.Contains("The terminal already belongs to merchant 9045", w.Text);
+            w.Event("gvTerminals", "t$0");
+            w.Post("btnSaveTransfer", new() { ["txtNewClientNo"] = "T11TRM6" });
+            Assert.Contains("Terminal Transfer is submitted to Supervisor for approval.", w.Text);
+            Assert.Contains("window.open('Comment.aspx?clID=9045&action=Transfering Terminal'", w.Html);
+            Assert.Equal("007|9046", Db.Scalar("select status || '|' || transfer_to from device_links where client_number = 9045"));
+        }
+        finally { M.Drop(9045); M.Drop(9046); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_TerminalHistoryOpensItsReport_AndTheTerminalGridPages()
+    {
+        M.Merchant(9047, "T11TRM7");
+        for (int i = 10; i < 21; i++) M.Link(9047, $"T11D00{i}", "004");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9047");
+            Assert.Contains("T11D0019", w.Text);
+            Assert.DoesNotContain("T11D0020", w.Text);
+            var last = Db.Scalar("select dvl_code from device_links where terminal_id = 'T11D0020'");
+            w.Event("ddlPages", "", new() { ["ddlPages"] = "2" });
+            Assert.Contains("T11D0020 Cashier Installed", w.Text);
+            Assert.DoesNotContain("T11D0010", w.Text);
+            w.Event("gvTerminals", "h$0");
+            Assert.Contains($"window.open('../Reports/Default.aspx?rpt=108&p1={last}','Report')", w.Html);
+        }
+        finally { M.Drop(9047); }
+    }
+
+    // ---- UpdateMerchant: approvals (SAMA, support / vendor) ----
+
+    [Fact]
+    public void UpdateMerchant_SamaApprove_SendsTheTerminalToTheVendor_OnlyOnce()
+    {
+        M.Merchant(9050, "T11APR0");
+        M.Link(9050, "T11D0030", "001");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9050");
+            w.Event("gvTerminals", "asama$0");
+            Assert.Contains("Sama Approved", w.Text);
+            Assert.Contains("window.open('Comment.aspx?clID=9050&action=Sama Approved Terminal'", w.Html);
+            Assert.Equal("002|t|t", Db.Scalar("select concat_ws('|', status, sama_confirm_date = current_date, vndr_notif_dt is not null) from device_links where client_number = 9050"));
+            w.Event("gvTerminals", "asama$0");
+            Assert.Contains("Terminal T11D0030 is not waiting for SAMA approval", w.Text);
+        }
+        finally { M.Drop(9050); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_SamaDecline_DeclinesTheLinkAndFreesTheDevice()
+    {
+        M.Merchant(9051, "T11APR1");
+        M.Link(9051, "T11D0031", "001");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9051");
+            w.Event("gvTerminals", "dsama$0");
+            Assert.Contains("Sama Declined", w.Text);
+            Assert.Contains("window.open('Comment.aspx?clID=9051&action=Sama Rejected Terminal'", w.Html);
+            Assert.Equal("003|A", Db.Scalar("select l.status || '|' || d.status from device_links l join devices d using (terminal_id) where l.client_number = 9051"));
+        }
+        finally { M.Drop(9051); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_SupportApprove_SavesTheVendorResponseAndInstallsTheTerminal_OnlyAfterSama()
+    {
+        M.Merchant(9052, "T11APR2");
+        M.Link(9052, "T11D0032", "001");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9052");
+            w.Event("gvTerminals", "asup$0");
+            w.Post("btnSaveResponse", new() { [w.Name("dateVendorResponse$txtDate")] = "11-03-2024", ["txtTimeResponse"] = "09:45" });
+            Assert.Matches("Terminal link \\d+ is not waiting for the vendor", w.Text);
+            Db.Exec("update device_links set status = '002' where client_number = 9052");
+            w.Event("gvTerminals", "asup$0");
+            w.Post("btnSaveResponse", new() { [w.Name("dateVendorResponse$txtDate")] = "11-03-2024", ["txtTimeResponse"] = "09:45" });
+            Assert.Contains("Data saved", w.Text);
+            Assert.Contains("window.open('Comment.aspx?clID=9052&action=Support Approved Terminal'", w.Html);
+            Assert.Contains("T11D0032 Cashier Installed 11-03-2024", w.Text);
+            Assert.Equal("004|2024-03-11 09:45:00", Db.Scalar("select status || '|' || vndr_resp_dt from device_links where client_number = 9052"));
+        }
+        finally { M.Drop(9052); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_SupportDecline_DeclinesASamaApprovedLink()
+    {
+        M.Merchant(9053, "T11APR3");
+        M.Link(9053, "T11D0033", "002");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9053");
+            w.Event("gvTerminals", "dsup$0");
+            Assert.Contains("Support Declined", w.Text);
+            Assert.Contains("window.open('Comment.aspx?clID=9053&action=Support Rejected Terminal'", w.Html);
+            Assert.Equal("005|A", Db.Scalar("select l.status || '|' || d.status from device_links l join devices d using (terminal_id) where l.client_number = 9053"));
+        }
+        finally { M.Drop(9053); }
+    }
+
+    // ---- UpdateMerchant: terminal charges ----
+
+    [Fact]
+    public void UpdateMerchant_ViewCharges_ListsTheTerminalsCharges()
+    {
+        M.Merchant(9060, "T11CHG0");
+        var dvl = M.Link(9060, "T11D0040", "004");
+        Db.Exec($"insert into terminal_charges (chg_code, dvl_code, chg_amt, chg_reason, created_by) values (nextval('terminal_charges_seq'), {dvl}, 75, '1', 1)");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9060");
+            w.Event("gvTerminals", "v$0");
+            Assert.Contains("Terminal Charges", w.Text);
+            Assert.Matches("\\d+ \\d\\d-\\d\\d-\\d{4} \\d\\d:\\d\\d 75 Rental System Administrator", w.Text);
+        }
+        finally { M.Drop(9060); }
+    }
+
+    [Fact]
+    public void UpdateMerchant_AddCharge_SavesIt_NeedsAPositiveAmount()
+    {
+        M.Merchant(9061, "T11CHG1");
+        var dvl = M.Link(9061, "T11D0041", "004");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/UpdateMerchant.aspx?clID=9061");
+            w.Event("gvTerminals", "v$0");
+            w.Post("btnSaveTerminalCharge", new() { ["txtChargeAmount"] = "0" });
+            Assert.Contains("The charge amount must be greater than zero", w.Text);
+            w.Post("btnSaveTerminalCharge", new() { ["txtChargeAmount"] = "150", ["ddlReason"] = "2" });
+            Assert.Contains("Terminal Charge Saved", w.Text);
+            Assert.Contains("window.open('Comment.aspx?clID=9061&action=Terminal Charge Added'", w.Html);
+            Assert.Contains("150 Lost terminal System Administrator", w.Text);
+            Assert.Equal("150|2|1", Db.Scalar($"select concat_ws('|', chg_amt, chg_reason, created_by) from terminal_charges where dvl_code = {dvl}"));
+        }
+        finally { M.Drop(9061); }
+    }
 }
 
 // Rows of the tests' own.
@@ -498,6 +763,32 @@ static class M
             select merchant_reg.keep_submitted({no});");
     }
 
+    // Clicks a button the way a browser does when a list has no options: the empty list is not posted
+    // (WebForm posts it as ""). Returns the page's HTML.
+    public static string PostLikeABrowser(WebForm w, string button, string emptyList)
+    {
+        var form = w.Fields();
+        form.Remove(w.Name(emptyList));
+        form[w.Name(button)] = w.Value(button);
+        var http = (HttpClient)typeof(WebForm).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(w);
+        return http.PostAsync(w.Url, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+    }
+
+    public static void Device(string terminal, string status)
+    {
+        Db.Exec($"insert into devices (terminal_id, model, status) values ('{terminal}', 'Test POS', '{status}') on conflict (terminal_id) do update set status = '{status}'");
+    }
+
+    // A link of the merchant to a test device ("T11D..."); returns its dvl_code.
+    public static long Link(int no, string terminal, string status, string deviceStatus = "L")
+    {
+        Device(terminal, deviceStatus);
+        return Convert.ToInt64(Db.Scalar($@"insert into device_links (dvl_code, client_number, terminal_id, language, terminal_location, status,
+            installed_date, rec_flag, terminal_location_old, language_old)
+            values (nextval('device_links_seq'), {no}, '{terminal}', 'EN', 'Cashier', '{status}', date '2024-01-31', 0, 'Cashier', 'EN')
+            returning dvl_code"));
+    }
+
     public static void Drop(int no)
     {
         Db.Exec($@"update devices set status = 'A' where terminal_id in (select terminal_id from device_links where client_number = {no});
@@ -509,6 +800,7 @@ static class M
             delete from pos_term_service_trx where pts_code in (select pts_code from pos_term_services where term_id like 'T11%');
             delete from pos_term_services where term_id like 'T11%';
             delete from pos_term_settl where client_number = {no};
-            delete from merchants where client_number = {no}");
+            delete from merchants where client_number = {no};
+            delete from devices where terminal_id like 'T11D%' and status = 'A'");
     }
 }
