@@ -747,6 +747,140 @@ public class MerchantsTests
         }
         finally { M.Drop(9061); }
     }
+
+    // ---- MerchantSettle (pos_merch_settl_viewer) ----
+
+    // Merchant 9070's terminal T11S0001 settled on 10-03-2024 (11 services, the first with 12 transactions, the
+    // last one only loaded) and on 01-05-2024.
+    private static void Settlements()
+    {
+        M.Merchant(9070, "T11SET0");
+        Db.Exec(@"insert into pos_term_settl values ('T11S0001', 9070, date '2024-03-10', '120000', '000007', 23, 900.00, 9.00, 891.00),
+                                                   ('T11S0001', 9070, date '2024-05-01', '220000', '000008', 1, 50.00, 0.50, 49.50);
+            insert into pos_term_services (pts_code, term_id, settl_date, settl_time, service_id, txn_count, gross_amount, net_amount, status)
+            select nextval('pos_term_services_seq'), 'T11S0001', date '2024-03-10', '120000', 'S' || lpad(i::text, 2, '0'), 2, 80, 79,
+                   case when i = 10 then 'loaded' else 'settled' end from generate_series(0, 10) i;
+            insert into pos_term_service_trx (pts_code, card_no, trx_date, amount, auth_code, rrn)
+            select (select pts_code from pos_term_services where term_id = 'T11S0001' and service_id = 'S00'), '588845******00' || lpad(i::text, 2, '0'),
+                   timestamp '2024-03-10 08:00' + i * interval '1 minute', 10 + i, '1000' || lpad(i::text, 2, '0'), '0000000000' || lpad(i::text, 2, '0')
+            from generate_series(1, 12) i");
+    }
+
+    private static WebForm SettlementsOfMarch(string query = "")
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("POS/MerchantSettle.aspx" + query);
+        w.Post("btnSearch", new() { ["txtClientNumber"] = "9070", [w.Name("dtFrom$txtDate")] = "01-03-2024", [w.Name("dtTo$txtDate")] = "31-03-2024" });
+        return w;
+    }
+
+    [Fact]
+    public void MerchantSettle_ByMerchant_ListsItsTerminalSettlementsInThePeriod_FromTheButtonOrTheLink_NeedsTheClient()
+    {
+        Settlements();
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("POS/MerchantSettle.aspx?clID=9070");
+            Assert.Equal("9070", w.Value("txtClientNumber"));
+            Assert.Equal("01-" + DateTime.Now.ToString("MM-yyyy"), w.Value("dtFrom$txtDate"));
+            Assert.Equal(DateTime.Now.ToString("dd-MM-yyyy"), w.Value("dtTo$txtDate"));
+            Assert.Contains("Terminal Settlements", w.Text);
+            Assert.DoesNotContain("T11S0001", w.Text);
+            w.Post("btnSearch", new() { ["txtClientNumber"] = "" });
+            Assert.Contains("Please Enter All Data...", w.Text);
+            w = SettlementsOfMarch();
+            Assert.Contains("T11S0001 10-03-2024 12:00 23 900.00 9.00 891.00", w.Text);
+            Assert.DoesNotContain("01-05-2024", w.Text);
+        }
+        finally { M.Drop(9070); }
+    }
+
+    [Fact]
+    public void MerchantSettle_ByTerminal_ListsItsSettlements_ReportsAnEmptyPeriod_NeedsTheTerminal()
+    {
+        Settlements();
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("POS/MerchantSettle.aspx");
+            w.Event("ctl00$ContentPlaceHolder1$rdTerminalNo", "", new() { ["SearchBy"] = "rdTerminalNo" });
+            Assert.Null(w.Value("txtClientNumber"));
+            w.Post("btnSearch", new() { ["txtTerminalNo"] = "" });
+            Assert.Contains("Please Enter All Data...", w.Text);
+            w.Post("btnSearch", new() { ["txtTerminalNo"] = "T11S0001", [w.Name("dtFrom$txtDate")] = "01-04-2024", [w.Name("dtTo$txtDate")] = "30-04-2024" });
+            Assert.Contains("No settlements of terminal T11S0001 in this period", w.Text);
+            w.Post("btnSearch", new() { ["txtTerminalNo"] = "T11S0001", [w.Name("dtFrom$txtDate")] = "01-03-2024", [w.Name("dtTo$txtDate")] = "31-05-2024" });
+            Assert.Contains("T11S0001 10-03-2024 12:00 23", w.Text);
+            Assert.Contains("T11S0001 01-05-2024 22:00 1", w.Text);
+        }
+        finally { M.Drop(9070); }
+    }
+
+    [Fact]
+    public void MerchantSettle_Services_ListsTheServicesOfASettlement_AndPages()
+    {
+        Settlements();
+        try
+        {
+            var w = SettlementsOfMarch();
+            w.Event("gvTerminals", "v$0");
+            Assert.Contains("Report S00 2 80.00", w.Text);
+            Assert.DoesNotContain("Report S10", w.Text);
+            w.Event("gvServices", "Page$2");
+            Assert.Contains("Report S10 2 80.00", w.Text);
+            Assert.DoesNotContain("Report S00", w.Text);
+        }
+        finally { M.Drop(9070); }
+    }
+
+    [Fact]
+    public void MerchantSettle_TerminalReportOpensWithTheTerminalDateAndTime()
+    {
+        Settlements();
+        try
+        {
+            var w = SettlementsOfMarch();
+            w.Event("gvTerminals", "p$0");
+            Assert.Contains("window.open('../Reports/Default.aspx?rpt=101&p1=1&p2=T11S0001&p3=240310&p4=120000','Report')", w.Html);
+        }
+        finally { M.Drop(9070); }
+    }
+
+    [Fact]
+    public void MerchantSettle_Transactions_ListsAServicesTransactions_AndPages_NotForALoadedService()
+    {
+        Settlements();
+        try
+        {
+            var w = SettlementsOfMarch();
+            w.Event("gvTerminals", "v$0");
+            w.Event("gvServices", "v$0");
+            Assert.Contains("588845******0001 10-03-2024 08:01 11.00 100001", w.Text);
+            Assert.DoesNotContain("588845******0011", w.Text);
+            w.Event("gvTxn", "Page$2");
+            Assert.Contains("588845******0011 10-03-2024 08:11 21.00", w.Text);
+            w.Event("gvServices", "Page$2");
+            w.Event("gvServices", "v$0");
+            Assert.Contains("Can't view transactions for loaded services", w.Text);
+        }
+        finally { M.Drop(9070); }
+    }
+
+    [Fact]
+    public void MerchantSettle_ServiceReportOpensWithTheServiceCode()
+    {
+        Settlements();
+        try
+        {
+            var w = SettlementsOfMarch();
+            w.Event("gvTerminals", "v$0");
+            w.Event("gvServices", "p$0");
+            var pts = Db.Scalar("select pts_code from pos_term_services where term_id = 'T11S0001' and service_id = 'S00'");
+            Assert.Contains($"window.open('../Reports/Default.aspx?rpt=100&p1=1&p2={pts}','Report')", w.Html);
+        }
+        finally { M.Drop(9070); }
+    }
 }
 
 // Rows of the tests' own.
