@@ -44,7 +44,7 @@ insert into merchant_lookups (lookup_type, code, description, rate, acct) values
   ('DYN_FEE_GROUP', 'D1', 'Dynamic - Standard', 1.5, null),
   ('DYN_FEE_GROUP', 'D2', 'Dynamic - Premium', 1.2, null),
   ('FIXED_FEE_GROUP', 'F1', 'Fixed - 1%', 1, null),
-  ('FIXED_FEE_GROUP', 'F2', 'Fixed - 0.8%', 0.8, null);
+  ('FIXED_FEE_GROUP', 'F2', 'Fixed - 0.8%', 0.8, null) on conflict do nothing;
 
 insert into merchants (client_number, retailer_id, client_level, retailer_name, retailer_name_ar, registration_number,
   legal_form, client_language, business_class, city_code, street, product_type, posting_method, settlement_method,
