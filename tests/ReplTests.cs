@@ -211,4 +211,113 @@ public class ReplTests
         w.Post("btnCancel");
         Assert.Contains("window.close()", w.Html);
     }
+
+    [Fact]
+    public void Repl2_SearchAndOpen_ShowsTheRecordWithRejectedAndRetracted()
+    {
+        var w = Open("Business/Repl_2.aspx", "0402", "08-04-2024");
+        Assert.Equal("RSS00402", w.Value("txtATMNumberAdd"));
+        Assert.Equal("1000", w.Value("TextBox15"));
+        Assert.Equal("400", w.Value("txtRejected"));
+        Assert.Equal("650", w.Value("txtRetracted"));
+        Assert.Contains("4000123499998888", w.Text);
+    }
+
+    [Fact]
+    public void Repl2_Add_ChecksTheDates_ThenSaves_AndUpdateNeedsTheOpeningBalance()
+    {
+        Cleanup("RSS00402");
+        var w = WebForm.LoggedIn();
+        w.Get("Business/Repl_2.aspx");
+        w.Post("btnAdd");
+        var form = new Dictionary<string, string>
+        {
+            ["DropDownList1"] = "102", ["txtATMNumberAdd"] = "RSS00402", [P + "datePrev$txtDate"] = "20-01-2025",
+            ["txtPreTime"] = "08:00:00", [P + "dateCurrent$txtDate"] = "15-01-2025", ["txtRepTime"] = "9:00",
+            ["ddlCurrency"] = "682", ["TextBox6"] = "80000", ["ddlStatus"] = "010",
+        };
+        w.Post("btnSave", form);
+        w.Post("btn_conf_ok");
+        Assert.Contains("time fields must be entered correctly", w.Text);
+        form["txtRepTime"] = "09:00:00";
+        w.Post("btnSave", form);
+        w.Post("btn_conf_ok");
+        Assert.Contains("Previos Replenishment Date should be less than Replenishment Date", w.Text);
+        form[P + "dateCurrent$txtDate"] = "27-01-2025";
+        w.Post("btnSave", form);
+        w.Post("btn_conf_ok");
+        Assert.Contains("Replenishment data Saved", w.Text);
+        Assert.Equal(1L, Db.Scalar(@"select count(*) from atm_repl_details where terminal_id = 'RSS00402' and record_type = '030'
+            and repl_date = '2025-01-27' and repl_time = '0900' and amount_dispensed = 80000 and branch_code = '102'"));
+
+        w = Open("Business/Repl_2.aspx", "0402", "27-01-2025");
+        w.Post("btnSave");
+        w.Post("btn_conf_ok");
+        Assert.Contains("Please enter opening balance", w.Text);
+        Cleanup("RSS00402");
+    }
+
+    [Fact]
+    public void Repl2_Update_EditAsNew_AndManualGlEntry()
+    {
+        Cleanup("RSS00402");
+        var rid = AddRepl("RSS00402", "030", "2025-02-10", "0900", "1000", "91000", "89000");
+        var w = Open("Business/Repl_2.aspx", "0402", "10-02-2025");
+        w.Post("btnSave", new() { ["TextBox6"] = "90000" });
+        w.Post("btn_conf_ok");
+        Assert.Contains("Replenishment data Saved", w.Text);
+        Assert.Equal(90000m, Db.Scalar($"select amount_dispensed from atm_repl_details where rid = {rid}"));
+
+        w = Open("Business/Repl_2.aspx", "0402", "10-02-2025");
+        w.Post("btnEdit");
+        w.Post("btnSave", new() { ["TextBox6"] = "89500" });
+        w.Post("btn_conf_ok");
+        Assert.Contains("Replenishment data Saved", w.Text);
+        Assert.Equal(1L, Db.Scalar($"select count(*) from atm_repl_details where parent_rid = {rid} and amount_dispensed = 89500 and status_code = '020'"));
+
+        w = Open("Business/Repl_2.aspx", "0402", "10-02-2025");
+        w.Post("btnManualGLEntry");
+        w.Post("btn_confirm_ok_glentry");
+        Assert.Equal("030", w.Fields()[w.Name("ddlReplType")]);
+        w.Post("btnSaveManualGlEntry", new() { ["txtOpeningBalance"] = "", ["txtClosingBalance"] = "" });
+        Assert.Contains("Either Opening Balance or Closing Balance greater than zero", w.Text);
+        w.Post("btnSaveManualGlEntry", new() { ["txtClosingBalance"] = "91000", ["txtGLAccountNo"] = "" });
+        Assert.Contains("Please enter Account No.", w.Text);
+        w.Post("btnSaveManualGlEntry", new() { ["txtGLAccountNo"] = "1060000402" });
+        Assert.Contains("Manual GL Entry Saved!!", w.Text);
+        Assert.Equal(1L, Db.Scalar(@"select count(*) from banc_atm_repl_data where atm_no = '0402' and atm_type = '030'
+            and repl_date = '2025-02-10' and closing_balance = 91000 and retract_amt is null and rec_status = '007'"));
+        Cleanup("RSS00402");
+    }
+
+    [Fact]
+    public void Repl2_DifferenceGlEntry_OfAnOverage_CreatesAndDeletes()
+    {
+        Cleanup("RSS00402");
+        var rid = AddRepl("RSS00402", "030", "2025-03-10", "0900", "0", "90000", "89000");
+        var w = Open("Business/Repl_2.aspx", "0402", "10-03-2025");
+        w.Post("btn_DifferenceGlEntry");
+        Assert.Contains("1040000402", w.Text);   // the ATM's deposit overage account
+        w.Post("btn_GlEntrySave");
+        Assert.Contains("Successfully Created Entry", w.Text);
+        Assert.Equal(1L, Db.Scalar($"select count(*) from atm_repl_gl_entries where rid = {rid} and acct_type = 1 and gl_tran_amt = 1000 and txn_type = 'DR'"));
+        w.Post("btn_GlEntryCancel");
+        w.Post("btn_DifferenceGlEntry");
+        w.Post("btn_GlEntryDelete");
+        Assert.Contains("Successfully Deleted Entry", w.Text);
+        Cleanup("RSS00402");
+    }
+
+    [Fact]
+    public void Repl2_AutocompleteAndTheEjMissingRecord()
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("Business/Repl_2.aspx?__acx=" + Uri.EscapeDataString(P + "AutoCompleteExtender1") + "&prefixText=04&count=10");
+        Assert.Equal("[\"0402\"]", w.Html);
+        w.Get("Business/Repl_2.aspx?atmno=0402&ReplDate=08-04-2024&ReplTime=09:00&status=4&type=Deposit&replCurrency=SAR&openingBalance=0&closingBalance=120000");
+        Assert.Equal("RSS00402", w.Value("txtATMNumberAdd"));
+        Assert.Equal("250", w.Value("txtRetracted"));
+        w.Post("btnCancel");
+        Assert.Contains("window.close()", w.Html);
+    }
 }
