@@ -589,7 +589,7 @@ public partial class Business_ManualGLEntry : System.Web.UI.Page
                             txtReplTime.Text = "";
                         if (!atmType.Equals("&nbsp;"))
                         {
-                            ddlReplType.SelectedItem.Text = atmType;
+                            ddlReplType.SelectedValue = atmTypeCode;
 
                         }
                         else
