@@ -147,23 +147,86 @@ create table if not exists banc_atm_repl_data (
   check_date timestamp
 );
 
--- overage / shortage GL entries of a replenishment's difference
-create sequence if not exists atm_repl_gl_seq start 1;
-create table if not exists atm_repl_gl_entries (
-  gpe_code numeric primary key default nextval('atm_repl_gl_seq'),
-  rid numeric not null,
-  atm_no varchar(4),
-  acct_type numeric,                        -- 1 overage, 2 shortage
-  sub_acct_type numeric,                    -- shortage type: 1 customer, 2 cash in transit
-  posting_for_repl_date date,
-  acct_number varchar(30),
-  settle_account varchar(30),
-  txn_type varchar(2),                      -- DR / CR on the ATM's account
-  gl_tran_amt numeric,
-  gl_desc varchar(200),
-  posted varchar(1) default 'N',
-  approved_by numeric,
-  approve_date timestamp,
+-- issue 6's tables (01_tables_glposting.sql), copied verbatim: the recon channels, events and channel types, and the
+-- GL entries (a replenishment's overage / shortage entry is one of ch_type 5, recon_ref 'RPL' || rid)
+-- reconciliation channels and events, channel types, posting account types
+create table if not exists recon_channels (
+  rc_code numeric primary key,
+  rc_name varchar(100) not null
+);
+create table if not exists recon_events (
+  re_code numeric primary key,
+  re_name varchar(200) not null,
+  ch_type numeric
+);
+create table if not exists channel_types (
+  ch_type numeric primary key,
+  ch_type_name varchar(100) not null
+);
+
+-- GL entries: ch_type 2 event, 3 channel, 5 ATM, 6 POS settlement, 8 claims, 9 card-scheme settlement.
+-- approved 0 no, 1 yes, 9 approved by SAMA (claims); post_status B posting begun, F failed, P posted.
+create sequence if not exists gl_posting_entries_seq start 1000;
+create table if not exists gl_posting_entries (
+  gpe_code numeric primary key default nextval('gl_posting_entries_seq'),
+  ch_type numeric not null,
+  rc_code numeric, re_code numeric, product numeric, currency varchar(3),
+  branch varchar(10), atm_no varchar(4), atm_type varchar(3),
+  client_num numeric, term_id varchar(16),
+  claim_id varchar(30), card_no varchar(19), trace_id varchar(20), claim_src numeric,
+  acct_type numeric default 1,
+  gl_date date not null,                     -- recon, replenishment, settlement or claim approval date
+  recon_ref varchar(30), md varchar(30),
+  account varchar(30) not null, settle_acct varchar(30), gl_type varchar(50),
+  amount numeric(18,2) not null, sar_amount numeric(18,2),
+  dr_currency varchar(3), cr_currency varchar(3),
+  gl_desc varchar(200), posting_card_no varchar(19), uniq_id varchar(50),
+  tx_amount numeric(18,2), fees numeric(18,2), atm_fees numeric(18,2), rv numeric(18,2), sale_load numeric(18,2),
+  atm_cash numeric(18,2), claim_amount numeric(18,2), cb_timer_fees numeric(18,2), cb_timer_vat numeric(18,2),
+  net_fees numeric(18,2), vat numeric(18,2), tax numeric(18,2), adj_timer_fees numeric(18,2),
+  approved numeric default 0, approved_by numeric, approved_on timestamp,
+  declined numeric default 0, declined_by numeric, declined_on timestamp,
+  posted numeric default 0, posted_by numeric, posted_on timestamp,
+  post_status varchar(1), mw_journal_ref varchar(50), mw_resp varchar(1000), gl_file varchar(100)
+);
+
+-- GL accounts per channel, event (with its channel type and match result), or POS settlement (GL_SETUP_EDITOR)
+-- ch_type 3 channel, 6 POS settlement 1, 7 POS settlement 2, else an event's channel type
+create sequence if not exists gl_setup_seq start 1;
+create table if not exists gl_setup (
+  ga_code numeric primary key default nextval('gl_setup_seq'),
+  ch_type numeric not null,
+  re_code numeric,
+  rc_code numeric,
+  match_res numeric,
+  acct_name varchar(200),
+  account_number varchar(30) not null,
+  gl_posting_req varchar(1) default '1',    -- 1 the entries of this account are posted, 0 not
   created_by numeric,
-  gl_created_date timestamp default now()
+  create_date timestamp default now(),
+  modified_by numeric,
+  modify_date timestamp
+);
+-- the match results an event's GL account is set up for, per channel type (LOOKUP_GETTER.Get_Match_Result)
+create table if not exists match_results (
+  ch_type numeric not null,
+  match_res numeric not null,
+  match_desc varchar(100) not null,
+  primary key (ch_type, match_res)
+);
+-- the channels an event reconciles, with the reference number of each side (RECON_EVENT_EDITOR)
+create table if not exists recon_event_channels (
+  re_code numeric not null,
+  rc_code numeric not null,
+  ref_num numeric,
+  created_by numeric,
+  create_date timestamp default now(),
+  primary key (re_code, rc_code)
+);
+-- banks and their card BINs (BANK_LKP_EDITOR)
+create table if not exists bank_bins (
+  bank_code varchar(10) not null,
+  bin varchar(11) not null primary key,
+  created_by numeric,
+  create_date timestamp default now()
 );

@@ -28,6 +28,9 @@ alter table atm_repl_details
   add column if not exists parent_rid numeric,                -- re-entered from
   add column if not exists modified_by numeric,
   add column if not exists modify_date timestamp;
+alter table gl_posting_entries
+  add column if not exists created_by numeric,
+  add column if not exists created_on timestamp default now();
 
 -- issue 4's lookup rows and ATMs (02_seed_atm.sql), copied verbatim
 insert into currency_lkp values (682, 'SAR'), (840, 'USD') on conflict do nothing;
@@ -46,6 +49,14 @@ insert into atm_data_table (atm_number, term_id, branch_code, type_code, atm_gro
   on conflict do nothing;
 insert into atm_repl_match_status values ('1', 'Matched'), ('2', 'Unmatched'), ('3', 'Partially Matched') on conflict do nothing;
 insert into atm_repl_recon_status values ('1', 'Balanced'), ('2', 'Overage'), ('3', 'Shortage') on conflict do nothing;
+
+-- issue 6's recon channels, channel types and events (02_seed_glposting.sql), copied verbatim
+insert into recon_channels values (1, 'ATM Switch'), (2, 'POS Switch'), (3, 'Base24'), (6, 'BANCS'), (7, 'Maestro'),
+  (11, 'MasterCard Acquiring'), (12, 'Amex'), (15, 'Visa'), (16, 'Mada Monthly'), (20, 'Discover') on conflict do nothing;
+insert into channel_types values (2, 'Event'), (3, 'Channel'), (5, 'ATM'), (6, 'POS Settlement'), (8, 'Claims'),
+  (9, 'Card Scheme Settlement') on conflict do nothing;
+insert into recon_events values (101, 'ATM On-Us Withdrawal', 5), (102, 'ATM Off-Us Withdrawal', 5),
+  (201, 'POS Purchase', 6), (301, 'Base24 Transfer', 3), (401, 'Visa Settlement', 9) on conflict do nothing;
 
 insert into atm_repl_status values ('001', 'Loaded'), ('004', 'EJ Missing'), ('010', 'Entered'), ('020', 'Re-Entered'),
   ('030', 'Verified'), ('090', 'Superseded') on conflict do nothing;
@@ -105,3 +116,18 @@ insert into banc_atm_repl_data (atm_no, atm_type, repl_date, repl_time, spot_tim
   ('0402', '030', '2024-04-08', '090000', '091000', 682, '1060000402', 0, 120000, null, '001', 1, '2024-04-08 12:00'),
   ('0301', '009', '2024-03-10', '084500', '090000', 682, '1030000301', 250000, 60000, 0, '002', 1, '2024-03-10 12:00'),
   ('0102', '009', '2024-03-10', '113000', '114500', 682, '1030000102', 300000, 101500, 0, '003', 1, '2024-03-10 12:00');
+
+-- GL setup: match results per channel type, GL accounts, the channels of the events, bank BINs
+insert into match_results values (2, 1, 'Matched'), (2, 2, 'Unmatched Switch'), (2, 3, 'Unmatched Host'),
+  (5, 1, 'Overage'), (5, 2, 'Shortage'), (8, 1, 'Accepted'), (8, 2, 'Rejected'), (9, 1, 'Settled'), (9, 2, 'Unsettled')
+  on conflict do nothing;
+insert into gl_setup (ch_type, re_code, rc_code, match_res, acct_name, account_number, gl_posting_req, created_by) values
+  (5, 101, null, 1, 'ATM On-Us Overage', '2010000101', '1', 1),
+  (5, 101, null, 2, 'ATM On-Us Shortage', '2010000102', '1', 1),
+  (2, 102, null, 2, 'Off-Us Unmatched Switch Suspense', '2020000102', '0', 1),
+  (3, null, 1, null, 'ATM Switch Settlement', '2030000001', '1', 1),
+  (6, null, 2, null, 'POS Settlement', '2060000002', '1', 1);
+insert into recon_event_channels (re_code, rc_code, ref_num, created_by) values
+  (101, 1, 1, 1), (101, 6, 2, 1), (102, 1, 1, 1), (201, 2, 1, 1) on conflict do nothing;
+insert into bank_bins (bank_code, bin, created_by) values ('10', '400012', 1), ('10', '520056', 1), ('45', '588845', 1)
+  on conflict do nothing;

@@ -26,7 +26,7 @@ public class ReplTests
 
     static void Cleanup(string terminal, string from = "2025-01-01")
     {
-        Db.Exec($"delete from atm_repl_gl_entries where rid in (select rid from atm_repl_details where terminal_id = '{terminal}' and repl_date >= '{from}')");
+        Db.Exec($"delete from gl_posting_entries where recon_ref in (select 'RPL' || rid from atm_repl_details where terminal_id = '{terminal}' and repl_date >= '{from}')");
         Db.Exec($"delete from banc_atm_repl_data where atm_no = right('{terminal}', 4) and repl_date >= '{from}'");
         Db.Exec($"delete from atm_repl_details where terminal_id = '{terminal}' and repl_date >= '{from}'");
     }
@@ -165,14 +165,15 @@ public class ReplTests
         Assert.Contains("1020000401", w.Text);   // the ATM's shortage account
         w.Post("btn_GlEntrySave", new() { ["txt_GL_Desc"] = "Shortage 0401" });
         Assert.Contains("Successfully Created Entry", w.Text);
-        Assert.Equal(1L, Db.Scalar($@"select count(*) from atm_repl_gl_entries where rid = {rid} and acct_type = 2 and gl_tran_amt = 800
-            and settle_account = '1020000401' and acct_number = '1030000401' and gl_desc = 'Shortage 0401'"));
+        Assert.Equal(1L, Db.Scalar($@"select count(*) from gl_posting_entries where recon_ref = 'RPL{rid}' and ch_type = 5
+            and gl_type = 'ATM Shortage' and amount = 800 and settle_acct = '1020000401' and account = '1030000401'
+            and gl_desc = 'Shortage 0401' and gl_date = '2025-05-10' and approved = 0"));
         w.Post("btn_GlEntryCancel");
         w.Post("btn_DifferenceGlEntry");
         Assert.Contains("GL Entry already created", w.Text);
         w.Post("btn_GlEntryDelete");
         Assert.Contains("Successfully Deleted Entry", w.Text);
-        Assert.Equal(0L, Db.Scalar($"select count(*) from atm_repl_gl_entries where rid = {rid}"));
+        Assert.Equal(0L, Db.Scalar($"select count(*) from gl_posting_entries where recon_ref = 'RPL{rid}'"));
         Cleanup("RSS00401");
     }
 
@@ -300,7 +301,7 @@ public class ReplTests
         Assert.Contains("1040000402", w.Text);   // the ATM's deposit overage account
         w.Post("btn_GlEntrySave");
         Assert.Contains("Successfully Created Entry", w.Text);
-        Assert.Equal(1L, Db.Scalar($"select count(*) from atm_repl_gl_entries where rid = {rid} and acct_type = 1 and gl_tran_amt = 1000 and txn_type = 'DR'"));
+        Assert.Equal(1L, Db.Scalar($"select count(*) from gl_posting_entries where recon_ref = 'RPL{rid}' and gl_type = 'ATM Overage' and amount = 1000 and settle_acct = '1040000402'"));
         w.Post("btn_GlEntryCancel");
         w.Post("btn_DifferenceGlEntry");
         w.Post("btn_GlEntryDelete");

@@ -134,21 +134,24 @@ begin
 end $$;
 
 -- the GL entry of a replenishment's difference (p_accttype 1 overage, 2 shortage; p_subaccttype the shortage's type):
--- the entry made already, or the one to make. p_res 'Successful' when one can be made.
+-- the entry made already (a GL entry of ch_type 5, recon_ref 'RPL' || rid, which GLPosting.aspx approves and posts),
+-- or the one to make. p_res 'Successful' when one can be made.
 create or replace function atm_summary_viewer.getatmrepl_gl(p_rid numeric, p_accttype numeric, p_subaccttype numeric,
   out p_res varchar, out p_output refcursor)
 language plpgsql as $$
-declare v atm_replenishment_editor.repl_v%rowtype; a atm_data_table%rowtype; e atm_repl_gl_entries%rowtype;
+declare v atm_replenishment_editor.repl_v%rowtype; a atm_data_table%rowtype; v_gpe numeric; v_posted numeric;
         v_settle varchar; v_desc varchar;
 begin
-  select * into e from atm_repl_gl_entries where rid = p_rid order by gpe_code desc limit 1;
-  if e.gpe_code is not null then
-    p_res := case when e.posted = 'Y' then 'GL Entry already created and posted' else 'GL Entry already created' end;
-    open p_output for select to_char(e.gl_created_date, 'DD-MM-YYYY HH24:MI') as gl_created_date,
-        to_char(e.posting_for_repl_date, 'DD-MM-YYYY') as posting_for_repldate, e.acct_number, e.settle_account, e.txn_type,
-        coalesce(u.user_name, '') as approved, coalesce(to_char(e.approve_date, 'DD-MM-YYYY'), '') as approve_date,
-        e.gl_tran_amt, e.gl_desc, e.posted, e.gpe_code, e.atm_no
-      from (select 1) x left join sec_users u on u.uid = e.approved_by;
+  select gpe_code, posted into v_gpe, v_posted from gl_posting_entries where ch_type = 5 and recon_ref = 'RPL' || p_rid
+    order by gpe_code desc limit 1;
+  if v_gpe is not null then
+    p_res := case when v_posted = 1 then 'GL Entry already created and posted' else 'GL Entry already created' end;
+    open p_output for select to_char(g.created_on, 'DD-MM-YYYY HH24:MI') as gl_created_date,
+        to_char(g.gl_date, 'DD-MM-YYYY') as posting_for_repldate, g.account as acct_number, g.settle_acct as settle_account,
+        case when g.gl_type = 'ATM Overage' then 'DR' else 'CR' end as txn_type,
+        coalesce(u.user_name, '') as approved, coalesce(to_char(g.approved_on, 'DD-MM-YYYY'), '') as approve_date,
+        g.amount as gl_tran_amt, g.gl_desc, case when g.posted = 1 then 'Y' else 'N' end as posted, g.gpe_code, g.atm_no
+      from gl_posting_entries g left join sec_users u on u.uid = g.approved_by where g.gpe_code = v_gpe;
     return;
   end if;
   select * into v from atm_replenishment_editor.repl_v where rid = p_rid;
@@ -173,6 +176,7 @@ begin
       'N' as posted, null::numeric as gpe_code, a.atm_number as atm_no;
 end $$;
 
+-- makes the GL entry of a replenishment's difference (answers 'Sucessful', the spelling its callers check)
 create or replace function atm_summary_viewer.generategl_replentry(p_current_uid numeric, p_rid numeric, p_atm_number varchar,
   posting_for_repldate varchar, acct_number varchar, settle_account varchar, gl_tran_amt numeric, gl_desc varchar,
   out p_res varchar)
@@ -181,23 +185,27 @@ declare v atm_replenishment_editor.repl_v%rowtype;
 begin
   select * into v from atm_replenishment_editor.repl_v where rid = p_rid;
   if v.rid is null then p_res := 'Replenishment not found'; return; end if;
-  if exists (select 1 from atm_repl_gl_entries where rid = p_rid) then p_res := 'GL Entry already created'; return; end if;
+  if exists (select 1 from gl_posting_entries where ch_type = 5 and recon_ref = 'RPL' || p_rid) then
+    p_res := 'GL Entry already created'; return;
+  end if;
   if coalesce(gl_tran_amt, 0) <= 0 then p_res := 'No difference to post'; return; end if;
   if coalesce(settle_account, '') = '' or coalesce(acct_number, '') = '' then p_res := 'GL account not defined for the ATM'; return; end if;
-  insert into atm_repl_gl_entries (rid, atm_no, acct_type, posting_for_repl_date, acct_number, settle_account, txn_type,
-      gl_tran_amt, gl_desc, created_by)
-    values (p_rid, p_atm_number, case when v.overall_atm_diff > 0 then 1 else 2 end, atm_replenishment_editor.to_d(posting_for_repldate),
-      acct_number, settle_account, case when v.overall_atm_diff > 0 then 'DR' else 'CR' end, gl_tran_amt, gl_desc, p_current_uid);
+  insert into gl_posting_entries (ch_type, currency, branch, atm_no, atm_type, term_id, gl_date, recon_ref, account, settle_acct,
+      gl_type, amount, sar_amount, gl_desc, created_by)
+    values (5, v.replenishment_currency, v.branch_code, p_atm_number, v.record_type, v.terminal_id,
+      atm_replenishment_editor.to_d(posting_for_repldate), 'RPL' || p_rid, acct_number, settle_account,
+      case when v.overall_atm_diff > 0 then 'ATM Overage' else 'ATM Shortage' end, gl_tran_amt,
+      case when v.replenishment_currency = 'SAR' then gl_tran_amt end, gl_desc, p_current_uid);
   p_res := 'Sucessful';
 end $$;
 
 create or replace function atm_summary_viewer.del_atmreplgl(p_gpe_code numeric, out p_res varchar)
 language plpgsql as $$
-declare e atm_repl_gl_entries%rowtype;
+declare v_posted numeric;
 begin
-  select * into e from atm_repl_gl_entries where gpe_code = p_gpe_code;
-  if e.gpe_code is null then p_res := 'GL Entry not found'; return; end if;
-  if e.posted = 'Y' then p_res := 'Posted GL Entry can''t be Deleted'; return; end if;
-  delete from atm_repl_gl_entries where gpe_code = p_gpe_code;
+  select posted into v_posted from gl_posting_entries where gpe_code = p_gpe_code and recon_ref like 'RPL%';
+  if not found then p_res := 'GL Entry not found'; return; end if;
+  if v_posted = 1 then p_res := 'Posted GL Entry can''t be Deleted'; return; end if;
+  delete from gl_posting_entries where gpe_code = p_gpe_code;
   p_res := 'Successful';
 end $$;

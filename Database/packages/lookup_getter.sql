@@ -37,3 +37,28 @@ language plpgsql as $$
 begin
   open p_reasons for select reason_code, reason_desc from atm_repl_mod_reasons order by reason_code;
 end $$;
+
+create or replace function lookup_getter.get_recon_channels(out p_recon_channels refcursor)
+language plpgsql as $$
+begin
+  open p_recon_channels for select rc_code, rc_name from recon_channels order by rc_code;
+end $$;
+
+create or replace function lookup_getter.get_recon_events(out p_recon_events refcursor)
+language plpgsql as $$
+begin
+  open p_recon_events for select re_code, re_name from recon_events order by re_code;
+end $$;
+
+create or replace function lookup_getter.get_match_result(p_ch_type numeric, out p_match_res refcursor)
+language plpgsql as $$
+begin
+  open p_match_res for select match_res, match_desc from match_results where ch_type = p_ch_type order by match_res;
+end $$;
+
+-- the channel types an event's GL account may be set up for (3 channel and 6 / 7 POS settlement have their own modes)
+create or replace function lookup_getter.get_gsetup_channel_types(out p_ch_types refcursor)
+language plpgsql as $$
+begin
+  open p_ch_types for select ch_type, ch_type_name from channel_types where ch_type not in (3, 6, 7) order by ch_type;
+end $$;
