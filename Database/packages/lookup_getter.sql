@@ -53,6 +53,24 @@ create or replace function lookup_getter.get_sys_param(p_param_id numeric) retur
 language sql stable as $$
   select param_value from system_parameters where param_id = p_param_id
 $$;
+create or replace function lookup_getter.get_repl_curr(out p_repl_curr refcursor)
+language plpgsql as $$
+begin
+  open p_repl_curr for select curr_code, curr_name from currency_lkp order by curr_code;
+end $$;
+
+create or replace function lookup_getter.get_repl_status(out p_status refcursor)
+language plpgsql as $$
+begin
+  open p_status for select status_code, status_desc from atm_repl_status order by status_code;
+end $$;
+
+create or replace function lookup_getter.get_repl_mod_reasons(out p_reasons refcursor)
+language plpgsql as $$
+begin
+  open p_reasons for select reason_code, reason_desc from atm_repl_mod_reasons order by reason_code;
+end $$;
+
 create or replace function lookup_getter.get_recon_channels(out p_recon_channels refcursor)
 language plpgsql as $$
 begin
@@ -142,4 +160,15 @@ begin
            when data_type like 'timestamp%' or data_type = 'date' then 'DATE' else 'NUMBER' end as data_type
     from information_schema.columns where table_schema = 'public' and table_name = lower(p_table_name)
     order by ordinal_position;
+create or replace function lookup_getter.get_match_result(p_ch_type numeric, out p_match_res refcursor)
+language plpgsql as $$
+begin
+  open p_match_res for select match_res, match_desc from match_results where ch_type = p_ch_type order by match_res;
+end $$;
+
+-- the channel types an event's GL account may be set up for (3 channel and 6 / 7 POS settlement have their own modes)
+create or replace function lookup_getter.get_gsetup_channel_types(out p_ch_types refcursor)
+language plpgsql as $$
+begin
+  open p_ch_types for select ch_type, ch_type_name from channel_types where ch_type not in (3, 6, 7) order by ch_type;
 end $$;

@@ -108,4 +108,8 @@ language plpgsql as $$
 begin
   open p_output for select coalesce((select acct from merchant_lookups
     where lookup_type = 'BUSINESS_UNIT' and code = p_bu_code), '') as bu_acct;
+create or replace function poslookup_getter.get_banc_repl_status(out p_output refcursor)
+language plpgsql as $$
+begin
+  open p_output for select status_code, status_desc from banc_repl_status order by status_code;
 end $$;

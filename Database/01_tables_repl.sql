@@ -1,0 +1,232 @@
+-- Replenishment and GL entries (issue 5).
+-- The ATM tables below (currencies, branches, ATM types, ATMs, replenishments) are issue 4's (01_tables_atm.sql),
+-- copied verbatim; this area's extra columns on atm_repl_details are added in 02_seed_repl.sql.
+
+-- currencies of cassettes, replenishments and JARD forms
+create table if not exists currency_lkp (
+  curr_code numeric primary key,            -- ISO number (682 SAR, 840 USD)
+  curr_name varchar(3) not null unique      -- ISO letters
+);
+
+-- branches
+create table if not exists branch_info (
+  branch_code varchar(10) primary key,
+  en_branch varchar(200) not null,
+  ar_branch varchar(200),
+  created_by numeric,
+  create_date timestamp default now(),
+  modified_by numeric,
+  modify_date timestamp
+);
+
+-- ATM types ('009' Dispense, '030' Deposit: the record types of replenishments)
+create table if not exists atm_types (
+  type_code varchar(3) primary key,
+  type_name varchar(100) not null
+);
+
+-- ATMs: atm_number = the last 4 characters of the terminal id
+create table if not exists atm_data_table (
+  atm_number varchar(4) primary key,
+  term_id varchar(16) not null unique,
+  branch_code varchar(10),
+  type_code varchar(3),
+  atm_group numeric,
+  overage_acct_number varchar(30),
+  shortage_acct_number varchar(30),
+  cash_acct_number varchar(30),
+  overage_dep_acct_number varchar(30),
+  shortage_dep_acct_number varchar(30),
+  cash_dep_acct_number varchar(30),
+  status numeric default 1,                 -- 1 active, 0 inactive
+  modified_by varchar(50),
+  modify_date timestamp default now()
+);
+
+-- replenishments: one row per ATM replenishment (record_type '009' Dispense, '030' Deposit)
+-- record_status (match): 1 Matched, 2 Unmatched, 3 Partially matched
+-- recon_status (cash): 1 Balanced, 2 Overage, 3 Shortage
+-- ej_flag / gl_flag: 'Y' the EJ / the GL entry is there; gl_manual_status 'A' a manual GL entry was approved
+create sequence if not exists atm_repl_details_seq start 1;
+create table if not exists atm_repl_details (
+  rid numeric primary key default nextval('atm_repl_details_seq'),
+  terminal_id varchar(16) not null,
+  record_type varchar(3) not null,
+  prev_repl_date date,
+  prev_repl_time varchar(4),
+  repl_date date not null,
+  repl_time varchar(4),
+  repl_curr varchar(3),
+  opening_balance numeric,
+  closing_balance numeric,
+  amount_dispensed numeric,
+  record_status varchar(2),
+  recon_status varchar(2),
+  ej_flag varchar(1) default 'Y',
+  gl_flag varchar(1) default 'Y',
+  gl_manual_status varchar(1),
+  created_by numeric,
+  create_date timestamp default now()
+);
+create table if not exists atm_repl_match_status (status_code varchar(2) primary key, status_desc varchar(100));
+create table if not exists atm_repl_recon_status (status_code varchar(2) primary key, status_desc varchar(100));
+
+-- Oracle's SUBSTR counts a negative start from the end (the autocomplete SQL: substr(terminal_id,-4));
+-- PostgreSQL's would return the whole text. For varchar arguments this one is chosen; it is Oracle's for any start.
+create or replace function substr(s varchar, p integer) returns varchar language sql immutable as
+$$ select case when p < 0 then case when length(s) >= -p then right(s, -p) end when p = 0 then s
+  else pg_catalog.substr(s, p) end $$;
+
+-- record statuses of a replenishment (LOOKUP_GETTER.get_repl_status) and the reasons for changing one
+create table if not exists atm_repl_status (status_code varchar(3) primary key, status_desc varchar(100));
+create table if not exists atm_repl_mod_reasons (reason_code varchar(3) primary key, reason_desc varchar(100));
+
+-- the switch's and the core's transactions around a replenishment, by terminal and time. kind:
+-- DIVERTED (a dispense ATM's cash counted on another ATM), REJECTED / RETRACTED (deposit ATMs),
+-- FIN_CR / FIN_DR (Finacle postings dropped from the recon), FIN_ND (Finacle postings not dropped)
+create sequence if not exists atm_repl_txns_seq start 1;
+create table if not exists atm_repl_txns (
+  id numeric primary key default nextval('atm_repl_txns_seq'),
+  terminal_id varchar(16) not null,
+  txn_date date not null,
+  txn_time varchar(6) not null,             -- HHMMSS
+  kind varchar(10) not null,
+  amount numeric not null,
+  currency varchar(3) default 'SAR',
+  txn_ref varchar(30),
+  description varchar(200)
+);
+
+-- replenishments as each channel reports them (re_code 1 Finacle, 2 Base24)
+create sequence if not exists atm_channel_repl_seq start 1;
+create table if not exists atm_channel_repl (
+  id numeric primary key default nextval('atm_channel_repl_seq'),
+  terminal_id varchar(16) not null,
+  re_code numeric not null,
+  repl_date date not null,
+  repl_time varchar(6),                     -- HHMMSS
+  amount numeric,
+  currency varchar(3) default 'SAR',
+  channel_ref varchar(30)
+);
+
+-- claims raised on ATM transactions (the claims a replenishment's period covers)
+create sequence if not exists atm_repl_claims_seq start 1;
+create table if not exists atm_repl_claims (
+  claim_id numeric primary key default nextval('atm_repl_claims_seq'),
+  terminal_id varchar(16) not null,
+  rec_type varchar(3) not null,             -- 009 dispense, 030 deposit
+  txn_date date not null,
+  txn_time varchar(6),                      -- HHMMSS
+  card_no varchar(19),
+  amount numeric,
+  claim_status varchar(50),
+  created_on timestamp default now()
+);
+
+-- manual (BaNCS) GL entries of a replenishment, approved by a checker on ManualGLEntry.aspx
+create table if not exists banc_repl_status (status_code varchar(3) primary key, status_desc varchar(50));
+create sequence if not exists banc_atm_repl_seq start 1;
+create table if not exists banc_atm_repl_data (
+  bard_id numeric primary key default nextval('banc_atm_repl_seq'),
+  rid numeric,                              -- the replenishment (atm_repl_details) it was entered from
+  atm_no varchar(4) not null,
+  atm_type varchar(3) not null,             -- 009 dispense, 030 deposit
+  repl_date date not null,
+  repl_time varchar(6),                     -- HHMMSS
+  spot_time varchar(6),
+  repl_cur numeric,                         -- currency_lkp.curr_code
+  gl_account varchar(30),
+  opening_balance numeric,
+  closing_balance numeric,
+  retract_amt numeric,
+  rec_status varchar(3) not null,           -- banc_repl_status
+  created_by numeric,
+  create_date timestamp default now(),
+  checked_by numeric,
+  check_date timestamp
+);
+
+-- issue 6's tables (01_tables_glposting.sql), copied verbatim: the recon channels, events and channel types, and the
+-- GL entries (a replenishment's overage / shortage entry is one of ch_type 5, recon_ref 'RPL' || rid)
+-- reconciliation channels and events, channel types, posting account types
+create table if not exists recon_channels (
+  rc_code numeric primary key,
+  rc_name varchar(100) not null
+);
+create table if not exists recon_events (
+  re_code numeric primary key,
+  re_name varchar(200) not null,
+  ch_type numeric
+);
+create table if not exists channel_types (
+  ch_type numeric primary key,
+  ch_type_name varchar(100) not null
+);
+
+-- GL entries: ch_type 2 event, 3 channel, 5 ATM, 6 POS settlement, 8 claims, 9 card-scheme settlement.
+-- approved 0 no, 1 yes, 9 approved by SAMA (claims); post_status B posting begun, F failed, P posted.
+create sequence if not exists gl_posting_entries_seq start 1000;
+create table if not exists gl_posting_entries (
+  gpe_code numeric primary key default nextval('gl_posting_entries_seq'),
+  ch_type numeric not null,
+  rc_code numeric, re_code numeric, product numeric, currency varchar(3),
+  branch varchar(10), atm_no varchar(4), atm_type varchar(3),
+  client_num numeric, term_id varchar(16),
+  claim_id varchar(30), card_no varchar(19), trace_id varchar(20), claim_src numeric,
+  acct_type numeric default 1,
+  gl_date date not null,                     -- recon, replenishment, settlement or claim approval date
+  recon_ref varchar(30), md varchar(30),
+  account varchar(30) not null, settle_acct varchar(30), gl_type varchar(50),
+  amount numeric(18,2) not null, sar_amount numeric(18,2),
+  dr_currency varchar(3), cr_currency varchar(3),
+  gl_desc varchar(200), posting_card_no varchar(19), uniq_id varchar(50),
+  tx_amount numeric(18,2), fees numeric(18,2), atm_fees numeric(18,2), rv numeric(18,2), sale_load numeric(18,2),
+  atm_cash numeric(18,2), claim_amount numeric(18,2), cb_timer_fees numeric(18,2), cb_timer_vat numeric(18,2),
+  net_fees numeric(18,2), vat numeric(18,2), tax numeric(18,2), adj_timer_fees numeric(18,2),
+  approved numeric default 0, approved_by numeric, approved_on timestamp,
+  declined numeric default 0, declined_by numeric, declined_on timestamp,
+  posted numeric default 0, posted_by numeric, posted_on timestamp,
+  post_status varchar(1), mw_journal_ref varchar(50), mw_resp varchar(1000), gl_file varchar(100)
+);
+
+-- GL accounts per channel, event (with its channel type and match result), or POS settlement (GL_SETUP_EDITOR)
+-- ch_type 3 channel, 6 POS settlement 1, 7 POS settlement 2, else an event's channel type
+create sequence if not exists gl_setup_seq start 1;
+create table if not exists gl_setup (
+  ga_code numeric primary key default nextval('gl_setup_seq'),
+  ch_type numeric not null,
+  re_code numeric,
+  rc_code numeric,
+  match_res numeric,
+  acct_name varchar(200),
+  account_number varchar(30) not null,
+  gl_posting_req varchar(1) default '1',    -- 1 the entries of this account are posted, 0 not
+  created_by numeric,
+  create_date timestamp default now(),
+  modified_by numeric,
+  modify_date timestamp
+);
+-- the match results an event's GL account is set up for, per channel type (LOOKUP_GETTER.Get_Match_Result)
+create table if not exists match_results (
+  ch_type numeric not null,
+  match_res numeric not null,
+  match_desc varchar(100) not null,
+  primary key (ch_type, match_res)
+);
+-- the channels an event reconciles, with the reference number of each side (RECON_EVENT_EDITOR)
+create table if not exists recon_event_channels (
+  re_code numeric not null,
+  rc_code numeric not null,
+  ref_num numeric,
+  created_by numeric,
+  create_date timestamp default now(),
+  primary key (re_code, rc_code)
+);
+-- banks and their card BINs (BANK_LKP_EDITOR)
+create table if not exists bank_bins (
+  bank_code varchar(10) not null,
+  bin varchar(11) not null primary key,
+  created_by numeric,
+  create_date timestamp default now()
+);
