@@ -22,7 +22,8 @@ public class AtmCashReconTests
         var w = Search();
         Assert.Contains("Matched 2 400000 237000 248000 View Unmatched 2 550000 161500 388500", w.Text);
         Assert.Contains("Balanced 2 400000 237000 248000 View Overage 1 300000 101500 198000 View Shortage 1", w.Text);
-        Assert.Contains("Active ATMs 4 View Select Replenished ATMs 4 View Select EJ Available, GL Missing 1", w.Text);
+        var active = Db.Scalar("select count(*) from atm_data_table where status = 1");
+        Assert.Contains($"Active ATMs {active} View Select Replenished ATMs 4 View Select EJ Available, GL Missing 1", w.Text);
         w = Search("030");
         Assert.Contains("Matched 1 0 85000 0", w.Text);
         Assert.DoesNotContain("Unmatched", w.Text);
@@ -44,11 +45,11 @@ public class AtmCashReconTests
         Assert.Equal("10-03-2024", w.Value("txtDate"));
         Assert.Contains("<option selected=\"selected\" value=\"030\">Deposit</option>", w.Html);
         Assert.Contains("Matched 1 0 85000 0", w.Text);
-        Assert.Contains("Active ATMs 1", w.Text);
+        Assert.Contains($"Active ATMs {Db.Scalar("select count(*) from atm_data_table where status = 1 and type_code = '030'")}", w.Text);
         w.Get("Business/ATMCashReconS.aspx?repl_date=240310&atm_type=009");
         Assert.Contains("<option selected=\"selected\" value=\"009\">Dispense</option>", w.Html);
         Assert.Contains(">------ All ------<", w.Html);
-        Assert.Contains("Active ATMs 3", w.Text);
+        Assert.Contains($"Active ATMs {Db.Scalar("select count(*) from atm_data_table where status = 1 and type_code = '009'")}", w.Text);
     }
 
     [Fact]

@@ -181,6 +181,8 @@ begin
   select l.p_total_pages, l.p_output into p_total_pages, p_output
     from atm_summary_viewer.atm_list('gl_approved', p_recon_status, p_repl_date, p_repl_type, p_page_size, p_page_num) l;
   p_res_code := 0; p_res_type := 'S'; p_res_msg := '';
+end $$;
+
 -- issue 5: manual (BaNCS) GL entries of replenishments and the GL entries of their differences
 
 -- a manual GL entry of a replenishment, pre-approved: it waits for a checker on ManualGLEntry.aspx

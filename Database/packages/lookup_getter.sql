@@ -160,6 +160,8 @@ begin
            when data_type like 'timestamp%' or data_type = 'date' then 'DATE' else 'NUMBER' end as data_type
     from information_schema.columns where table_schema = 'public' and table_name = lower(p_table_name)
     order by ordinal_position;
+end $$;
+
 create or replace function lookup_getter.get_match_result(p_ch_type numeric, out p_match_res refcursor)
 language plpgsql as $$
 begin

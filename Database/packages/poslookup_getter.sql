@@ -108,6 +108,8 @@ language plpgsql as $$
 begin
   open p_output for select coalesce((select acct from merchant_lookups
     where lookup_type = 'BUSINESS_UNIT' and code = p_bu_code), '') as bu_acct;
+end $$;
+
 create or replace function poslookup_getter.get_banc_repl_status(out p_output refcursor)
 language plpgsql as $$
 begin
