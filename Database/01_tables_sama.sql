@@ -110,16 +110,6 @@ create table if not exists span_settlement_summary (
   narrative varchar(500)
 );
 
--- the jobs: load jobs (L, regular database jobs 'AA' or the CS loader 'DLL') and recon jobs (R, one per channel)
-create table if not exists application_jobs (
-  job_name varchar(50) primary key,
-  job_desc varchar(200),
-  job_type varchar(1) not null,          -- L load, R reconciliation
-  load_type varchar(10),                 -- AA: database job; DLL: EvlevexCSLoader
-  directroy varchar(200),                -- the CS loader's folder of the job (DLL jobs), spelled as the code reads it
-  rc_code numeric                        -- the channel of a recon job
-);
-
 -- the entries as the settlement pages' grids show them (columns in grid order: [7] event code, [8] file number,
 -- [9] status, [10] manual flag), with the file's GL status
 create or replace view sama_settl_entries_v as
