@@ -80,7 +80,7 @@ public partial class POS_SpanExtractor : System.Web.UI.Page
         { cmd.Parameters["p_financial_flag"].Value = ddlFin.SelectedValue; }
         cmd.Parameters["p_fileName"].Value = ddlFileType.SelectedValue;
         OracleDataReader rdr = cmd.ExecuteReader();
-        string filename = "C:\\Reconss\\CSV_FILES\\SPAN_" + ddlFileType.SelectedValue + "_" + dtDate.date + "_" + ddlFin.SelectedItem.Text + ".csv";
+        string filename = Path.Combine(ConfigurationSettings.AppSettings["CSV_F"], "SPAN_" + ddlFileType.SelectedValue + "_" + dtDate.date + "_" + ddlFin.SelectedItem.Text + ".csv");
         StreamWriter sw = new StreamWriter(filename);
 
         sw.WriteLine("SETTL_DATE,TRAN_DATE,TRAN_TIME,CARD_NUMBER,TERM_ID,TRAN_AMOUNT,B24_Amount, Retailer_id,TRAN_SOURCE,TRAN_DEST,MSG_TYPE,MATCH_RESULT,FINANCIAL_FLAG,EVENT_NAME,B24_financial,CLAIM_ID");

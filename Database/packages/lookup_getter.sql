@@ -53,3 +53,60 @@ create or replace function lookup_getter.get_sys_param(p_param_id numeric) retur
 language sql stable as $$
   select param_value from system_parameters where param_id = p_param_id
 $$;
+
+-- issue 10: the report launchers' lookups (get_recon_channel_events and get_repl_status as issues 9 and 5 wrote them)
+create or replace function lookup_getter.get_recon_channel_events(p_rc_code numeric, out p_recon_events refcursor)
+language plpgsql as $$
+begin
+  open p_recon_events for select re_code, re_name from recon_event
+    where rc_code = p_rc_code and status = '1' order by re_code;
+end $$;
+
+create or replace function lookup_getter.get_repl_status(out p_status refcursor)
+language plpgsql as $$
+begin
+  open p_status for select status_code, status_desc from atm_repl_status order by status_code;
+end $$;
+
+-- the active channels the reports may be run for
+create or replace function lookup_getter.get_recon_job_channels_rpt(out p_recon_channels refcursor)
+language plpgsql as $$
+begin
+  open p_recon_channels for select rc_code, rc_name from recon_channel where status = '1' order by rc_code;
+end $$;
+
+-- the active events of a channel that has a reconciliation job
+create or replace function lookup_getter.get_recon_job_channel_events(p_rc_code varchar, out p_recon_events refcursor)
+language plpgsql as $$
+begin
+  open p_recon_events for select e.re_code, e.re_name from recon_event e
+    where e.rc_code::varchar = p_rc_code and e.status = '1'
+      and exists (select 1 from application_jobs j where j.job_type = 'R' and j.rc_code = e.rc_code)
+    order by e.re_code;
+end $$;
+
+-- the active events of the ATM channel (1)
+create or replace function lookup_getter.get_recon_events_fennerio_atm(out p_recon_events refcursor)
+language plpgsql as $$
+begin
+  open p_recon_events for select re_code, re_name from recon_event where rc_code = 1 and status = '1' order by re_code;
+end $$;
+
+-- the active events of the SPAN channel (5)
+create or replace function lookup_getter.get_span_events(out p_output refcursor)
+language plpgsql as $$
+begin
+  open p_output for select re_code, re_name from recon_event where rc_code = 5 and status = '1' order by re_code;
+end $$;
+
+create or replace function lookup_getter.get_job_names(p_job_type varchar, out p_jobs refcursor)
+language plpgsql as $$
+begin
+  open p_jobs for select job_name, job_desc from application_jobs where job_type = p_job_type order by job_name;
+end $$;
+
+create or replace function lookup_getter.get_atm_bal_types(p_lang varchar, out p_types refcursor)
+language plpgsql as $$
+begin
+  open p_types for select type_code, type_name from atm_types order by type_code;
+end $$;
