@@ -12,6 +12,8 @@ create or replace function cs_settl_info_editor.get_csbill_product_lookup(out p_
 language plpgsql as $$
 begin
   open p_output_prd for select product_id, product_name from cs_products where billing = 'Y' order by product_id;
+end $$;
+
 -- issue 10: the settlement products of a card-scheme channel
 create or replace function cs_settl_info_editor.get_cs_channel_products(p_channel varchar, out p_output refcursor)
 language plpgsql as $$

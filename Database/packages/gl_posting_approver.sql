@@ -212,6 +212,8 @@ begin
     p_res_code := 1; p_res_type := 'E'; p_res_msg := 'No entries to approve for ' || to_char(to_date(p_date, 'YYMMDD'), 'DD-MM-YYYY'); return;
   end if;
   p_res_code := 0; p_res_type := 'S'; p_res_msg := v_count || ' entries approved';
+end $$;
+
 -- issue 10: prepares the card-scheme settlement GL posting report (rpt 9000): the card-scheme settlement entries
 -- (ch_type 9) of a channel, one product or all (null), settled between two dates (yyMMdd).
 create or replace function gl_posting_approver.cssettlement_glpost_rpt(p_product numeric, p_rc_code varchar,

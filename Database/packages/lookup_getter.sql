@@ -57,6 +57,7 @@ create or replace function lookup_getter.get_repl_curr(out p_repl_curr refcursor
 language plpgsql as $$
 begin
   open p_repl_curr for select curr_code, curr_name from currency_lkp order by curr_code;
+end $$;
 
 -- issue 10: the report launchers' lookups (get_recon_channel_events and get_repl_status as issues 9 and 5 wrote them)
 create or replace function lookup_getter.get_recon_channel_events(p_rc_code numeric, out p_recon_events refcursor)
@@ -180,6 +181,8 @@ create or replace function lookup_getter.get_gsetup_channel_types(out p_ch_types
 language plpgsql as $$
 begin
   open p_ch_types for select ch_type, ch_type_name from channel_types where ch_type not in (3, 6, 7) order by ch_type;
+end $$;
+
 -- the active channels the reports may be run for
 create or replace function lookup_getter.get_recon_job_channels_rpt(out p_recon_channels refcursor)
 language plpgsql as $$

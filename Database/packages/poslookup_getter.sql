@@ -115,6 +115,8 @@ create or replace function poslookup_getter.get_banc_repl_status(out p_output re
 language plpgsql as $$
 begin
   open p_output for select status_code, status_desc from banc_repl_status order by status_code;
+end $$;
+
 create or replace function poslookup_getter.get_posmerchant_status(out c_merchant_status refcursor)
 language plpgsql as $$
 begin
