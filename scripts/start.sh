@@ -33,6 +33,32 @@ if [ "${fresh:-0}" = 1 ]; then
   done
 fi
 
+# issue 12: sshd (SFTP/SSH of the SAMA claim files, Business/AutomaticClaims.aspx): sshd on 127.0.0.1:22 with the test
+# account of web.config's SFTPUserName/SFTPPwd (reconss/reconss); its claim folders (claim_dirs) are read and written by
+# the database through COPY ... PROGRAM; the local CPS folders of web.config (CPS_P, CPS_P_IIS, MD5EXEPATH)
+id reconss >/dev/null 2>&1 || useradd -m -s /bin/sh reconss
+echo 'reconss:reconss' | chpasswd
+mkdir -p /home/reconss/claims/in /home/reconss/claims/out && chmod 755 /home/reconss
+chmod 777 /home/reconss/claims/in /home/reconss/claims/out
+mkdir -p var/cps/p var/cps/published var/cps/md5 "$STATE/run/sshd" /run/sshd
+command psql -h 127.0.0.1 -p $PGPORT -U postgres -q -d postgres -c "grant pg_execute_server_program to reconss" 2>/dev/null
+[ -f "$STATE/run/sshd/host_ed25519" ] || ssh-keygen -q -t ed25519 -N '' -f "$STATE/run/sshd/host_ed25519"
+cat > "$STATE/run/sshd/sshd_config" <<CONF
+ListenAddress 127.0.0.1
+Port 22
+HostKey $STATE/run/sshd/host_ed25519
+PidFile $STATE/run/sshd/sshd.pid
+PasswordAuthentication yes
+KbdInteractiveAuthentication no
+UsePAM no
+PermitRootLogin no
+AllowUsers reconss
+Subsystem sftp internal-sftp
+CONF
+if ! { [ -f "$STATE/run/sshd/sshd.pid" ] && kill -0 "$(cat "$STATE/run/sshd/sshd.pid")" 2>/dev/null; }; then
+  /usr/sbin/sshd -f "$STATE/run/sshd/sshd_config" -E "$STATE/run/sshd/sshd.log"
+fi
+
 # fastcgi-mono-server4 with the site in /ReconSS/, and nginx in front of it
 if ! { [ -f "$STATE/run/fastcgi.pid" ] && kill -0 "$(cat "$STATE/run/fastcgi.pid")" 2>/dev/null; }; then
   nohup fastcgi-mono-server4 /applications=/ReconSS/:"$ROOT" /socket=tcp:127.0.0.1:$FCGIPORT \

@@ -53,3 +53,15 @@ create or replace function lookup_getter.get_sys_param(p_param_id numeric) retur
 language sql stable as $$
   select param_value from system_parameters where param_id = p_param_id
 $$;
+
+create or replace function lookup_getter.get_events(p_product numeric, out p_recon_events refcursor)
+language plpgsql as $$
+begin
+  open p_recon_events for select event_id, event_name from claim_events where product = p_product order by event_id;
+end $$;
+
+create or replace function lookup_getter.get_sama_claim_types(out p_output refcursor)
+language plpgsql as $$
+begin
+  open p_output for select type_code, type_desc from sama_claim_types order by type_desc;
+end $$;

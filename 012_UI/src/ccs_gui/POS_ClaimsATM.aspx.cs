@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.OracleClient;
-using DBOracle;
 
 public class POS_ClaimsATM : System.Web.UI.Page
 {
