@@ -172,7 +172,7 @@ public class ClaimsSummary : System.Web.UI.Page
               
                 string tmpLink = tmpPostBackEvent.Insert(tmpPostBackEvent.Length - 2, j.ToString());
                 e.Row.Cells[j].Attributes["onclick"] = tmpLink;
-                e.Row.Cells[j].Attributes["style"] += "cursor:pointer;cursor:hand;";
+                e.Row.Cells[j].Attributes["style"] += "cursor:pointer;";
             }
         }
     }
@@ -353,7 +353,7 @@ public class ClaimsSummary : System.Web.UI.Page
                     for (int i = 0; i < r.Cells.Count; i++)
                     {
                         
-                        r.Cells[i].Attributes["style"] += "background-color:White;";
+                        r.Cells[i].Attributes["style"] = "background-color:White;";
                     }
                 }
             }
@@ -365,9 +365,9 @@ public class ClaimsSummary : System.Web.UI.Page
 
             for (int i = 0; i < GridView1.Columns.Count; i++)
             {
-                GridView1.Rows[index].Cells[i].Attributes["style"] += "background-color:" + System.Drawing.Color.CornflowerBlue.Name + ";";
+                GridView1.Rows[index].Cells[i].Attributes["style"] = "background-color:" + System.Drawing.Color.CornflowerBlue.Name + ";";
             }
-            GridView1.Rows[index].Cells[clicked_col].Attributes["style"] += "background-color:" + System.Drawing.Color.WhiteSmoke.Name + ";";
+            GridView1.Rows[index].Cells[clicked_col].Attributes["style"] = "background-color:" + System.Drawing.Color.WhiteSmoke.Name + ";";
           
 
             this.ViewState["Aging_days"] = GridView1.Rows[index].Cells[0].Text.Replace("+", "");
