@@ -8,10 +8,11 @@ language sql immutable as $f$ select $q$'$q$ || replace(p, $q$'$q$, $q$'\''$q$) 
 -- records it in claim_files and moves it into the folder's Processed/. Lines (| separated):
 --   H|<file date YYYYMMDD>   D|<SAMA claim id>|<SAMA claim type>|<event>|<card>|<tran date YYYYMMDD>|<tran time HHMMSS>|
 --   <terminal>|<amount>|<RRN>|<issuer bank>|<acquirer bank>|<message>   T|<number of D lines>
--- A D line that does not parse, or whose SAMA claim id is already loaded, is counted as rejected.
+-- A file that is not there (any more) loads nothing. A D line that does not parse, or whose SAMA claim id is already
+-- loaded, is counted as rejected.
 create or replace function samaclaims.loadsamaclaims(filepath varchar, filename varchar) returns void
 language plpgsql as $$
-declare d varchar; r record; f text[]; n int := 0; bad int := 0; fdate date;
+declare d varchar; r record; f text[]; v_ok int := 0; v_bad int := 0; fdate date;
 begin
   select dir_path into d from claim_dirs where dir_name = filepath;
   if d is null then raise exception 'Unknown claim folder %', filepath; end if;
@@ -19,7 +20,8 @@ begin
   create temp table if not exists claim_file_lines (n serial, line text) on commit drop;
   delete from claim_file_lines;
   execute format('copy claim_file_lines (line) from program %L with (format csv, delimiter %L, quote %L)',
-    'cat ' || samaclaims.sh(d || filename), E'\x01', E'\x02');
+    'if [ -f ' || samaclaims.sh(d || filename) || ' ]; then cat ' || samaclaims.sh(d || filename) || '; fi', E'\x01', E'\x02');
+  if not exists (select 1 from claim_file_lines) then return; end if;     -- no such file (already loaded): nothing to load
   for r in select line from claim_file_lines where line is not null order by n loop
     f := string_to_array(rtrim(r.line, E'\r'), '|');
     if f[1] = 'H' then
@@ -38,17 +40,17 @@ begin
             'SAR', f[9]::numeric, f[10], 'Y', filename, coalesce(fdate, current_date), f[11], f[12], f[13]
           from (select 1) x left join claim_events e on e.event_id = f[4]::numeric
           left join sama_claim_types t on t.type_code = f[3];
-        n := n + 1;
+        v_ok := v_ok + 1;
       exception when others then
-        bad := bad + 1;
+        v_bad := v_bad + 1;
       end;
     end if;
   end loop;
-  insert into claim_files (file_name, direction, claims_count, rejected_count) values (filename, 'IN', n, bad)
+  insert into claim_files (file_name, direction, claims_count, rejected_count) values (filename, 'IN', v_ok, v_bad)
     on conflict (file_name) do update set file_date = now(), claims_count = excluded.claims_count,
       rejected_count = excluded.rejected_count;
   execute format('copy claim_file_lines (line) from program %L',
-    'mkdir -p ' || samaclaims.sh(d || 'Processed') || ' && mv -f ' || samaclaims.sh(d || filename) || ' '
+    'mkdir -p -m 777 ' || samaclaims.sh(d || 'Processed') || ' && mv -f ' || samaclaims.sh(d || filename) || ' '
     || samaclaims.sh(d || 'Processed/'));
 end $$;
 

@@ -173,7 +173,7 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
             {
                // Delete all files from the MD5 directory except the generated ones
                DirectoryInfo DI = new DirectoryInfo(ConfigurationManager.AppSettings["MD5EXEPATH"]);
-               FileInfo[] MyFile = DI.GetFiles("*.cps");
+               FileInfo[] MyFile = DI.GetFiles("*.CPS");
 
                foreach (FileInfo fi in MyFile)
                {
@@ -454,7 +454,7 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
 
          String UploadingDir = Server.MapPath("../UploadedFiles") + "\\";
          string fileName = FileUpload1.FileName.Replace(" ", "");
-         string SavePath = UploadingDir + fileName;
+         string SavePath = Path.Combine(Server.MapPath("../UploadedFiles"), fileName);
 
          if (!System.IO.File.Exists(SavePath))
          {
