@@ -51,7 +51,7 @@ public class CPS_MD5 : System.Web.UI.Page, System.Web.SessionState.IRequiresSess
                         ddlFiles.SelectedValue.Insert((ddlFiles.SelectedValue.Length) - 4, "-MD5");
                         String cps_p = ConfigurationSettings.AppSettings["CPS_P"];
                         String cps_p_iis = ConfigurationSettings.AppSettings["CPS_P_IIS"];
-                        File.Move(ConfigurationSettings.AppSettings["CPS_P"] + "\\" + ddlFiles.SelectedValue.Insert((ddlFiles.SelectedValue.Length) - 4, "-MD5"), ConfigurationSettings.AppSettings["CPS_P_IIS"] + "\\" + ddlFiles.SelectedValue.Insert((ddlFiles.SelectedValue.Length) - 4, "-MD5"));
+                        File.Move(Path.Combine(ConfigurationSettings.AppSettings["CPS_P"], ddlFiles.SelectedValue.Insert((ddlFiles.SelectedValue.Length) - 4, "-MD5")), Path.Combine(ConfigurationSettings.AppSettings["CPS_P_IIS"], ddlFiles.SelectedValue.Insert((ddlFiles.SelectedValue.Length) - 4, "-MD5")));
                         j = false;
                     }
                     catch (Exception ex)
@@ -64,7 +64,7 @@ public class CPS_MD5 : System.Web.UI.Page, System.Web.SessionState.IRequiresSess
                 {
                     try
                     {
-                        File.Move(ConfigurationSettings.AppSettings["CPS_P"] + "\\" + ddlFiles.SelectedValue, ConfigurationSettings.AppSettings["CPS_P_IIS"] + "\\" + ddlFiles.SelectedValue);
+                        File.Move(Path.Combine(ConfigurationSettings.AppSettings["CPS_P"], ddlFiles.SelectedValue), Path.Combine(ConfigurationSettings.AppSettings["CPS_P_IIS"], ddlFiles.SelectedValue));
 
                         j = false;
                     }
