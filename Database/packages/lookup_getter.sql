@@ -225,3 +225,15 @@ language plpgsql as $$
 begin
   open p_types for select type_code, type_name from atm_types order by type_code;
 end $$;
+
+create or replace function lookup_getter.get_events(p_product numeric, out p_recon_events refcursor)
+language plpgsql as $$
+begin
+  open p_recon_events for select event_id, event_name from claim_events where product = p_product order by event_id;
+end $$;
+
+create or replace function lookup_getter.get_sama_claim_types(out p_output refcursor)
+language plpgsql as $$
+begin
+  open p_output for select type_code, type_desc from sama_claim_types order by type_desc;
+end $$;
