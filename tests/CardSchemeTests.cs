@@ -1,0 +1,232 @@
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace ReconSS.Tests;
+
+// Settlement files of the tests' own (numbers 8xxx, dates of 2024), made and dropped by the tests.
+static class CsFiles
+{
+    // trans: "PURCHASE C USD 100.00; FEE D USD 2.00; ..."
+    public static void Make(int no, int rc, int product, string date, string status, string trans)
+    {
+        Drop(no);
+        Db.Exec($"insert into cs_settl_files (file_number, cs_rc_code, product_id, file_date, file_name, currency, status) values ({no}, {rc}, {product}, '{date}', 'TEST_{no}', 'USD', '{status}')");
+        foreach (var t in trans.Split(';', StringSplitOptions.RemoveEmptyEntries))
+        {
+            var f = t.Trim().Split(' ');
+            Db.Exec($"insert into cs_settl_trans (file_number, tran_type, arn, tran_date, currency, amount, dr_cr) values ({no}, '{f[0]}', 'T{no}', '{date}', '{f[2]}', {f[3]}, '{f[1]}')");
+        }
+    }
+
+    public static void Drop(int no)
+    {
+        foreach (var table in new[] { "sama_settl_gl", "sama_settl_entries", "cs_settl_trans", "cs_mcacq_cycles", "cs_settl_files" })
+            Db.Exec($"delete from {table} where file_number = {no}");
+        Db.Exec("update cs_currencies set sell_rate = 3.75, buy_rate = 3.74 where cardscheme_curr_name = 'USD'");
+    }
+
+    public static string Status(int no) => string.Join(",", Entries(no, "status"));
+
+    public static IEnumerable<string> Entries(int no, string column)
+    {
+        using var c = new Npgsql.NpgsqlConnection(Db.Live);
+        c.Open();
+        using var cmd = new Npgsql.NpgsqlCommand($"select distinct {column}::text from sama_settl_entries where file_number = {no} order by 1", c);
+        using var r = cmd.ExecuteReader();
+        var list = new List<string>();
+        while (r.Read()) list.Add(r.GetString(0));
+        return list;
+    }
+
+    public static WebForm Search(string cs, string product, string date)
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("Business/SettlSearch.aspx?cs=" + cs);
+        var values = new Dictionary<string, string> { ["txtDate"] = date };
+        if (product != null) values["ddlProducts"] = product;
+        w.Post("Button3", values);
+        return w;
+    }
+}
+
+// A browser for pages with a list that has no options (Amex and Maestro settlement have no products): unlike WebForm,
+// it leaves such a list out of the form, as browsers do.
+class Browser
+{
+    private readonly HttpClient http = new(new HttpClientHandler { CookieContainer = new CookieContainer() });
+    private Uri url;
+    public string Html { get; private set; } = "";
+    public string Text => Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(Html,
+        "<(script|style)[^>]*>.*?</\\1>", " ", RegexOptions.Singleline), "<[^>]+>", " ")), "\\s+", " ");
+
+    public static Browser LoggedIn()
+    {
+        var b = new Browser();
+        b.Get("Security/LoginPage.aspx");
+        b.Post("btnLogin", new() { ["txtUserID"] = "ADMIN", ["txtPass1"] = "Admin@123" });
+        b.Post("btn_agree");
+        return b;
+    }
+
+    public void Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(new Uri(WebForm.Site), path)));
+
+    public void Post(string button, Dictionary<string, string> values = null)
+    {
+        var form = new Dictionary<string, string>();
+        foreach (Match m in Regex.Matches(Html, "<input[^>]*>"))
+        {
+            string name = Attr(m.Value, "name"), type = Attr(m.Value, "type") ?? "text";
+            if (name == null || type is "submit" or "file" || type is "checkbox" or "radio" && !m.Value.Contains("checked")) continue;
+            form[name] = Attr(m.Value, "value") ?? "on";
+        }
+        foreach (Match m in Regex.Matches(Html, "<select[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+        {
+            var options = Regex.Matches(m.Groups[2].Value, "<option([^>]*)>");
+            if (options.Count > 0)
+                form[WebUtility.HtmlDecode(m.Groups[1].Value)] = Attr((options.FirstOrDefault(o => o.Value.Contains("selected")) ?? options[0]).Value, "value");
+        }
+        foreach (var kv in values ?? new()) form[Name(kv.Key)] = kv.Value;
+        form[Name(button)] = button;
+        var action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
+        Send(new HttpRequestMessage(HttpMethod.Post, new Uri(url, action)) { Content = new FormUrlEncodedContent(form) });
+    }
+
+    private string Name(string suffix) =>
+        Regex.Matches(Html, "name=\"([^\"]+)\"").Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).First(n => n == suffix || n.EndsWith("$" + suffix));
+
+    private void Send(HttpRequestMessage request)
+    {
+        var response = http.Send(request);
+        url = response.RequestMessage.RequestUri;
+        Html = response.Content.ReadAsStringAsync().Result;
+    }
+
+    private static string Attr(string tag, string name)
+    {
+        var m = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"");
+        return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+    }
+}
+
+public class SettlSearchTests
+{
+    [Fact]
+    public void Open_FromTheMenu_ShowsTheScheme_AndAnUnknownSchemeGoesToLogin()
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("Business/Default.aspx");
+        Assert.Contains("SettlSearch.aspx?cs=MCacq", w.Html);
+        w.Get("Business/SettlSearch.aspx?cs=MCacq");
+        Assert.Contains("MasterCard Acquirer", w.Text);
+        Assert.Contains("MasterCard Acquiring", w.Text);
+        w.Get("Business/SettlSearch.aspx?cs=Diners");
+        Assert.EndsWith("Security/LoginPage.aspx", w.Url.AbsolutePath);
+    }
+
+    [Fact]
+    public void Search_FileToSettle_TakesTheHostRates_AndGeneratesTheEntries()
+    {
+        CsFiles.Make(8001, 15, 1, "240101", "5", "PURCHASE C USD 1000.00; FEE D USD 10.00; NET D USD 990.00");
+        try
+        {
+            var w = CsFiles.Search("Visa", "1", "01-01-2024");
+            Assert.Contains("File: 8001 GL Status: Not Submitted", w.Text);
+            Assert.Contains("Visa Purchases", w.Text);
+            Assert.Contains("3,755.00", w.Text);                     // 1000 USD at the host's sell rate 3.755
+            Assert.Contains("CR - DR Difference: 0.00", w.Text);
+            Assert.Equal("3.755000", Db.Scalar("select sell_rate::text from cs_currencies where cardscheme_curr_name = 'USD'"));
+            Assert.Equal("1", Db.Scalar("select status from cs_settl_files where file_number = 8001"));
+            Assert.Equal(5.26m, Db.Scalar("select dr_amount from sama_settl_entries where file_number = 8001 and event_code = 'V_VAT'"));
+        }
+        finally { CsFiles.Drop(8001); }
+    }
+
+    [Fact]
+    public void Search_Mistakes_DateProductAndFilesNotLoaded()
+    {
+        var w = CsFiles.Search("Visa", "1", "");
+        Assert.Contains("Please Choose the date", w.Text);
+        var b = Browser.LoggedIn();
+        b.Get("Business/SettlSearch.aspx?cs=Maestro");
+        b.Post("Button3", new() { ["txtDate"] = "02-01-2024" });
+        Assert.Contains("Files not loaded", b.Text);
+        Db.Exec("update cs_products set rc_code = -11 where product_id = 4");
+        try
+        {
+            b.Get("Business/SettlSearch.aspx?cs=MCacq");
+            b.Post("Button3", new() { ["txtDate"] = "02-01-2024" });
+            Assert.Contains("Please Choose the product", b.Text);
+        }
+        finally { Db.Exec("update cs_products set rc_code = 11 where product_id = 4"); }
+    }
+
+    [Fact]
+    public void Transactions_OfAnEntry()
+    {
+        var w = CsFiles.Search("Visa", "1", "09-03-2025");
+        w.Event("GridView1", "v$0");
+        Assert.Contains("Transactions of Visa Purchases", w.Text);
+        Assert.Contains("74000125068000000001", w.Text);
+        Assert.Contains("74000125068000000002", w.Text);
+        Assert.DoesNotContain("74000125068000000003", w.Text);   // the refund is another event's
+    }
+
+    [Fact]
+    public void Delete_OnlyHandMadeEntriesWhileEnteredOrCancelled()
+    {
+        CsFiles.Make(8002, 15, 1, "240103", "5", "PURCHASE C USD 100.00; NET D USD 100.00");
+        try
+        {
+            var w = CsFiles.Search("Visa", "1", "03-01-2024");
+            Db.Exec("insert into sama_settl_entries (scheme, prd_id, settl_date, file_number, event_code, event_name, dr_amount, cr_amount, status, manual_flag, cs_rc_code) values ('VISA', 1, '240103', 8002, 'V_DIF', 'Visa Settlement Difference', 5, 0, 'Submitted', 'Y', 15)");
+            w.Post("Button3");
+            w.Event("GridView1", "d$0");
+            Assert.Contains("Deletion Failed - Auto Entry cannot be deleted", w.Text);
+            w.Event("GridView1", "d$2");
+            Assert.Contains("Deletion Failed - Entry can be deleted only when status is Entered/Caneled", w.Text);
+            Db.Exec("update sama_settl_entries set status = 'Cancelled' where file_number = 8002 and manual_flag = 'Y'");
+            w.Post("Button3");
+            w.Event("GridView1", "d$2");
+            Assert.Contains("Successfuly deleted Entry", w.Text);
+            Assert.Equal(0L, Db.Scalar("select count(*) from sama_settl_entries where file_number = 8002 and manual_flag = 'Y'"));
+        }
+        finally { CsFiles.Drop(8002); }
+    }
+
+    [Fact]
+    public void ManualDifference_BalancesTheEntries_ThenSubmitRejectApproveCreateTheGl()
+    {
+        CsFiles.Make(8003, 15, 1, "240104", "5", "PURCHASE C USD 100.00; NET D USD 98.00");
+        try
+        {
+            var w = CsFiles.Search("Visa", "1", "04-01-2024");
+            Assert.Contains("CR - DR Difference: 7.51", w.Text);
+            w.Post("ButtonSubmitForApproval");
+            Assert.Contains("Entries of file 8003 are not balanced (difference 7.51)", w.Text);
+            w.Post("bttn_AddDiff");
+            w.Post("btnSavePost", new() { ["txtAmount"] = "-3" });
+            Assert.Contains("Enter Valid Amount", w.Text);
+            w.Post("btnSavePost", new() { ["ddl_CS_EventList"] = "V_DIF", ["txtAmount"] = "7.51", ["ddlGLtype"] = "DB" });
+            Assert.Contains("Entry added: Visa Settlement Difference DB 7.51", w.Text);
+            Assert.Contains("CR - DR Difference: 0.00", w.Text);
+
+            w.Post("ButtonSubmitForApproval");
+            Assert.Contains("3 entries of file 8003 submitted for approval", w.Text);
+            Assert.Equal("Submitted", CsFiles.Status(8003));
+            w.Post("btnReprocess");
+            Assert.Contains("Failed to Complete Requeset: Entries of file 8003 are Pending Approval", w.Text);
+            w.Post("ButtonRejectForApproval");
+            Assert.Equal("Cancelled", CsFiles.Status(8003));
+            w.Post("btnReprocess");
+            Assert.Contains("Settlement entries of file 8003 regenerated", w.Text);
+            w.Post("ButtonSubmitForApproval");
+            w.Post("bttn_Approve");
+            Assert.Contains("3 entries of file 8003 approved: GL entries created", w.Text);
+            Assert.Contains("GL Status: GL Created", w.Text);
+            Assert.Equal(375.50m, Db.Scalar("select sum(amount) from sama_settl_gl where file_number = 8003 and amt_sign = 'DR'"));
+            Assert.Equal(375.50m, Db.Scalar("select sum(amount) from sama_settl_gl where file_number = 8003 and amt_sign = 'CR'"));
+        }
+        finally { CsFiles.Drop(8003); }
+    }
+}
