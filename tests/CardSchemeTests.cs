@@ -71,13 +71,15 @@ class Browser
 
     public void Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(new Uri(WebForm.Site), path)));
 
-    public void Post(string button, Dictionary<string, string> values = null)
+    // Clicks a button (or, with none, posts the first of the values' lists back), after setting the given controls
+    // (by the end of their names) and choosing a file to upload.
+    public void Post(string button, Dictionary<string, string> values = null, (string field, string name, string content)? upload = null)
     {
         var form = new Dictionary<string, string>();
         foreach (Match m in Regex.Matches(Html, "<input[^>]*>"))
         {
             string name = Attr(m.Value, "name"), type = Attr(m.Value, "type") ?? "text";
-            if (name == null || type is "submit" or "file" || type is "checkbox" or "radio" && !m.Value.Contains("checked")) continue;
+            if (name == null || type is "submit" or "file" or "image" || type is "checkbox" or "radio" && !m.Value.Contains("checked")) continue;
             form[name] = Attr(m.Value, "value") ?? "on";
         }
         foreach (Match m in Regex.Matches(Html, "<select[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
@@ -87,9 +89,18 @@ class Browser
                 form[WebUtility.HtmlDecode(m.Groups[1].Value)] = Attr((options.FirstOrDefault(o => o.Value.Contains("selected")) ?? options[0]).Value, "value");
         }
         foreach (var kv in values ?? new()) form[Name(kv.Key)] = kv.Value;
-        form[Name(button)] = button;
+        if (button == null) form["__EVENTTARGET"] = Name(values.Keys.First());
+        else form[Name(button)] = button;
         var action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-        Send(new HttpRequestMessage(HttpMethod.Post, new Uri(url, action)) { Content = new FormUrlEncodedContent(form) });
+        HttpContent content = new FormUrlEncodedContent(form);
+        if (upload != null)
+        {
+            var multipart = new MultipartFormDataContent();
+            foreach (var kv in form) multipart.Add(new StringContent(kv.Value), kv.Key);
+            multipart.Add(new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(upload.Value.content)), Name(upload.Value.field), upload.Value.name);
+            content = multipart;
+        }
+        Send(new HttpRequestMessage(HttpMethod.Post, new Uri(url, action)) { Content = content });
     }
 
     private string Name(string suffix) =>
@@ -228,5 +239,136 @@ public class SettlSearchTests
             Assert.Equal(375.50m, Db.Scalar("select sum(amount) from sama_settl_gl where file_number = 8003 and amt_sign = 'CR'"));
         }
         finally { CsFiles.Drop(8003); }
+    }
+
+    [Fact]
+    public void OpenBilling_FromCSBilling_SearchesTheDateAtOnce()
+    {
+        CsFiles.Make(8010, 15, 20, "240201", "5", "NET C USD 100.00");
+        Db.Exec("insert into cs_bill_records (file_number, file_date, bill_type, card_type, description, channel, usd_amount) values (8010, '240201', 'M', 'CLASSIC', 'ATM CASH FEE', 'ATM', 100.00)");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/SettlSearch.aspx?cs=VISA_BILL_M&fdate=240201");
+            Assert.Contains("Visa Billing Settlements", w.Text);
+            Assert.Contains("File: 8010", w.Text);
+            Assert.Contains("Visa Monthly Billing ATM", w.Text);
+            Assert.Contains("375.00", w.Text);
+            Assert.DoesNotContain("btnReprocess", w.Html);
+            Assert.Equal(1L, Db.Scalar("select count(*) from file_process_log where file_type = 'VBM' and file_id = '240201' and processing_status = '002'"));
+        }
+        finally
+        {
+            Db.Exec("delete from cs_bill_records where file_number = 8010; delete from file_process_log where file_id = '240201'");
+            CsFiles.Drop(8010);
+        }
+    }
+
+    [Fact]
+    public void McAcquirerCycles_SetTheNet_ThenTheEntriesAreGenerated()
+    {
+        CsFiles.Make(8020, 11, 4, "240105", "0", "PURCHASE C USD 200.00");
+        Db.Exec("insert into cs_mcacq_cycles (file_number, cycle_no, settl_date, currency, amount) values (8020, '01', '240105', 'USD', 150.00), (8020, '02', '240105', 'USD', 50.00)");
+        try
+        {
+            var b = Browser.LoggedIn();
+            b.Get("Business/SettlSearch.aspx?cs=MCacq");
+            b.Post("Button3", new() { ["txtDate"] = "05-01-2024" });
+            Assert.Contains("MasterCard Acquirer Settlement Cycles", b.Text);
+            b.Post("bttn_ProcessCycles", new() { ["ctl02$chkRow"] = "on", ["ctl03$chkRow"] = "on" });
+            Assert.Contains("Cycle 01: 150.00 USD set", b.Text);
+            Assert.Contains("Cycle 02: 50.00 USD set", b.Text);
+            Assert.Equal("5", Db.Scalar("select status from cs_settl_files where file_number = 8020"));
+            b.Post("Button3");
+            Assert.Contains("MasterCard Net Settlement", b.Text);
+            Assert.Contains("CR - DR Difference: 0.00", b.Text);
+            Assert.Equal("NET_PUR", string.Join("_", CsFiles.Entries(8020, "substr(event_code, 3)")));
+        }
+        finally { CsFiles.Drop(8020); }
+    }
+
+    [Fact]
+    public void SwiftFees_AddDeleteSubmitRejectApprove()
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("Business/SettlSearch.aspx?cs=Visa");
+        w.Event("ddlProducts", "", new() { ["ddlProducts"] = "17" });
+        w.Post("Button3", new() { ["ddlCurrency"] = "USD", ["txtDate"] = "10-03-2025" });
+        Assert.Contains("FT25069AB123", w.Text);
+        w.Post("Button7");
+        w.Post("Button6", new() { ["txtAmountFee"] = "x" });
+        Assert.Contains("Enter Valid Amount", w.Text);
+        w.Post("Button6", new() { ["ddlAccountFee"] = "SF_USD", ["txtAmountFee"] = "7.25", ["DropDownList2"] = "DB" });
+        Assert.Contains("Entry added: SWIFT Fees USD DB 7.25", w.Text);
+        w.Event("GridView3", "d$2");
+        Assert.Contains("Successfuly deleted Entry", w.Text);
+        try
+        {
+            w.Post("Button8");
+            Assert.Contains("2 entries of file 7006 submitted for approval", w.Text);
+            w.Event("GridView3", "d$0");
+            Assert.Contains("Deletion Failed - Entry can be deleted only when status is Entered/Caneled", w.Text);
+            w.Post("Button10");
+            Assert.Equal("Cancelled", CsFiles.Status(7006));
+            w.Post("Button8");
+            w.Post("Button9");
+            Assert.Contains("2 entries of file 7006 approved: GL entries created", w.Text);
+            Assert.Equal(47.50m, Db.Scalar("select sum(amount) from sama_settl_gl where file_number = 7006"));
+        }
+        finally
+        {
+            Db.Exec("delete from sama_settl_gl where file_number = 7006; update sama_settl_entries set status = 'Entered', submitted_by = null, approved_by = null where file_number = 7006");
+        }
+    }
+
+    [Fact]
+    public void FeeFile_UploadAndProcess_LoadsTheFees()
+    {
+        string folder = Path.GetFullPath("../../../../UploadedFiles");
+        var b = Browser.LoggedIn();
+        b.Get("Business/SettlSearch.aspx?cs=Visa");
+        b.Post(null, new() { ["ddlProducts"] = "17" });
+        b.Post("Button3", new() { ["ddlCurrency"] = "GBP", ["txtDate"] = "01-02-2024" });
+        Assert.Contains("No SWIFT fees of 240201 in GBP: upload the fees file", b.Text);
+        try
+        {
+            b.Post("btnUpload");
+            Assert.Contains("Please choose a file", b.Text);
+            b.Post("btnUpload", null, ("FileUpload1", "fees.2024.csv", "x"));
+            Assert.Contains("File contains more than one extension", b.Text);
+            b.Post("btnUpload", null, ("FileUpload1", "fees.txt", "x"));
+            Assert.Contains("File extension not supported", b.Text);
+            string csv = "date,currency,fee,narration\n2024-02-01,GBP,15.00,FT24032GB001\n2024-02-01,GBP,4.50,FT24032GB002\n";
+            b.Post("btnUpload", null, ("FileUpload1", "cs test fees.csv", csv));
+            Assert.Contains("File uploaded!", b.Text);
+            b.Post("btnUpload", null, ("FileUpload1", "cs test fees.csv", csv));
+            Assert.Contains("File already uploaded!", b.Text);
+            b.Post("btnUpload1");
+            Assert.Contains("FT24032GB002", b.Text);
+            Assert.Equal(19.50m, Db.Scalar("select sum(dr_amount) from sama_settl_entries where prd_id = 17 and settl_date = '240201' and currency = 'GBP'"));
+            Assert.Equal("COMPLETED", Db.Scalar("select status from cs_swift_fee_files where file_date = '240201'"));
+            Assert.Contains(Directory.GetFiles(folder), f => f.ToLower().EndsWith("cstestfees_processed.csv"));
+        }
+        finally
+        {
+            Db.Exec("delete from sama_settl_entries where prd_id = 17 and settl_date = '240201'; delete from cs_settl_files where product_id = 17 and file_date = '240201'; delete from cs_swift_fee_files where file_date = '240201'");
+            foreach (var f in Directory.GetFiles(folder).Where(f => f.ToLower().Contains("cstestfees"))) File.Delete(f);
+        }
+    }
+
+    [Fact]
+    public void Reports_OpenTheReportPage()
+    {
+        var w = CsFiles.Search("Visa", "1", "09-03-2025");
+        w.Post("btnGenDtlReport");
+        Assert.Contains("window.open('../Reports/Default.aspx?rpt=10011&p1=20250309&p2=1&p3=&p4=15&p5=Visa','Report')", w.Html);
+        w.Post("btnGenSumReport");
+        Assert.Contains("rpt=1003&p1=20250309", w.Html);
+        w.Post("btnMCSumReport");
+        Assert.Contains("rpt=1007&p1=250309&p2=7001", w.Html);
+        w.Post("btnGenAmexSumReport");
+        Assert.Contains("rpt=10432&p1=12&p3=250309&p4=1", w.Html);
+        w.Post("btnGenMDSSumReport");
+        Assert.Contains("rpt=10433&p1=7&p3=250309&p4=1", w.Html);
     }
 }

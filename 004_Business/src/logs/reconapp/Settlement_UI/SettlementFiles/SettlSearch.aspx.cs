@@ -1386,10 +1386,10 @@ public partial class SettlSearch : System.Web.UI.Page
 
 
             // Folder path where the file must be copied to
-            string folderPath = Server.MapPath("../UploadedFiles") + "\\";
+            string folderPath = Server.MapPath("../UploadedFiles");
 
             // Complete path where file must be saved
-            string fullPath = folderPath + removeSpace;
+            string fullPath = Path.Combine(folderPath, removeSpace);
 
             string fileprocess = fullPath.Substring(0, fullPath.Length - 4) + "_processed.csv";
             // Verify whether the file already exists. If file exists then do not upload
