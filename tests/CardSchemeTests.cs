@@ -372,3 +372,84 @@ public class SettlSearchTests
         Assert.Contains("rpt=10433&p1=7&p3=250309&p4=1", w.Html);
     }
 }
+
+public class VisaSettlSearchTests
+{
+    private static WebForm Search(string date)
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("Business/VisaSettlSearch.aspx");
+        w.Post("Button1", new() { ["ddlProducts"] = "1", ["txtDate"] = date });
+        return w;
+    }
+
+    [Fact]
+    public void Search_GeneratesTheDaysEntries_ThenTransactionsAndDelete()
+    {
+        CsFiles.Make(8030, 15, 1, "240110", "5", "PURCHASE C USD 100.00; REFUND D USD 20.00; NET D USD 80.00");
+        try
+        {
+            var w = Search("10-01-2024");
+            Assert.Contains("File: 8030 GL Status: Not Submitted", w.Text);
+            Assert.Contains("375.50", w.Text);
+            w.Event("GridView1", "v$1");
+            Assert.Contains("Transactions of Visa Purchases", w.Text);
+            Assert.Contains("T8030 240110 USD 100.00 C", w.Text);
+            w.Post("btnCancel");
+            w.Event("GridView1", "d$0");
+            Assert.Contains("Deletion Failed - Auto Entry cannot be deleted", w.Text);
+            Db.Exec("insert into sama_settl_entries (scheme, prd_id, settl_date, file_number, event_code, event_name, dr_amount, cr_amount, status, manual_flag, cs_rc_code) values ('VISA', 1, '240110', 8030, 'V_DIF', 'Visa Settlement Difference', 1, 0, 'Approved', 'Y', 15)");
+            w.Post("Button1");
+            w.Event("GridView1", "d$3");
+            Assert.Contains("Deletion Failed - Entry can be deleted only when status is Entered/Caneled", w.Text);
+            Db.Exec("update sama_settl_entries set status = 'Entered' where file_number = 8030 and manual_flag = 'Y'");
+            w.Post("Button1");
+            w.Event("GridView1", "d$3");
+            Assert.Contains("Successfuly deleted Entry", w.Text);
+            Assert.Equal(0L, Db.Scalar("select count(*) from sama_settl_entries where file_number = 8030 and manual_flag = 'Y'"));
+        }
+        finally { CsFiles.Drop(8030); }
+    }
+
+    [Fact]
+    public void ManualDifference_Submit_Reject_Reprocess_Approve()
+    {
+        CsFiles.Make(8031, 15, 1, "240111", "5", "PURCHASE C USD 10.00; NET D USD 9.00");
+        try
+        {
+            var w = Search("11-01-2024");
+            Assert.Contains("CR - DR Difference: 3.75", w.Text);
+            w.Post("bttn_AddDiff");
+            w.Post("btnSavePost", new() { ["txtAmount"] = "" });
+            Assert.Contains("Enter Valid Amount", w.Text);
+            w.Post("btnSavePost", new() { ["ddl_CS_EventList"] = "V_DIF", ["txtAmount"] = "3.75", ["ddlGLtype"] = "DB" });
+            Assert.Contains("CR - DR Difference: 0.00", w.Text);
+            w.Post("ButtonSubmitForApproval");
+            Assert.Contains("3 entries of file 8031 submitted for approval", w.Text);
+            w.Post("ButtonRejectForApproval");
+            Assert.Contains("3 entries of file 8031 rejected", w.Text);
+            w.Post("btnReprocess");
+            Assert.Contains("Settlement entries of file 8031 regenerated", w.Text);
+            w.Post("ButtonSubmitForApproval");
+            w.Post("btnReprocess");
+            Assert.Contains("Failed to Complete Requeset.", w.Text);
+            w.Post("bttn_Approve");
+            Assert.Equal("Approved", CsFiles.Status(8031));
+            Assert.Equal(0m, Db.Scalar("select sum(case amt_sign when 'DR' then amount else -amount end) from sama_settl_gl where file_number = 8031"));
+        }
+        finally { CsFiles.Drop(8031); }
+    }
+
+    [Fact]
+    public void Mistakes_AndReports()
+    {
+        var w = Search("");
+        Assert.Contains("Please Choose the date", w.Text);
+        w = Search("12-01-2024");
+        Assert.Contains("Files not loaded", w.Text);
+        w.Post("btnGenDtlReport", new() { ["txtDate"] = "09-03-2025" });
+        Assert.Contains("window.open('../Reports/Default.aspx?rpt=1001&p1=20250309&p2=1&p3=','Report')", w.Html);
+        w.Post("btnGenSumReport");
+        Assert.Contains("rpt=1003&p1=20250309'", w.Html);
+    }
+}
