@@ -80,7 +80,7 @@ class Browser
         {
             string name = Attr(m.Value, "name"), type = Attr(m.Value, "type") ?? "text";
             if (name == null || type is "submit" or "file" or "image" || type is "checkbox" or "radio" && !m.Value.Contains("checked")) continue;
-            form[name] = Attr(m.Value, "value") ?? "on";
+            form[name] = Attr(m.Value, "value") ?? (type is "checkbox" or "radio" ? "on" : "");
         }
         foreach (Match m in Regex.Matches(Html, "<select[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
         {
@@ -451,5 +451,135 @@ public class VisaSettlSearchTests
         Assert.Contains("window.open('../Reports/Default.aspx?rpt=1001&p1=20250309&p2=1&p3=','Report')", w.Html);
         w.Post("btnGenSumReport");
         Assert.Contains("rpt=1003&p1=20250309'", w.Html);
+    }
+}
+
+public class CSBillingTests
+{
+    // The CS loader's folders of the billing jobs (the breakdown job reads the quarterly folder).
+    static CSBillingTests()
+    {
+        string root = Path.GetFullPath("../../../../var/csloader");
+        foreach (var job in new[] { "VISA_BILL_M", "VISA_BILL_Q", "MC_BILL" }) Directory.CreateDirectory(Path.Combine(root, job));
+        if (!Directory.Exists(Path.Combine(root, "VISA_BILL_QB"))) Directory.CreateSymbolicLink(Path.Combine(root, "VISA_BILL_QB"), "VISA_BILL_Q");
+    }
+
+    private static void Drop(string date)
+    {
+        string files = $"(select file_number from channels_process_log where file_date = '{date}')";
+        Db.Exec($"delete from sama_settl_entries where file_number in {files}; delete from cs_settl_trans where file_number in {files}; " +
+                $"delete from cs_settl_files where file_number in {files}; delete from cs_visa_bill_totals where file_number in {files}; " +
+                $"delete from cardschemes_tran_visaqbrk where file_number in {files}; delete from cs_bill_records where file_date = '{date}'; " +
+                $"delete from channels_process_log where file_date = '{date}'; delete from file_process_log where file_id = '{date}'");
+    }
+
+    private static Browser Open(string scheme, string date)
+    {
+        var b = Browser.LoggedIn();
+        b.Get("Business/CSBilling.aspx");
+        b.Post(null, new() { ["ddlCScheme"] = scheme });
+        b.Post("btnSearch", new() { ["txtDate"] = date });
+        return b;
+    }
+
+    [Fact]
+    public void PickSchemeAndSearch_ThenSettlementReportEntriesAndReset()
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("Business/CSBilling.aspx");
+        w.Post("btnSearch");
+        Assert.Contains("Please Choose a Card Scheme", w.Text);
+        w.Event("ddlCScheme", "", new() { ["ddlCScheme"] = "VISA BILL MONTHLY" });
+        Assert.Contains("Please Choose the Date", w.Text);
+        Assert.Equal("VISA_BILL_M", w.Value("txtfilentype"));
+        w.Post("btnSearch", new() { ["txtDate"] = "01-02-2025" });
+        Assert.Contains("VISA_BILL_M_250201.csv 01-02-2025 4 Successful", w.Text);
+        w.Post("btn_summary");
+        Assert.Contains("GOLD 300.00 500.00 800.00", w.Text);
+        Assert.Contains("Net Total USD: 1,450.00", w.Text);
+        Assert.Contains("GOLD 1,125.00 1,875.00 3,000.00", w.Text);   // at the USD rate 3.75
+        Assert.Contains("Billing Amount (SAR): 5,437.50", w.Text);
+        w.Event("GV_Settlements_SAR", "r$1");
+        Assert.Contains("window.open('../Reports/Default.aspx?rpt=1013&p1=250201&p2=7010&p3=GOLD','Report')", w.Html);
+        w.Post("btn_details");
+        Assert.Contains("window.open('SettlSearch.aspx?cs=VISA_BILL_M&fdate=250201','Redirect')", w.Html);
+        w.Post("btnGenerate");
+        Assert.Contains("window.open('SettlSearch.aspx?cs=VISA_BILL_M&fdate=250201','Redirect')", w.Html);
+        w.Post("btnReset");
+        Assert.DoesNotContain("VISA_BILL_M_250201.csv", w.Text);
+        Assert.Equal("", w.Value("txtDate"));
+    }
+
+    [Fact]
+    public void UploadMonthly_LoadsTheBillingLines_AndRefusesWrongFiles()
+    {
+        Drop("240301");
+        try
+        {
+            var b = Open("VISA BILL MONTHLY", "01-03-2024");
+            Assert.Contains("Choose File:", b.Text);
+            b.Post("btnUpload");
+            Assert.Contains("Please Choose a File", b.Text);
+            b.Post("btnUpload", null, ("FileUpload1", "bill.2024.csv", "x"));
+            Assert.Contains("Uploaded file has more than one extension. Please check the file and upload again", b.Text);
+            b.Post("btnUpload", null, ("FileUpload1", "bill.txt", "x"));
+            Assert.Contains("Invalid File. Please upload a File with extension csv / xls", b.Text);
+            b.Post("btnUpload", null, ("FileUpload1", "VISA_BILL_M_240301.csv", "CARD_TYPE,DESCRIPTION,USD_AMOUNT\nCLASSIC,ATM CASH FEE,abc\n"));
+            Assert.Contains("VISA_BILL_M_240301.csv line 2: card type, description and USD amount expected", b.Text);
+            b.Post("btnUpload", null, ("FileUpload1", "VISA_BILL_M_240301.csv",
+                "CARD_TYPE,DESCRIPTION,USD_AMOUNT\nCLASSIC,ATM CASH FEE,10.00\nGOLD,POS MERCHANT FEE,20.00\nGOLD,MEMBERSHIP FEE,5.00\n"));
+            Assert.Contains("Process Completed Successfully!!", b.Text);
+            Assert.Contains("VISA_BILL_M_240301.csv 01-03-2024 3 Successful", b.Text);
+            Assert.Equal("ATM,GENERAL,POS", Db.Scalar("select string_agg(channel, ',' order by channel) from cs_bill_records where file_date = '240301'"));
+            Assert.Equal("5", Db.Scalar("select status from cs_settl_files where product_id = 20 and file_date = '240301'"));
+        }
+        finally { Drop("240301"); }
+    }
+
+    [Fact]
+    public void Quarterly_BreakdownUpload_AndProcess_MustMatchTheQuarterlyTotals()
+    {
+        Drop("240331");
+        try
+        {
+            var b = Open("VISA BILL QUARD", "31-03-2024");
+            b.Post("btnUpload", null, ("FileUpload1", "VISA_BILL_Q_240331.csv", "DESCRIPTION,USD_AMOUNT\nATM CASH FEES,50.00\nPOS MERCHANT FEES,70.00\n"));
+            Assert.Contains("Process Completed Successfully!!", b.Text);
+            b.Post("btnSearch");
+            Assert.Contains("Choose Breakdown File:", b.Text);
+            b.Post("btnUpload", null, ("FileUpload1", "VISA_BILL_QB_240331.csv",
+                "CARD TYPE,DESCRIPTION,ATM,POS,GENERAL,OTHER,TOTAL\nCLASSIC,Q1,\" 30.00 \",40.00,-,-,70.00\nGOLD,Q1,20.00,30.00,-,-,50.00\n"));
+            Assert.Contains("CLASSIC Q1 30.00 40.00 0.00 0.00 70.00", b.Text);
+            Db.Exec("update cs_visa_bill_totals set usd_amount = 71 where channel = 'POS' and file_number in (select file_number from channels_process_log where file_id = 'VISA_BILL_Q_240331')");
+            b.Post("btnProcess");
+            Assert.Contains("Breakdown POS total 70.00 does not match the quarterly file 71.00", b.Text);
+            Db.Exec("update cs_visa_bill_totals set usd_amount = 70 where channel = 'POS' and file_number in (select file_number from channels_process_log where file_id = 'VISA_BILL_Q_240331')");
+            b.Post("btnProcess");
+            Assert.Contains("Quartely Net Settlement SAR Amount", b.Text);
+            Assert.Contains("GOLD 20.00 30.00 50.00", b.Text);
+            Assert.Contains("Net Total USD: 120.00", b.Text);
+        }
+        finally { Drop("240331"); }
+    }
+
+    [Fact]
+    public void McBilling_Upload_ThenItsSettlementEntries()
+    {
+        Drop("240305");
+        try
+        {
+            var b = Open("MC BILL", "05-03-2024");
+            b.Post("btnUpload", null, ("FileUpload1", "MC_BILL_240305.csv", "CARD_TYPE,DESCRIPTION,USD_AMOUNT\nSTANDARD,ATM CASH FEE,40.00\nSTANDARD,POS MERCHANT FEE,60.00\n"));
+            Assert.Contains("MC_BILL_240305.csv 05-03-2024 2 Successful", b.Text);
+            b.Post("btn_details");
+            Assert.Contains("window.open('SettlSearch.aspx?cs=MC_BILL&fdate=240305','Redirect')", b.Html);
+            var w = WebForm.LoggedIn();
+            w.Get("Business/SettlSearch.aspx?cs=MC_BILL&fdate=240305");
+            Assert.Contains("MasterCard Settlements", w.Text);
+            Assert.Contains("Successful", w.Text);
+            Assert.Contains("MasterCard Billing Payable", w.Text);
+            Assert.Contains("Total 375.00 375.00", w.Text);
+        }
+        finally { Drop("240305"); }
     }
 }

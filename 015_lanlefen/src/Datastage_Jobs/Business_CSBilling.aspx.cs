@@ -189,7 +189,7 @@ public partial class Business_CSBilling : System.Web.UI.Page
                         int fnsplit = FileUpload1.FileName.Split('.').Length;
                         if (fnsplit > 2)
                         {
-                            lbl_error.Text = "Uploaded file has more than one extension. Please check the file and upload again";
+                            lbl_error.Text = "Uploaded file has more than one extension. Please check the file and upload again"; return;
                         }
 
                         for (int i = 0; i < allowedExtensions.Length; i++)
@@ -305,10 +305,10 @@ public partial class Business_CSBilling : System.Web.UI.Page
         loadFile = GetCSName(ddlCScheme.SelectedValue);
         ExceptionUtility.LogEvent_Errors(0, "", "btnUpload_Click", "Load '" + loadFile + "' File");
 
-        string StrFolderpath = ConfigurationSettings.AppSettings["CSLoader_Files"] + "\\" + loadFile + "\\";
+        string StrFolderpath = Path.Combine(ConfigurationSettings.AppSettings["CSLoader_Files"], loadFile);
 
         //Save Uploaded File
-        FileUpload1.SaveAs(StrFolderpath + Path.GetFileName(FileUpload1.PostedFile.FileName));
+        FileUpload1.SaveAs(Path.Combine(StrFolderpath, Path.GetFileName(FileUpload1.PostedFile.FileName)));
 
         String errresult = "";
 
@@ -356,9 +356,9 @@ public partial class Business_CSBilling : System.Web.UI.Page
             string loadFile = "VISA_BILL_QB";
             ExceptionUtility.LogEvent_Errors(0, "", "btnUpload_Click", "Load '" + loadFile + "' File");
 
-            string folder_path = ConfigurationSettings.AppSettings["CSLoader_Files"] + "\\VISA_BILL_Q\\";
+            string folder_path = Path.Combine(ConfigurationSettings.AppSettings["CSLoader_Files"], "VISA_BILL_Q");
 
-            string file_path = folder_path + Path.GetFileName(FileUpload1.PostedFile.FileName);
+            string file_path = Path.Combine(folder_path, Path.GetFileName(FileUpload1.PostedFile.FileName));
             //Save Uploaded File
             FileUpload1.SaveAs(file_path);
 
@@ -678,7 +678,7 @@ public partial class Business_CSBilling : System.Web.UI.Page
 
             int index = Convert.ToInt32(e.CommandArgument.ToString());
 
-            GridViewRow row = GV_Settlements_USD.Rows[index];
+            GridViewRow row = GV_Settlements_SAR.Rows[index];
             string file_date = dtp_scsdate.date;
             string file_number = LblFileNumber.Text;
             string card_type = row.Cells[0].Text;
