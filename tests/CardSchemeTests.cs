@@ -583,3 +583,46 @@ public class CSBillingTests
         finally { Drop("240305"); }
     }
 }
+
+public class UpdateVisaBillingTests
+{
+    [Fact]
+    public void SearchKeys_ThenEdit_SavesThem()
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("UpdateVisaBilling.aspx");
+        w.Post("ButtonSearch", new() { ["ddlchname"] = "ATM", ["txtchkeys"] = "cash" });
+        Assert.Contains("M ATM ATM,CASH Edit", w.Text);
+        Assert.Contains("Q ATM ATM,CASH Edit", w.Text);
+        Assert.DoesNotContain("MERCHANT", w.Text);
+        w.Event("GridView1", "u$1");
+        Assert.Equal("4", w.Value("txtUpdateChannelCode"));
+        Assert.Equal("Q", w.Value("txtUpdateBillType"));
+        try
+        {
+            w.Post("btnSave", new() { ["txtUpdatechkeys"] = "atm,cash,withdrawal" });
+            Assert.Contains("Successfully Updated", w.Text);
+            Assert.Contains("Q ATM ATM,CASH,WITHDRAWAL Edit", w.Text);
+            Assert.Equal("ATM,CASH,WITHDRAWAL", Db.Scalar("select channel_keys from vb_chnl_keys where id = 4"));
+            Assert.Equal(1m, Db.Scalar("select updated_by from vb_chnl_keys where id = 4"));
+
+            w.Event("GridView1", "u$1");
+            w.Post("btnSave", new() { ["txtUpdatechkeys"] = "", ["txtUpdateBillType"] = "Q" });
+            Assert.Contains("Enter the channel keys", w.Text);
+            w.Event("GridView1", "u$1");
+            w.Post("btnSave", new() { ["txtUpdatechkeys"] = "ATM", ["txtUpdateBillType"] = "X" });
+            Assert.Contains("Bill type must be M or Q", w.Text);
+        }
+        finally { Db.Exec("update vb_chnl_keys set channel_keys = 'ATM,CASH', updated_by = null, updated_on = null where id = 4"); }
+    }
+
+    [Fact]
+    public void ChannelKeys_PutTheBillingLinesIntoTheirChannels()
+    {
+        Assert.Equal("POS", Db.Scalar("select cs_loader.bill_channel('M', 'ECOM MERCHANT ASSESSMENT')"));
+        Assert.Equal("GENERAL", Db.Scalar("select cs_loader.bill_channel('M', 'ANNUAL FEE')"));
+        Db.Exec("update vb_chnl_keys set channel_keys = 'ATM,CASH,ANNUAL' where id = 1");
+        try { Assert.Equal("ATM", Db.Scalar("select cs_loader.bill_channel('M', 'ANNUAL FEE')")); }
+        finally { Db.Exec("update vb_chnl_keys set channel_keys = 'ATM,CASH' where id = 1"); }
+    }
+}
