@@ -154,6 +154,22 @@ public class SettlSearchTests
     }
 
     [Fact]
+    public void Search_FileInACurrencyWithoutRate_SaysWhyAndGeneratesNothing()
+    {
+        CsFiles.Make(8004, 12, 3, "240106", "5", "PURCHASE C JPY 1000; NET D JPY 1000");
+        try
+        {
+            var b = Browser.LoggedIn();
+            b.Get("Business/SettlSearch.aspx?cs=Amex");
+            b.Post("Button3", new() { ["txtDate"] = "06-01-2024" });
+            Assert.Contains("No exchange rate of JPY", b.Text);
+            Assert.Equal("5", Db.Scalar("select status from cs_settl_files where file_number = 8004"));
+            Assert.Equal(0L, Db.Scalar("select count(*) from sama_settl_entries where file_number = 8004"));
+        }
+        finally { CsFiles.Drop(8004); }
+    }
+
+    [Fact]
     public void Search_Mistakes_DateProductAndFilesNotLoaded()
     {
         var w = CsFiles.Search("Visa", "1", "");
@@ -558,6 +574,9 @@ public class CSBillingTests
             Assert.Contains("Quartely Net Settlement SAR Amount", b.Text);
             Assert.Contains("GOLD 20.00 30.00 50.00", b.Text);
             Assert.Contains("Net Total USD: 120.00", b.Text);
+            b.Post("btn_breakdown");
+            Assert.Contains("Quarterly Breakdown", b.Text);
+            Assert.DoesNotContain("Net Total USD", b.Text);
         }
         finally { Drop("240331"); }
     }
