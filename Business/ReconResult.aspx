@@ -155,7 +155,7 @@
     <table id="tblClaimByStatus" runat="server">
         <tr><td>From Date</td><td><uc1:DatePicker ID="dtpFromDateClaimStatus" runat="server" /></td>
             <td>To Date</td><td><uc1:DatePicker ID="dtpToDateClaimStatus" runat="server" /></td></tr>
-        <tr><td>Status</td><td><asp:DropDownList ID="ddlClaimStatus_1" runat="server" DataTextField="description" DataValueField="code" /></td>
+        <tr><td>Status</td><td><asp:DropDownList ID="ddlClaimStatus_1" runat="server" DataTextField="status_desc" DataValueField="status_code" /></td>
             <td>Claim Channel</td><td><asp:DropDownList ID="ddlCLaimType" runat="server" DataTextField="description" DataValueField="code" /></td></tr>
     </table>
     <table id="tblProofAccountReport" runat="server">

@@ -10,13 +10,6 @@ create table if not exists post_acct_types (
   acct_type numeric primary key,
   acct_type_name varchar(100) not null
 );
--- card-scheme products (rc_code = the scheme's channel) and the card-scheme billing products
-create table if not exists cs_products (
-  product_id numeric primary key,
-  product_name varchar(100) not null,
-  rc_code numeric,
-  billing varchar(1) default 'N'
-);
 
 -- GL entries: ch_type 2 event, 3 channel, 5 ATM, 6 POS settlement, 8 claims, 9 card-scheme settlement.
 -- approved 0 no, 1 yes, 9 approved by SAMA (claims); post_status B posting begun, F failed, P posted.

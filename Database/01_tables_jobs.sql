@@ -1,17 +1,3 @@
--- issue 9: jobs, loading and monitoring (Monitor, MonitorRecon, MonitorHistory, EJHistory, FLS, RECONS, Archive,
--- POSMonitor).
-
--- reconciliation channels and events: recon_channel and recon_event (Database/01_tables.sql).
-
--- the jobs: load jobs (L, regular database jobs 'AA' or the CS loader 'DLL') and recon jobs (R, one per channel)
-create table if not exists application_jobs (
-  job_name varchar(50) primary key,
-  job_desc varchar(200),
-  job_type varchar(1) not null,          -- L load, R reconciliation
-  load_type varchar(10),                 -- AA: database job; DLL: EvlevexCSLoader
-  directroy varchar(200),                -- the CS loader's folder of the job (DLL jobs), spelled as the code reads it
-  rc_code numeric                        -- the channel of a recon job
-);
 create table if not exists job_file_types (
   job_name varchar(50) not null,
   file_type varchar(20) not null,

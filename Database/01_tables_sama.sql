@@ -45,42 +45,6 @@ create table if not exists tlf_gl_totals (
   primary key (settle_date, re_code)
 );
 
--- settlement ticket entries (SPAN daily, GCC, DGN, MADA monthly)
-create table if not exists sama_settl_entries (
-  entry_id serial primary key,
-  scheme varchar(10) not null,           -- SPAN, GCC, DGN, MADA
-  prd_id numeric,                        -- GCC 13/14, DGN 24/25 (ATM/POS)
-  settl_date varchar(6) not null,
-  file_number numeric not null,
-  event_code varchar(20) not null,
-  event_name varchar(200),
-  gl_account varchar(50),
-  dr_amount numeric(15,2) default 0,
-  cr_amount numeric(15,2) default 0,
-  narrative varchar(500),
-  status varchar(30) default 'Entered',  -- Entered, Submitted, Approved, Cancelled
-  manual_flag varchar(1) default 'N',    -- Y: entered by hand (may be deleted), N: generated
-  created_by numeric,
-  created_on timestamp default now(),
-  submitted_by numeric,
-  approved_by numeric
-);
-
--- the GL lines an approval creates
-create table if not exists sama_settl_gl (
-  gl_id serial primary key,
-  entry_id numeric,
-  scheme varchar(10),
-  settl_date varchar(6),
-  file_number numeric,
-  gl_account varchar(50),
-  amt_sign varchar(2),                   -- DR, CR
-  amount numeric(15,2),
-  narrative varchar(500),
-  created_by numeric,
-  created_on timestamp default now()
-);
-
 -- MADA monthly settlement PDF files: status 0 loaded, 1 processed (entries generated); no row = not loaded (9)
 create table if not exists mm_pdf_files (
   file_date varchar(6) primary key,

@@ -28,7 +28,7 @@
                     <asp:ListItem Value="1" Text="On-Us" />
                     <asp:ListItem Value="0" Text="Off-Us" />
                 </asp:DropDownList></td></tr></table></td></tr>
-        <tr id="row6" runat="server"><td>SAMA Status</td><td><asp:DropDownList ID="ddlStatus6" runat="server" DataTextField="description" DataValueField="code" /></td></tr>
+        <tr id="row6" runat="server"><td>SAMA Status</td><td><asp:DropDownList ID="ddlStatus6" runat="server" DataTextField="status_desc" DataValueField="status_code" /></td></tr>
         <tr id="row7" runat="server"><td colspan="2"><table>
             <tr><td>Channel Type</td><td><asp:DropDownList ID="ddlChType7" runat="server" DataTextField="description" DataValueField="code" /></td>
                 <td>Processing Date</td><td><uc1:DatePicker ID="procDate7" runat="server" /></td></tr>

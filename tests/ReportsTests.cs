@@ -348,7 +348,7 @@ public class ReportsTests
     [InlineData("47", "txt_debitedClaims_acctNumber=SA03;@dtp_debitedClaims_fromDate=01-03-2024;@dtp_debitedClaims_toDate=10-03-2024", "rpt=1047&p1=SA03&p2=240301&p3=240310&p4=1")]
     [InlineData("54", "@dtpDeposit=10-03-2024;txtATMID_Deposit=0201", "rpt=504&p1=1&p2=240310&p3=0201")]
     [InlineData("55", "@dtp_RetracrRep=10-03-2024", "rpt=505&p1=1&p2=240310&p3=")]
-    [InlineData("56", "@dtpFromDateClaimStatus=01-03-2024;@dtpToDateClaimStatus=10-03-2024;ddlClaimStatus_1=3;ddlCLaimType=004", "rpt=508&p1=240301&p2=240310&p3=3&p4=E")]
+    [InlineData("56", "@dtpFromDateClaimStatus=01-03-2024;@dtpToDateClaimStatus=10-03-2024;ddlClaimStatus_1=003;ddlCLaimType=004", "rpt=508&p1=240301&p2=240310&p3=003&p4=E")]
     [InlineData("56", "@dtpFromDateClaimStatus=01-03-2024;@dtpToDateClaimStatus=10-03-2024", "rpt=508&p1=240301&p2=240310&p3=0&p4=0")]
     [InlineData("57", "@dtpProof=01-03-2024;ddlProofAccountReport=12", "rpt=509&p1=240301&p2=12&p3=01-03-2024&p4=29-02-24")]
     [InlineData("59", "@dtpGCC_ProofAccount=01-03-2024;ddlGCC_ProofAccount=11", "rpt=511&p1=240301&p2=11&p3=01-03-2024&p4=29-02-24")]

@@ -4,11 +4,14 @@ create schema if not exists atm_replenishment_editor;
 -- (the DatePicker's form) and times as HH:MM:SS (the form their save checks: 8 characters)
 create or replace function atm_replenishment_editor.to_d(p varchar) returns date language sql immutable as
 $$ select case when coalesce(p, '') = '' then null else to_date(p, 'YYMMDD') end $$;
+
 create or replace function atm_replenishment_editor.to_t(p varchar) returns varchar language sql immutable as
 $$ select nullif(replace(coalesce(p, ''), ':', ''), '') $$;
+
 create or replace function atm_replenishment_editor.show_t(p varchar) returns varchar language sql immutable as
 $$ select case when coalesce(p, '') = '' then '' else substr(p, 1, 2) || ':' || substr(p, 3, 2) || ':' ||
   coalesce(nullif(substr(p, 5, 2), ''), '00') end $$;
+
 -- a date and an HHMM[SS] time as a timestamp (no date: null)
 create or replace function atm_replenishment_editor.to_ts(d date, t varchar) returns timestamp language sql immutable as
 $$ select d + make_interval(hours => coalesce(nullif(substr(coalesce(t, ''), 1, 2), '')::int, 0),

@@ -22,6 +22,7 @@ begin
       and (f is null or atm_replenishment_editor.to_ts(c.txn_date, c.txn_time) >= f)
       and (t is null or atm_replenishment_editor.to_ts(c.txn_date, c.txn_time) <= t)
     order by c.txn_date, c.txn_time limit p_page_size offset (p_page_num - 1) * p_page_size;
+  p_res_code := 0; p_res_type := 'S'; p_res_msg := 'Successful';
 end $$;
 
 -- the ageing bucket of a claim raised n days ago: the bucket's first day (0, 8, 16, 31, 61); the summary shows 61 as "61+"

@@ -49,22 +49,11 @@ language plpgsql as $$
 begin
   open p_output for select service_id, service_name from card_services order by service_id;
 end $$;
-create or replace function lookup_getter.get_sys_param(p_param_id numeric) returns varchar
-language sql stable as $$
-  select param_value from system_parameters where param_id = p_param_id
-$$;
+
 create or replace function lookup_getter.get_repl_curr(out p_repl_curr refcursor)
 language plpgsql as $$
 begin
   open p_repl_curr for select curr_code, curr_name from currency_lkp order by curr_code;
-end $$;
-
--- issue 10: the report launchers' lookups (get_recon_channel_events and get_repl_status as issues 9 and 5 wrote them)
-create or replace function lookup_getter.get_recon_channel_events(p_rc_code numeric, out p_recon_events refcursor)
-language plpgsql as $$
-begin
-  open p_recon_events for select re_code, re_name from recon_event
-    where rc_code = p_rc_code and status = '1' order by re_code;
 end $$;
 
 create or replace function lookup_getter.get_repl_status(out p_status refcursor)
@@ -85,46 +74,23 @@ begin
   open p_recon_channels for select rc_code, rc_name from recon_channels order by rc_code;
 end $$;
 
-create or replace function lookup_getter.get_list_jobtype(p_job_type varchar, p_load_type varchar, out p_jobs refcursor)
-language plpgsql as $$
-begin
-  open p_jobs for select job_name, job_desc from application_jobs
-    where job_type = p_job_type and load_type = p_load_type order by job_name;
-end $$;
-
-create or replace function lookup_getter.get_job_file_types(p_job_name varchar, out p_file_types refcursor)
-language plpgsql as $$
-begin
-  open p_file_types for select file_type, file_type_desc from job_file_types
-    where job_name = p_job_name order by file_type;
-end $$;
-
-create or replace function lookup_getter.get_recon_job_channels(out p_recon_channels refcursor)
-language plpgsql as $$
-begin
-  open p_recon_channels for select c.rc_code, c.rc_name from recon_channel c
-    where c.status = '1' and exists (select 1 from application_jobs j where j.job_type = 'R' and j.rc_code = c.rc_code)
-    order by c.rc_code;
-end $$;
-
-create or replace function lookup_getter.get_recon_events_on_reconpage(p_rc_code varchar, out p_recon_events refcursor)
-language plpgsql as $$
-begin
-  open p_recon_events for select re_code, re_name from recon_event
-    where rc_code::varchar = p_rc_code and status = '1' and on_recon_page = 'Y' order by re_code;
-end $$;
-
-create or replace function lookup_getter.get_recon_channel_events(p_rc_code numeric, out p_recon_events refcursor)
-language plpgsql as $$
-begin
-  open p_recon_events for select re_code, re_name from recon_event
-    where rc_code = p_rc_code and status = '1' order by re_code;
-end $$;
-
 create or replace function lookup_getter.get_recon_events(out p_recon_events refcursor)
 language plpgsql as $$
 begin
   open p_recon_events for select re_code, re_name from recon_events order by re_code;
+end $$;
+
+create or replace function lookup_getter.get_match_result(p_ch_type numeric, out p_match_res refcursor)
+language plpgsql as $$
+begin
+  open p_match_res for select match_res, match_desc from match_results where ch_type = p_ch_type order by match_res;
+end $$;
+
+-- the channel types an event's GL account may be set up for (3 channel and 6 / 7 POS settlement have their own modes)
+create or replace function lookup_getter.get_gsetup_channel_types(out p_ch_types refcursor)
+language plpgsql as $$
+begin
+  open p_ch_types for select ch_type, ch_type_name from channel_types where ch_type not in (3, 6, 7) order by ch_type;
 end $$;
 
 create or replace function lookup_getter.get_post_acct_type(out p_acct_type refcursor)
@@ -170,17 +136,45 @@ begin
     order by ordinal_position;
 end $$;
 
-create or replace function lookup_getter.get_match_result(p_ch_type numeric, out p_match_res refcursor)
+create or replace function lookup_getter.get_sys_param(p_param_id numeric) returns varchar
+language sql stable as $$
+  select param_value from system_parameters where param_id = p_param_id
+$$;
+
+create or replace function lookup_getter.get_list_jobtype(p_job_type varchar, p_load_type varchar, out p_jobs refcursor)
 language plpgsql as $$
 begin
-  open p_match_res for select match_res, match_desc from match_results where ch_type = p_ch_type order by match_res;
+  open p_jobs for select job_name, job_desc from application_jobs
+    where job_type = p_job_type and load_type = p_load_type order by job_name;
 end $$;
 
--- the channel types an event's GL account may be set up for (3 channel and 6 / 7 POS settlement have their own modes)
-create or replace function lookup_getter.get_gsetup_channel_types(out p_ch_types refcursor)
+create or replace function lookup_getter.get_job_file_types(p_job_name varchar, out p_file_types refcursor)
 language plpgsql as $$
 begin
-  open p_ch_types for select ch_type, ch_type_name from channel_types where ch_type not in (3, 6, 7) order by ch_type;
+  open p_file_types for select file_type, file_type_desc from job_file_types
+    where job_name = p_job_name order by file_type;
+end $$;
+
+create or replace function lookup_getter.get_recon_job_channels(out p_recon_channels refcursor)
+language plpgsql as $$
+begin
+  open p_recon_channels for select c.rc_code, c.rc_name from recon_channel c
+    where c.status = '1' and exists (select 1 from application_jobs j where j.job_type = 'R' and j.rc_code = c.rc_code)
+    order by c.rc_code;
+end $$;
+
+create or replace function lookup_getter.get_recon_events_on_reconpage(p_rc_code varchar, out p_recon_events refcursor)
+language plpgsql as $$
+begin
+  open p_recon_events for select re_code, re_name from recon_event
+    where rc_code::varchar = p_rc_code and status = '1' and on_recon_page = 'Y' order by re_code;
+end $$;
+
+create or replace function lookup_getter.get_recon_channel_events(p_rc_code numeric, out p_recon_events refcursor)
+language plpgsql as $$
+begin
+  open p_recon_events for select re_code, re_name from recon_event
+    where rc_code = p_rc_code and status = '1' order by re_code;
 end $$;
 
 -- the active channels the reports may be run for

@@ -1,4 +1,5 @@
 create schema if not exists reports_permissions_ops;
+
 -- group_reports.status: 0 pending approval, 1 approved, 3 pending deletion. Code 10: nothing found.
 
 create or replace function reports_permissions_ops.get_reports_groups_list(p_current_uid numeric, p_lang varchar,

@@ -1,4 +1,5 @@
 create schema if not exists sec_group_maintain;
+
 -- app_status of groups, group pages and group functions: 0 pending approval, 1 approved, 2 declined, 3 pending deletion.
 
 create or replace function sec_group_maintain.get_sec_group(p_current_uid numeric, p_gid numeric, p_lang varchar,
