@@ -85,8 +85,10 @@ public class GLSetupTests
         Db.Exec("delete from recon_event_channels where re_code = 401");
         var w = WebForm.LoggedIn();
         w.Get("Business/GLS.aspx");
+        var before = Convert.ToInt32(Db.Scalar("select count(*) from recon_events where re_code < 401"));
+        if (before >= 10) w.Event("GridView1", "Page$" + (before / 10 + 1));
         Assert.Contains("401 Visa Settlement", w.Text);
-        w.Event("GridView1", "v$4");
+        w.Event("GridView1", "v$" + before % 10);
         w.Post("Button1");
         w.Post("btnSave", new() { ["ddlChannels"] = "15", ["ddlMatchRefNumber"] = "1" });
         Assert.Equal("Channel Attached", Message(w));
