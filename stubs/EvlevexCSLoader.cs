@@ -1,5 +1,6 @@
 // Stand-in for EvlevexCSLoader.dll, the bank's loader of card-scheme and settlement files, which can't be had here.
-// Load_CS loads each file saved for a job (in <CSLoader_Files>/<job>/) through the database function
+// Load_CS loads each file saved for a job (in <CSLoader_Files>/<folder>/, the folder the loader's configuration file
+// names for the job in a line "job=folder", else the job's own name) through the database function
 // cs_loader.load_<job>(p_date, p_file_name, p_content) that knows that job's records, then moves the file into the
 // job's backup/ folder.
 using System;
@@ -16,7 +17,11 @@ namespace EvlevexCSLoader
     {
         public void Load_CS(string loader, string date, string job, out string result)
         {
-            string folder = Path.Combine(ConfigurationManager.AppSettings["CSLoader_Files"], job);
+            string folderName = job;
+            if (File.Exists(loader))
+                foreach (string line in File.ReadAllLines(loader))
+                    if (line.StartsWith(job + "=")) folderName = line.Substring(job.Length + 1).Trim();
+            string folder = Path.Combine(ConfigurationManager.AppSettings["CSLoader_Files"], folderName);
             string[] files = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
             if (files.Length == 0) { result = "No files to load for " + job; return; }
             string function = "cs_loader.load_" + Regex.Replace(job.ToLowerInvariant(), "[^a-z0-9_]", "_");

@@ -472,14 +472,6 @@ public class VisaSettlSearchTests
 
 public class CSBillingTests
 {
-    // The CS loader's folders of the billing jobs (the breakdown job reads the quarterly folder).
-    static CSBillingTests()
-    {
-        string root = Path.GetFullPath("../../../../var/csloader");
-        foreach (var job in new[] { "VISA_BILL_M", "VISA_BILL_Q", "MC_BILL" }) Directory.CreateDirectory(Path.Combine(root, job));
-        if (!Directory.Exists(Path.Combine(root, "VISA_BILL_QB"))) Directory.CreateSymbolicLink(Path.Combine(root, "VISA_BILL_QB"), "VISA_BILL_Q");
-    }
-
     private static void Drop(string date)
     {
         string files = $"(select file_number from channels_process_log where file_date = '{date}')";
