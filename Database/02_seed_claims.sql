@@ -35,3 +35,7 @@ insert into claims (claim_id, org_claim_id, product, on_off_us, claim_status, or
 update claims set claim_status = '003', note_text = 'Checked against the ATM journal', from_acct_desc = 'ATM 0124 cash GL',
   to_acct_desc = 'Customer account', last_modified_date = clock_timestamp() where claim_id = 'CL000102';
 update claims set note_text = 'Second debit was reversed by the merchant', last_modified_date = clock_timestamp() where claim_id = 'CL000106';
+
+-- the GL accounts of SAMA's claims (GLPosting posts them): 1 the claims account, 2 the claims settlement account
+insert into gl_setup (ch_type, match_res, acct_name, account_number, gl_posting_req, created_by) values
+  (8, 1, 'SAMA Claims', '0102100200300402', '1', 1), (8, 2, 'SAMA Claims Settlement', '0102900000000002', '1', 1);

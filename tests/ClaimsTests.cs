@@ -296,6 +296,9 @@ public class ClaimsTests : IDisposable
             Assert.Equal("2 1", Db.Scalar("select claims_count || ' ' || rejected_count from claim_files where file_name = 'TCLAIMS0120.cps'"));
             Assert.False(File.Exists(InDir + "TCLAIMS0120.cps"));
             Assert.True(File.Exists(InDir + "Processed/TCLAIMS0120.cps"));
+            w.Get("Business/GLPosting.aspx");
+            Assert.Contains("Total GL Entries (2) Posted (2) Rejected (0)", w.Text);
+            Assert.Equal(2L, Db.Scalar("select count(*) from gl_posting_entries g join claims c on c.claim_id = g.claim_id where c.sama_file_id = 'TCLAIMS0120.cps' and g.approved = 9 and g.posted = 1"));
         }
         finally { File.Delete(InDir + "TCLAIMS0120.cps"); File.Delete(InDir + "Processed/TCLAIMS0120.cps"); }
     }

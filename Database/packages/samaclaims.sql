@@ -40,6 +40,15 @@ begin
             'SAR', f[9]::numeric, f[10], 'Y', filename, coalesce(fdate, current_date), f[11], f[12], f[13]
           from (select 1) x left join claim_events e on e.event_id = f[4]::numeric
           left join sama_claim_types t on t.type_code = f[3];
+        -- SAMA's claims come approved by SAMA: their GL entry (claim account against the claims settlement account of
+        -- gl_setup, channel type 8) waits for GLPosting, which posts the day's SAMA-approved claims after a load
+        insert into gl_posting_entries (ch_type, claim_id, card_no, trace_id, claim_src, gl_date, recon_ref, md, account,
+            settle_acct, gl_type, amount, sar_amount, dr_currency, cr_currency, gl_desc, claim_amount, approved, approved_on)
+          select 8, c.claim_id, c.card_number, c.rrn, c.product, current_date, 'SAMA ' || c.org_claim_id, 'D',
+                 a.account_number, s.account_number, 'Claim', c.claim_amount, c.claim_amount, 'SAR', 'SAR',
+                 'SAMA claim ' || c.org_claim_id || ' ' || coalesce(c.claim_type, ''), c.claim_amount, 9, now()
+            from claims c, gl_setup a, gl_setup s
+           where c.org_claim_id = f[2] and a.ch_type = 8 and a.match_res = 1 and s.ch_type = 8 and s.match_res = 2;
         v_ok := v_ok + 1;
       exception when others then
         v_bad := v_bad + 1;
