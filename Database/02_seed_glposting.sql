@@ -1,11 +1,4 @@
--- GL posting and maker-checker (issue 6): lookups and a little data to try the pages with.
-insert into currency_lkp values (682, 'SAR'), (840, 'USD') on conflict do nothing;
-insert into branch_info (branch_code, en_branch, ar_branch, created_by) values
-  ('101', 'Riyadh Main', 'الرياض الرئيسي', 1),
-  ('102', 'Jeddah Corniche', 'جدة الكورنيش', 1),
-  ('103', 'Dammam King Fahad', 'الدمام الملك فهد', 1)
-  on conflict do nothing;
-insert into atm_types values ('009', 'Dispense'), ('030', 'Deposit') on conflict do nothing;
+
 
 insert into recon_channels values (1, 'ATM Switch'), (2, 'POS Switch'), (3, 'Base24'), (6, 'BANCS'), (7, 'Maestro'),
   (11, 'MasterCard Acquiring'), (12, 'Amex'), (15, 'Visa'), (16, 'Mada Monthly'), (20, 'Discover') on conflict do nothing;
@@ -58,9 +51,4 @@ insert into t24_settlement_entries (settle_date, debit_account, credit_account, 
   ('20240310', '0103100200300403', '0103900000000003', '15300000', 'POS SETTLEMENT 10-03-2024', '001', '20240311', '201'),
   ('20240310', '0101100200300401', '0101900000000001', '248000000', 'ATM CASH 10-03-2024', '002', '20240311', '101'),
   ('20240311', '0104100200300404', '0104900000000004', '39500500', 'VISA SETTLEMENT 11-03-2024', '001', '20240312', '401');
-
--- maker-checker lookups (as issue 4 seeds them); branch_info may be changed through maker-checker too
-insert into maker_checker_chg_types values (0, 'Add'), (1, 'Update'), (2, 'Delete') on conflict do nothing;
-insert into maker_checker_chg_status values (0, 'Pending'), (1, 'Approved'), (2, 'Declined') on conflict do nothing;
-insert into maker_checker_tables values ('atm_group_tbl', 'gid') on conflict do nothing;
 insert into maker_checker_tables values ('branch_info', 'branch_code') on conflict do nothing;

@@ -32,32 +32,6 @@ alter table gl_posting_entries
   add column if not exists created_by numeric,
   add column if not exists created_on timestamp default now();
 
--- issue 4's lookup rows and ATMs (02_seed_atm.sql), copied verbatim
-insert into currency_lkp values (682, 'SAR'), (840, 'USD') on conflict do nothing;
-insert into branch_info (branch_code, en_branch, ar_branch, created_by) values
-  ('101', 'Riyadh Main', 'الرياض الرئيسي', 1),
-  ('102', 'Jeddah Corniche', 'جدة الكورنيش', 1),
-  ('103', 'Dammam King Fahad', 'الدمام الملك فهد', 1)
-  on conflict do nothing;
-insert into atm_types values ('009', 'Dispense'), ('030', 'Deposit') on conflict do nothing;
-insert into atm_data_table (atm_number, term_id, branch_code, type_code, atm_group, overage_acct_number, shortage_acct_number,
-    cash_acct_number, overage_dep_acct_number, shortage_dep_acct_number, cash_dep_acct_number, modified_by, modify_date) values
-  ('0101', 'RSS00101', '101', '009', 1, '1010000101', '1020000101', '1030000101', '1040000101', '1050000101', '1060000101', 'ADMIN', '2024-03-01 09:00'),
-  ('0102', 'RSS00102', '101', '009', 2, '1010000102', '1020000102', '1030000102', '1040000102', '1050000102', '1060000102', 'ADMIN', '2024-03-01 09:05'),
-  ('0201', 'RSS00201', '102', '030', 1, '1010000201', '1020000201', '1030000201', '1040000201', '1050000201', '1060000201', 'ADMIN', '2024-03-02 10:00'),
-  ('0301', 'RSS00301', '103', '009', 3, '1010000301', '1020000301', '1030000301', '1040000301', '1050000301', '1060000301', 'ADMIN', '2024-03-02 10:30')
-  on conflict do nothing;
-insert into atm_repl_match_status values ('1', 'Matched'), ('2', 'Unmatched'), ('3', 'Partially Matched') on conflict do nothing;
-insert into atm_repl_recon_status values ('1', 'Balanced'), ('2', 'Overage'), ('3', 'Shortage') on conflict do nothing;
-
--- issue 6's recon channels, channel types and events (02_seed_glposting.sql), copied verbatim
-insert into recon_channels values (1, 'ATM Switch'), (2, 'POS Switch'), (3, 'Base24'), (6, 'BANCS'), (7, 'Maestro'),
-  (11, 'MasterCard Acquiring'), (12, 'Amex'), (15, 'Visa'), (16, 'Mada Monthly'), (20, 'Discover') on conflict do nothing;
-insert into channel_types values (2, 'Event'), (3, 'Channel'), (5, 'ATM'), (6, 'POS Settlement'), (8, 'Claims'),
-  (9, 'Card Scheme Settlement') on conflict do nothing;
-insert into recon_events values (101, 'ATM On-Us Withdrawal', 5), (102, 'ATM Off-Us Withdrawal', 5),
-  (201, 'POS Purchase', 6), (301, 'Base24 Transfer', 3), (401, 'Visa Settlement', 9) on conflict do nothing;
-
 insert into atm_repl_status values ('001', 'Loaded'), ('004', 'EJ Missing'), ('010', 'Entered'), ('020', 'Re-Entered'),
   ('030', 'Verified'), ('090', 'Superseded') on conflict do nothing;
 insert into atm_repl_mod_reasons values ('1', 'Wrong dispensed amount'), ('2', 'Wrong date or time'), ('3', 'Balances corrected'),

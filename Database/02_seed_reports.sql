@@ -52,9 +52,6 @@ insert into application_jobs (job_name, job_desc, job_type, load_type, directroy
   ('POS_LOAD', 'POS switch and settlement files', 'L', 'AA', null, null),
   ('ATM_RECON', 'ATM reconciliation', 'R', null, null, 1),
   ('FINACLE_RECON', 'Finacle reconciliation', 'R', null, null, 6) on conflict do nothing;
-
-insert into atm_repl_status values ('001', 'Loaded'), ('004', 'EJ Missing'), ('010', 'Entered'), ('020', 'Re-Entered'),
-  ('030', 'Verified'), ('090', 'Superseded') on conflict do nothing;
 insert into merchant_lookups (lookup_type, code, description, rate, acct) values
   ('MER_SERVICE', '001', 'mada (SPAN)', 0, null),
   ('MER_SERVICE', '002', 'VISA', 2, null),
