@@ -251,19 +251,26 @@ public class ReportsTests
     [Fact]
     public void PosReconResult_CardSchemeGlPosting_PreparesTheEntriesThenOpens9000()
     {
-        var w = Report("POS/ReconResult.aspx", "100");
-        w.Event("ddlChannel100", "", new() { ["ddlChannel100"] = "12" });
-        Assert.Contains("<option value=\"3\">Amex Acquiring</option>", w.Html);
-        Assert.DoesNotContain("MasterCard Acquiring", w.Html);
-        w.Post("btnSearch", Values("@date100From=01-02-2024;@date100To=29-02-2024;ddlProduct100=3"));
-        Assert.Equal("rpt=9000&p1=AMEX&p2=From:01-02-2024 To:29-02-2024&p3=Amex Acquiring", Popup(w));
-        Assert.Equal(27370.40m, Db.Scalar("select sum(amount) from cs_glpost_rpt where rc_code = 12 and product = 3"));
-        Assert.Equal("Failed", Db.Scalar("select post_status from cs_glpost_rpt where gl_date = '2024-02-06'"));
-        w.Post("btnSearch", Values("@date100From=01-01-2024;@date100To=29-02-2024;ddlProduct100=ALL"));
-        Assert.Equal("Date range can't be more than 30 days", Error(w));
-        Assert.Equal("", Popup(w));
-        w.Post("btnSearch", Values("@date100From=01-03-2024;@date100To=10-03-2024"));
-        Assert.Equal("No card scheme settlement GL entries for this channel and period", Error(w));
+        // entries of its own (other tests post the seeded ones)
+        Db.Exec("insert into gl_posting_entries (ch_type, rc_code, product, currency, gl_date, account, gl_type, amount, approved, posted, post_status) values " +
+            "(9, 12, 3, 'SAR', '2023-02-05', '1100200300', 'AMEX SETTLEMENT', 18250.40, 1, 1, 'P'), (9, 12, 3, 'SAR', '2023-02-06', '1100200300', 'AMEX SETTLEMENT', 9120.00, 1, 0, 'F')");
+        try
+        {
+            var w = Report("POS/ReconResult.aspx", "100");
+            w.Event("ddlChannel100", "", new() { ["ddlChannel100"] = "12" });
+            Assert.Contains("<option value=\"3\">Amex Acquiring</option>", w.Html);
+            Assert.DoesNotContain("MasterCard Acquiring", w.Html);
+            w.Post("btnSearch", Values("@date100From=01-02-2023;@date100To=28-02-2023;ddlProduct100=3"));
+            Assert.Equal("rpt=9000&p1=AMEX&p2=From:01-02-2023 To:28-02-2023&p3=Amex Acquiring", Popup(w));
+            Assert.Equal(27370.40m, Db.Scalar("select sum(amount) from cs_glpost_rpt where rc_code = 12 and product = 3"));
+            Assert.Equal("Failed", Db.Scalar("select post_status from cs_glpost_rpt where gl_date = '2023-02-06'"));
+            w.Post("btnSearch", Values("@date100From=01-01-2024;@date100To=29-02-2024;ddlProduct100=ALL"));
+            Assert.Equal("Date range can't be more than 30 days", Error(w));
+            Assert.Equal("", Popup(w));
+            w.Post("btnSearch", Values("@date100From=01-03-2024;@date100To=10-03-2024"));
+            Assert.Equal("No card scheme settlement GL entries for this channel and period", Error(w));
+        }
+        finally { Db.Exec("delete from gl_posting_entries where ch_type = 9 and rc_code = 12 and gl_date between '2023-02-05' and '2023-02-06'"); }
     }
 
     // ---- Business/ReconResult (reports group 2) ----
