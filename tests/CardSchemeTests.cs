@@ -50,76 +50,6 @@ static class CsFiles
     }
 }
 
-// A browser for pages with a list that has no options (Amex and Maestro settlement have no products): unlike WebForm,
-// it leaves such a list out of the form, as browsers do.
-class Browser
-{
-    private readonly HttpClient http = new(new HttpClientHandler { CookieContainer = new CookieContainer() });
-    private Uri url;
-    public string Html { get; private set; } = "";
-    public string Text => Regex.Replace(WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(Html,
-        "<(script|style)[^>]*>.*?</\\1>", " ", RegexOptions.Singleline), "<[^>]+>", " ")), "\\s+", " ");
-
-    public static Browser LoggedIn()
-    {
-        var b = new Browser();
-        b.Get("Security/LoginPage.aspx");
-        b.Post("btnLogin", new() { ["txtUserID"] = "ADMIN", ["txtPass1"] = "Admin@123" });
-        b.Post("btn_agree");
-        return b;
-    }
-
-    public void Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(new Uri(WebForm.Site), path)));
-
-    // Clicks a button (or, with none, posts the first of the values' lists back), after setting the given controls
-    // (by the end of their names) and choosing a file to upload.
-    public void Post(string button, Dictionary<string, string> values = null, (string field, string name, string content)? upload = null)
-    {
-        var form = new Dictionary<string, string>();
-        foreach (Match m in Regex.Matches(Html, "<input[^>]*>"))
-        {
-            string name = Attr(m.Value, "name"), type = Attr(m.Value, "type") ?? "text";
-            if (name == null || type is "submit" or "file" or "image" || type is "checkbox" or "radio" && !m.Value.Contains("checked")) continue;
-            form[name] = Attr(m.Value, "value") ?? (type is "checkbox" or "radio" ? "on" : "");
-        }
-        foreach (Match m in Regex.Matches(Html, "<select[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
-        {
-            var options = Regex.Matches(m.Groups[2].Value, "<option([^>]*)>");
-            if (options.Count > 0)
-                form[WebUtility.HtmlDecode(m.Groups[1].Value)] = Attr((options.FirstOrDefault(o => o.Value.Contains("selected")) ?? options[0]).Value, "value");
-        }
-        foreach (var kv in values ?? new()) form[Name(kv.Key)] = kv.Value;
-        if (button == null) form["__EVENTTARGET"] = Name(values.Keys.First());
-        else form[Name(button)] = button;
-        var action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-        HttpContent content = new FormUrlEncodedContent(form);
-        if (upload != null)
-        {
-            var multipart = new MultipartFormDataContent();
-            foreach (var kv in form) multipart.Add(new StringContent(kv.Value), kv.Key);
-            multipart.Add(new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(upload.Value.content)), Name(upload.Value.field), upload.Value.name);
-            content = multipart;
-        }
-        Send(new HttpRequestMessage(HttpMethod.Post, new Uri(url, action)) { Content = content });
-    }
-
-    private string Name(string suffix) =>
-        Regex.Matches(Html, "name=\"([^\"]+)\"").Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).First(n => n == suffix || n.EndsWith("$" + suffix));
-
-    private void Send(HttpRequestMessage request)
-    {
-        var response = http.Send(request);
-        url = response.RequestMessage.RequestUri;
-        Html = response.Content.ReadAsStringAsync().Result;
-    }
-
-    private static string Attr(string tag, string name)
-    {
-        var m = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"");
-        return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
-    }
-}
-
 public class SettlSearchTests
 {
     [Fact]
@@ -159,7 +89,7 @@ public class SettlSearchTests
         CsFiles.Make(8004, 12, 3, "240106", "5", "PURCHASE C JPY 1000; NET D JPY 1000");
         try
         {
-            var b = Browser.LoggedIn();
+            var b = WebForm.LoggedIn();
             b.Get("Business/SettlSearch.aspx?cs=Amex");
             b.Post("Button3", new() { ["txtDate"] = "06-01-2024" });
             Assert.Contains("No exchange rate of JPY", b.Text);
@@ -174,7 +104,7 @@ public class SettlSearchTests
     {
         var w = CsFiles.Search("Visa", "1", "");
         Assert.Contains("Please Choose the date", w.Text);
-        var b = Browser.LoggedIn();
+        var b = WebForm.LoggedIn();
         b.Get("Business/SettlSearch.aspx?cs=Maestro");
         b.Post("Button3", new() { ["txtDate"] = "02-01-2024" });
         Assert.Contains("Files not loaded", b.Text);
@@ -287,11 +217,11 @@ public class SettlSearchTests
         Db.Exec("insert into cs_mcacq_cycles (file_number, cycle_no, settl_date, currency, amount) values (8020, '01', '240105', 'USD', 150.00), (8020, '02', '240105', 'USD', 50.00)");
         try
         {
-            var b = Browser.LoggedIn();
+            var b = WebForm.LoggedIn();
             b.Get("Business/SettlSearch.aspx?cs=MCacq");
             b.Post("Button3", new() { ["txtDate"] = "05-01-2024" });
             Assert.Contains("MasterCard Acquirer Settlement Cycles", b.Text);
-            b.Post("bttn_ProcessCycles", new() { ["ctl02$chkRow"] = "on", ["ctl03$chkRow"] = "on" });
+            b.Post("bttn_ProcessCycles", new() { [b.Name("ctl02$chkRow")] = "on", [b.Name("ctl03$chkRow")] = "on" });
             Assert.Contains("Cycle 01: 150.00 USD set", b.Text);
             Assert.Contains("Cycle 02: 50.00 USD set", b.Text);
             Assert.Equal("5", Db.Scalar("select status from cs_settl_files where file_number = 8020"));
@@ -341,9 +271,9 @@ public class SettlSearchTests
     public void FeeFile_UploadAndProcess_LoadsTheFees()
     {
         string folder = Path.GetFullPath("../../../../UploadedFiles");
-        var b = Browser.LoggedIn();
+        var b = WebForm.LoggedIn();
         b.Get("Business/SettlSearch.aspx?cs=Visa");
-        b.Post(null, new() { ["ddlProducts"] = "17" });
+        b.Event("ddlProducts", "", new() { ["ddlProducts"] = "17" });
         b.Post("Button3", new() { ["ddlCurrency"] = "GBP", ["txtDate"] = "01-02-2024" });
         Assert.Contains("No SWIFT fees of 240201 in GBP: upload the fees file", b.Text);
         try
@@ -481,11 +411,11 @@ public class CSBillingTests
                 $"delete from channels_process_log where file_date = '{date}'; delete from file_process_log where file_id = '{date}'");
     }
 
-    private static Browser Open(string scheme, string date)
+    private static WebForm Open(string scheme, string date)
     {
-        var b = Browser.LoggedIn();
+        var b = WebForm.LoggedIn();
         b.Get("Business/CSBilling.aspx");
-        b.Post(null, new() { ["ddlCScheme"] = scheme });
+        b.Event("ddlCScheme", "", new() { ["ddlCScheme"] = scheme });
         b.Post("btnSearch", new() { ["txtDate"] = date });
         return b;
     }

@@ -1,7 +1,4 @@
 using System.Net;
-using System.Net.Http.Headers;
-using System.Reflection;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -42,53 +39,6 @@ public class ClaimsTests : IDisposable
     static string Row(WebForm w, string text) => Regex.Match(w.Html, "<tr[^>]*>(?:(?!</tr>).)*" + Regex.Escape(text) + ".*?</tr>", RegexOptions.Singleline).Value;
 
     static int RowIndex(WebForm w, string command, string text) => int.Parse(Regex.Match(Row(w, text), command + @"\$(\d+)").Groups[1].Value);
-
-    static HttpClient Http(WebForm w) => (HttpClient)typeof(WebForm).GetField("http", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w);
-
-    static void Keep(WebForm w, HttpResponseMessage response, string html)
-    {
-        typeof(WebForm).GetProperty("Html").SetValue(w, html);
-        typeof(WebForm).GetProperty("Url").SetValue(w, response.RequestMessage.RequestUri);
-    }
-
-    // clicks a button whose answer may be a file: the response (its body read), the page kept when it is a page
-    static (HttpResponseMessage response, string body) Click(WebForm w, string button, Dictionary<string, string> values = null)
-    {
-        var form = w.Fields();
-        form["__EVENTTARGET"] = ""; form["__EVENTARGUMENT"] = "";
-        foreach (var kv in values ?? new()) form[w.Name(kv.Key)] = kv.Value;
-        form[w.Name(button)] = button;
-        var action = WebUtility.HtmlDecode(Regex.Match(w.Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-        var response = Http(w).PostAsync(new Uri(w.Url, action), new FormUrlEncodedContent(form)).Result;
-        var body = response.Content.ReadAsStringAsync().Result;
-        if (Disposition(response) == "") Keep(w, response, body);
-        return (response, body);
-    }
-
-    static string Disposition(HttpResponseMessage r) =>
-        r.Content.Headers.TryGetValues("Content-Disposition", out var v) ? string.Join("", v) : "";
-
-    // posts the form with a file in FileUpload1 (multipart), as a browser does; no file name: no file chosen
-    static void Upload(WebForm w, string fileName, string content)
-    {
-        var form = w.Fields();
-        form["__EVENTTARGET"] = ""; form["__EVENTARGUMENT"] = "";
-        form[w.Name("btnUpload")] = "Upload";
-        var body = new MultipartFormDataContent();
-        foreach (var kv in form)
-        {
-            var part = new ByteArrayContent(Encoding.UTF8.GetBytes(kv.Value));
-            part.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"" + kv.Key + "\"" };
-            body.Add(part);
-        }
-        var file = new ByteArrayContent(Encoding.UTF8.GetBytes(content));
-        file.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"" + w.Name("FileUpload1") + "\"", FileName = "\"" + fileName + "\"" };
-        file.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
-        body.Add(file);
-        var action = WebUtility.HtmlDecode(Regex.Match(w.Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-        var response = Http(w).PostAsync(new Uri(w.Url, action), body).Result;
-        Keep(w, response, response.Content.ReadAsStringAsync().Result);
-    }
 
     static string[] Options(WebForm w, string list) => Regex.Matches(Regex.Match(w.Html, "<select[^>]*" + list + ".*?</select>", RegexOptions.Singleline).Value,
         "<option[^>]*value=\"([^\"]*)\"").Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).ToArray();
@@ -285,7 +235,7 @@ public class ClaimsTests : IDisposable
         try
         {
             var w = Open("Business/AutomaticClaims.aspx");
-            Upload(w, "TCLAIMS 0120.cps", ClaimsFile);
+            w.Post("btnUpload", null, ("FileUpload1", "TCLAIMS 0120.cps", ClaimsFile));
             Assert.Equal("Successfully Uploaded", Error(w));
             Assert.True(File.Exists(InDir + "TCLAIMS0120.cps"));
             Assert.Contains("TCLAIMS0120.cps", Options(w, "ddlFiles"));
@@ -309,7 +259,7 @@ public class ClaimsTests : IDisposable
         var w = Open("Business/AutomaticClaims.aspx");
         w.Post("btnUpload");
         Assert.Equal("Please choose a file", Error(w));
-        Upload(w, "TCLAIMS.txt", ClaimsFile);
+        w.Post("btnUpload", null, ("FileUpload1", "TCLAIMS.txt", ClaimsFile));
         Assert.Equal("File extension not supported", Error(w));
         Assert.False(File.Exists(InDir + "TCLAIMS.txt"));
         if (Options(w, "ddlFiles").Length == 0)
@@ -366,15 +316,15 @@ public class ClaimsTests : IDisposable
         {
             var w = Open("Business/AutomaticClaims.aspx");
             Assert.Contains("TCLAIMS0201.CPS", Options(w, "ddlCPSPFiles"));
-            var (response, body) = Click(w, "btnDownload", new() { ["ddlCPSPFiles"] = "TCLAIMS0201.CPS" });
-            Assert.Contains("filename=TCLAIMS0201.CPS", Disposition(response));
-            Assert.Equal("H|ON|20310201\nT|0", body);
-            (response, body) = Click(w, "btnGeneratemd5", new() { ["ddlCPSPFiles"] = "TCLAIMS0201.CPS" });
-            Assert.Contains("filename=TCLAIMS0201-MD5.CPS", Disposition(response));
-            Assert.Matches("^[0-9a-f]{32}  TCLAIMS0201.CPS\n$", body);
+            w.Post("btnDownload", new() { ["ddlCPSPFiles"] = "TCLAIMS0201.CPS" });
+            Assert.Contains("filename=TCLAIMS0201.CPS", w.Disposition);
+            Assert.Equal("H|ON|20310201\nT|0", w.Download);
+            w.Post("btnGeneratemd5", new() { ["ddlCPSPFiles"] = "TCLAIMS0201.CPS" });
+            Assert.Contains("filename=TCLAIMS0201-MD5.CPS", w.Disposition);
+            Assert.Matches("^[0-9a-f]{32}  TCLAIMS0201.CPS\n$", w.Download);
             Assert.False(File.Exists(md5 + "TCLAIMS0201.CPS"));
             File.Delete(md5 + "TCLAIMS0202.CPS");                                // gone before the MD5 program runs
-            Click(w, "btnGeneratemd5", new() { ["ddlCPSPFiles"] = "TCLAIMS0202.CPS" });
+            w.Post("btnGeneratemd5", new() { ["ddlCPSPFiles"] = "TCLAIMS0202.CPS" });
             Assert.Equal("MD5 File is not generated..", Error(w));
         }
         finally

@@ -515,7 +515,7 @@ public class MerchantsTests
             var w = WebForm.LoggedIn();
             w.Get("Business/UpdateMerchant.aspx?clID=9041");
             w.Post("btnAddTerminal");
-            Assert.Contains("No Terminals Available Now", M.PostLikeABrowser(w, "btnSaveTerminal", "ddlTerminals"));
+            Assert.Contains("No Terminals Available Now", w.Post("btnSaveTerminal"));
             Assert.Equal(0L, Db.Scalar("select count(*) from device_links where client_number = 9041"));
         }
         finally { Db.Exec("update devices set status = 'A' where status = 'Z'"); M.Drop(9041); }
@@ -895,17 +895,6 @@ static class M
             values ({no}, '{retailerId}', '001', 'Test Merchant {no}', 'EN', '5411', '01', '01', '001', '001', '10',
             '101', date '2024-01-31', '1', '{acct ?? "ACC" + no}', 'F1', '001');
             select merchant_reg.keep_submitted({no});");
-    }
-
-    // Clicks a button the way a browser does when a list has no options: the empty list is not posted
-    // (WebForm posts it as ""). Returns the page's HTML.
-    public static string PostLikeABrowser(WebForm w, string button, string emptyList)
-    {
-        var form = w.Fields();
-        form.Remove(w.Name(emptyList));
-        form[w.Name(button)] = w.Value(button);
-        var http = (HttpClient)typeof(WebForm).GetField("http", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(w);
-        return http.PostAsync(w.Url, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
     }
 
     public static void Device(string terminal, string status)

@@ -1,7 +1,4 @@
 using System.Net;
-using System.Net.Http.Headers;
-using System.Reflection;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -257,31 +254,6 @@ public class SamaTests
         "BT (ATM ISSUER SETTLEMENT AMOUNT SAR 340.00) Tj ET\nBT (POS ACQUIRER SETTLEMENT AMOUNT SAR 200.00) Tj ET\n" +
         "BT (POS ISSUER SETTLEMENT AMOUNT SAR 100.00) Tj ET\nendstream\n%%EOF\n";
 
-    // posts the form with a file in FileUpload1 (multipart), as a browser does (a null value: the field is not sent)
-    static void Upload(WebForm w, string fileName, string content, Dictionary<string, string> values = null)
-    {
-        var form = w.Fields();
-        form["__EVENTTARGET"] = ""; form["__EVENTARGUMENT"] = "";
-        foreach (var kv in values ?? new()) if (kv.Value == null) form.Remove(w.Name(kv.Key)); else form[w.Name(kv.Key)] = kv.Value;
-        form[w.Name("btnUpload")] = "Upload";
-        var body = new MultipartFormDataContent();
-        foreach (var kv in form)
-        {
-            var part = new ByteArrayContent(Encoding.UTF8.GetBytes(kv.Value));
-            part.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"" + kv.Key + "\"" };
-            body.Add(part);
-        }
-        var file = new ByteArrayContent(Encoding.Latin1.GetBytes(content));
-        file.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"" + w.Name("FileUpload1") + "\"", FileName = "\"" + fileName + "\"" };
-        file.Headers.ContentType = new MediaTypeHeaderValue("application/pdf");
-        body.Add(file);
-        var http = (HttpClient)typeof(WebForm).GetField("http", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w);
-        var action = WebUtility.HtmlDecode(Regex.Match(w.Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-        var response = http.PostAsync(new Uri(w.Url, action), body).Result;
-        typeof(WebForm).GetProperty("Html").SetValue(w, response.Content.ReadAsStringAsync().Result);
-        typeof(WebForm).GetProperty("Url").SetValue(w, response.RequestMessage.RequestUri);
-    }
-
     [Fact]
     public void Discovery_UploadPdf_LoadsItsAmountsAndSearchesAgain()
     {
@@ -294,7 +266,7 @@ public class SamaTests
             var w = Search("DiscoveryDailySettlement.aspx", "10-01-2030", "btnSearch", "rdATM");
             Assert.Equal("DGN ATM settlement PDF not loaded for 300110. Please upload it", Label(w, "lbl_error"));
             Assert.Contains("Choose File:", w.Text);
-            Upload(w, "DGN_300110.pdf", Pdf);
+            w.Post("btnUpload", null, ("FileUpload1", "DGN_300110.pdf", Pdf));
             Assert.Equal("Process Completed Successfully!!", Label(w, "lbl_error"));
             Assert.Equal("1,250.00", Label(w, "lblgccpdfcredit"));
             Assert.Equal(1590m, Db.Scalar("select sum(acq_amount + iss_amount) from network_settl_amounts where settl_date = '300110' and source = 'PDF' and product = 'ATM'"));
@@ -313,18 +285,18 @@ public class SamaTests
             Network("DGN", "300111");
             Db.Exec("delete from network_settl_amounts where settl_date = '300111' and source = 'PDF'");
             var w = Search("DiscoveryDailySettlement.aspx", "11-01-2030", "btnSearch", "rdATM");
-            Upload(w, "DGN.pdf", Pdf, new() { ["txtDate"] = "" });
+            w.Post("btnUpload", new() { ["txtDate"] = "" }, ("FileUpload1", "DGN.pdf", Pdf));
             Assert.Equal("Please Choose the Settlement Date", Label(w, "lbl_error"));
-            Upload(w, "DGN.pdf", Pdf, new() { ["txtDate"] = "11-01-2030", ["product"] = null });
+            w.Post("btnUpload", new() { ["txtDate"] = "11-01-2030", ["product"] = null }, ("FileUpload1", "DGN.pdf", Pdf));
             Assert.Equal("Please Choose the ATM / POS", Label(w, "lbl_error"));
-            Upload(w, "", "", new() { ["product"] = "rdATM" });
+            w.Post("btnUpload", new() { ["product"] = "rdATM" }, ("FileUpload1", "", ""));
             Assert.Equal("Please Choose a File", Label(w, "lbl_error"));
-            Upload(w, "DGN.txt", Pdf);
+            w.Post("btnUpload", null, ("FileUpload1", "DGN.txt", Pdf));
             Assert.Equal("Invalid File. Please upload a File with extension pdf", Label(w, "lbl_error"));
-            Upload(w, "DGN.exe.pdf", Pdf);
+            w.Post("btnUpload", null, ("FileUpload1", "DGN.exe.pdf", Pdf));
             Assert.Equal("Uploaded file has more than one extension. Please check the file and upload again", Label(w, "lbl_error"));
             Assert.Empty(Directory.GetFiles(folder));
-            Upload(w, "DGN_300110.pdf", Pdf);
+            w.Post("btnUpload", null, ("FileUpload1", "DGN_300110.pdf", Pdf));
             Assert.Equal("DGN_300110.pdf is the settlement of 300110, not of 300111", Label(w, "lbl_error"));
             Assert.Equal(0L, Db.Scalar("select count(*) from network_settl_amounts where settl_date = '300111' and source = 'PDF'"));
         }

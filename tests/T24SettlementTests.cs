@@ -1,19 +1,6 @@
-using System.Reflection;
-using System.Text;
 using Xunit;
 
 namespace ReconSS.Tests;
-
-// Calls a page method (POST <page>/<method>, JSON) in the WebForm's session, as the page's script does
-static class PageMethod
-{
-    public static string Call(WebForm w, string path, string json)
-    {
-        var http = (HttpClient)typeof(WebForm).GetField("http", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(w);
-        var response = http.PostAsync(new Uri(new Uri(WebForm.Site), path), new StringContent(json, Encoding.UTF8, "application/json")).Result;
-        return response.Content.ReadAsStringAsync().Result;
-    }
-}
 
 public class T24SettlementTests : IDisposable
 {
@@ -29,7 +16,7 @@ public class T24SettlementTests : IDisposable
     public void Dispose() => Db.Exec("delete from t24_settlement_entries where narrative like 'T6 %'");
 
     static string List(WebForm w, string date, string debit = "", string reCode = "", int start = 0, int size = 10) =>
-        PageMethod.Call(w, "Business/T24Setttl.aspx/ListDataAll", $"{{\"Settle_Date\":\"{date}\",\"DEBIT_ACCOUNT\":\"{debit}\",\"CREDIT_ACCOUNT\":\"\",\"RE_CODE\":\"{reCode}\",\"jtStartIndex\":{start},\"jtPageSize\":{size},\"jtSorting\":\"DEBIT_ACCOUNT ASC\"}}");
+        w.Call("Business/T24Setttl.aspx/ListDataAll", $"{{\"Settle_Date\":\"{date}\",\"DEBIT_ACCOUNT\":\"{debit}\",\"CREDIT_ACCOUNT\":\"\",\"RE_CODE\":\"{reCode}\",\"jtStartIndex\":{start},\"jtPageSize\":{size},\"jtSorting\":\"DEBIT_ACCOUNT ASC\"}}");
 
     [Fact]
     public void Page_ShowsUserDateTimeAndEvents_AndHomeGoesBack()

@@ -1,4 +1,5 @@
 using System.Net;
+using System.Net.Http.Headers;
 using System.Text.RegularExpressions;
 using Npgsql;
 
@@ -12,6 +13,9 @@ public class WebForm
     private readonly HttpClient http;
     public string Html { get; private set; } = "";
     public Uri Url { get; private set; }
+    // A file the last request answered with (Content-Disposition), and its body; the page stays as it was.
+    public string Disposition { get; private set; } = "";
+    public string Download { get; private set; }
 
     public WebForm()
     {
@@ -29,8 +33,15 @@ public class WebForm
 
     public string Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(new Uri(Site), path)));
 
-    // Clicks a button (by the end of its name), after setting the given controls (by the end of their names).
-    public string Post(string button, Dictionary<string, string> values = null) => Submit(values, button, "", "");
+    // Clicks a button (by the end of its name), after setting the given controls (by the end of their names; a null value
+    // leaves the field out) and choosing a file to upload (the file input's name, the file's name and its content).
+    public string Post(string button, Dictionary<string, string> values = null, (string field, string name, string content)? upload = null) =>
+        Submit(values, button, "", "", upload);
+
+    // Calls a page method (POST <page>/<method>, JSON) in this session, as a page's script does; returns the answer.
+    public string Call(string path, string json) =>
+        http.PostAsync(new Uri(new Uri(Site), path), new StringContent(json, System.Text.Encoding.UTF8, "application/json")).Result
+            .Content.ReadAsStringAsync().Result;
 
     // Raises a postback event: a LinkButton, a grid command ("u$0"), a list's AutoPostBack...
     public string Event(string target, string argument = "", Dictionary<string, string> values = null) => Submit(values, null, target, argument);
@@ -44,22 +55,42 @@ public class WebForm
         return Submit(values, null, "", "");
     }
 
-    private string Submit(Dictionary<string, string> values, string button, string target, string argument)
+    private string Submit(Dictionary<string, string> values, string button, string target, string argument,
+        (string field, string name, string content)? upload = null)
     {
         var form = Fields();
         form["__EVENTTARGET"] = target.Contains('$') ? target : (target == "" ? "" : Name(target));
         form["__EVENTARGUMENT"] = argument;
-        foreach (var kv in values ?? new()) form[kv.Key.Contains('$') || kv.Key.StartsWith("__") ? kv.Key : Name(kv.Key)] = kv.Value;
+        foreach (var kv in values ?? new())
+        {
+            var name = kv.Key.Contains('$') || kv.Key.StartsWith("__") ? kv.Key : Name(kv.Key);
+            if (kv.Value == null) form.Remove(name); else form[name] = kv.Value;
+        }
         if (button != null) form[Name(button)] = Value(button) ?? button;
         var action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-        return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, action)) { Content = new FormUrlEncodedContent(form) });
+        HttpContent content = new FormUrlEncodedContent(form);
+        if (upload != null)
+        {
+            var multipart = new MultipartFormDataContent();
+            foreach (var kv in form) multipart.Add(new StringContent(kv.Value), kv.Key);
+            var file = new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(upload.Value.content));
+            file.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data")    // an empty name: no file chosen
+                { Name = "\"" + Name(upload.Value.field) + "\"", FileName = "\"" + upload.Value.name + "\"" };
+            multipart.Add(file);
+            content = multipart;
+        }
+        return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, action)) { Content = content });
     }
 
     private string Send(HttpRequestMessage request)
     {
         var response = http.Send(request);
+        var body = response.Content.ReadAsStringAsync().Result;
+        Disposition = response.Content.Headers.TryGetValues("Content-Disposition", out var v) ? string.Join("", v) : "";
+        Download = Disposition == "" ? null : body;
+        if (Disposition != "") return body;
         Url = response.RequestMessage.RequestUri;
-        Html = response.Content.ReadAsStringAsync().Result;
+        Html = body;
         return Html;
     }
 
@@ -77,8 +108,9 @@ public class WebForm
         foreach (Match m in Regex.Matches(Html, "<select[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
         {
             var options = Regex.Matches(m.Groups[2].Value, "<option([^>]*)>");
-            var chosen = options.FirstOrDefault(o => o.Value.Contains("selected")) ?? options.FirstOrDefault();
-            d[WebUtility.HtmlDecode(m.Groups[1].Value)] = chosen == null ? "" : Attr(chosen.Value, "value") ?? "";
+            if (options.Count == 0) continue;           // a list with no options is not posted
+            var chosen = options.FirstOrDefault(o => o.Value.Contains("selected")) ?? options[0];
+            d[WebUtility.HtmlDecode(m.Groups[1].Value)] = Attr(chosen.Value, "value") ?? "";
         }
         foreach (Match m in Regex.Matches(Html, "<textarea[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
             d[WebUtility.HtmlDecode(m.Groups[1].Value)] = WebUtility.HtmlDecode(m.Groups[2].Value);
