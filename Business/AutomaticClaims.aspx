@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/MasterPages/Main.master" CodeFile="~/012_UI/src/SELBENIX/POSLookup/Business/AutomaticClaims.aspx.cs" Inherits="Business_AutomaticClaims" EnableEventValidation="false" Title="Automatic Claims" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPages/Main.master" CodeFile="~/012_UI/src/SELBENIX/POSLookup/Business/AutomaticClaims.aspx.cs" Inherits="Business_AutomaticClaims" Title="Automatic Claims" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>SAMA Claim Files</h3>
     <table>

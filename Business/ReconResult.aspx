@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/MasterPages/Main.master" CodeFile="~/005_01TRANSX/src/ALVITRO_ESupport/Business/ReconResult.aspx.cs" Inherits="Business_ReconResult" Title="Reports" EnableEventValidation="false" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPages/Main.master" CodeFile="~/005_01TRANSX/src/ALVITRO_ESupport/Business/ReconResult.aspx.cs" Inherits="Business_ReconResult" Title="Reports" %>
 <%@ Register Src="~/UserControls/DatePicker.ascx" TagName="DatePicker" TagPrefix="uc1" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>Reports</h3>

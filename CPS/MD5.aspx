@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/MasterPages/Main.master" Inherits="CPS_MD5" EnableEventValidation="false" Title="CPS MD5" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPages/Main.master" Inherits="CPS_MD5" Title="CPS MD5" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>CPS Files: MD5 and Publishing</h3>
     <table>

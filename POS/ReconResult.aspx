@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/MasterPages/Main.master" CodeFile="~/014_Reports/src/POS/Reports/POS_ReconResult.aspx.cs" Inherits="POS_ReconResult" Title="POS Reports" EnableEventValidation="false" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPages/Main.master" CodeFile="~/014_Reports/src/POS/Reports/POS_ReconResult.aspx.cs" Inherits="POS_ReconResult" Title="POS Reports" %>
 <%@ Register Src="~/UserControls/DatePicker.ascx" TagName="DatePicker" TagPrefix="uc1" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>POS Reports</h3>

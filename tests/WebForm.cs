@@ -94,19 +94,20 @@ public class WebForm
         return Html;
     }
 
-    // The form's fields as a browser would post them (unchecked boxes and buttons left out).
+    // The form's fields as a browser would post them (unchecked boxes, buttons and disabled controls left out).
     public Dictionary<string, string> Fields()
     {
         var d = new Dictionary<string, string>();
         foreach (Match m in Regex.Matches(Html, "<input[^>]*>"))
         {
             string tag = m.Value, name = Attr(tag, "name"), type = Attr(tag, "type") ?? "text";
-            if (name == null || type is "submit" or "image" or "button" or "file") continue;
+            if (name == null || type is "submit" or "image" or "button" or "file" || Regex.IsMatch(tag, "\\sdisabled")) continue;
             if (type is "checkbox" or "radio" && !tag.Contains("checked")) continue;
             d[name] = Attr(tag, "value") ?? (type is "checkbox" or "radio" ? "on" : "");
         }
         foreach (Match m in Regex.Matches(Html, "<select[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
         {
+            if (Regex.IsMatch(m.Value.Substring(0, m.Value.IndexOf('>')), "\\sdisabled")) continue;   // nor a disabled one
             var options = Regex.Matches(m.Groups[2].Value, "<option([^>]*)>");
             if (options.Count == 0) continue;           // a list with no options is not posted
             var chosen = options.FirstOrDefault(o => o.Value.Contains("selected")) ?? options[0];
