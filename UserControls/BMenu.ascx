@@ -6,19 +6,16 @@
     <li>Security administration<ul>
         <li><a runat="server" href="~/Security/Users.aspx">Users</a></li>
         <li><a runat="server" href="~/Security/Groups.aspx">Groups</a></li>
-        <li><a runat="server" href="~/Security/GroupPermissions.aspx">GroupPermissions</a></li>
-        <li><a runat="server" href="~/Security/ReportsGroupPermissions.aspx">ReportsGroupPermissions</a></li>
         <li><a runat="server" href="~/Security/Pages.aspx">Pages</a></li>
         <li><a runat="server" href="~/Security/SecurityReports.aspx">SecurityReports</a></li>
         <li><a runat="server" href="~/Business/SetParam.aspx">SetParam</a></li>
-        <li><a runat="server" href="~/sysparams.aspx">sysparams</a></li>
+        <li><a runat="server" href="~/Admin/sysparams.aspx">sysparams</a></li>
     </ul></li>
     <li>ATM and branches<ul>
         <li><a runat="server" href="~/Business/ATM.aspx">ATM</a></li>
         <li><a runat="server" href="~/Business/ATMCashReconS.aspx">ATMCashReconS</a></li>
         <li><a runat="server" href="~/Business/ManageBranch.aspx">ManageBranch</a></li>
         <li><a runat="server" href="~/Business/ATM_Jard.aspx">ATM_Jard</a></li>
-        <li><a runat="server" href="~/Business/ViewConfiguration.aspx">ViewConfiguration</a></li>
     </ul></li>
     <li>Replenishment and GL entries<ul>
         <li><a runat="server" href="~/Business/Repl_1.aspx">Repl_1</a></li>
@@ -48,7 +45,7 @@
         <li><a runat="server" href="~/Business/SettlSearch.aspx?cs=Maestro">Maestro Settlement</a></li>
         <li><a runat="server" href="~/Business/VisaSettlSearch.aspx">VisaSettlSearch</a></li>
         <li><a runat="server" href="~/Business/CSBilling.aspx">CSBilling</a></li>
-        <li><a runat="server" href="~/UpdateVisaBilling.aspx">UpdateVisaBilling</a></li>
+        <li><a runat="server" href="~/Business/UpdateVisaBilling.aspx">UpdateVisaBilling</a></li>
     </ul></li>
     <li>Jobs, loading and monitoring<ul>
         <li><a runat="server" href="~/Business/Monitor.aspx">Monitor</a></li>
@@ -67,16 +64,14 @@
         <li><a runat="server" href="~/POS/SpanExtractor.aspx">SpanExtractor</a></li>
     </ul></li>
     <li>Merchants<ul>
-        <li><a runat="server" href="~/merchantMain.aspx">merchantMain</a></li>
+        <li><a runat="server" href="~/Admin/merchantMain.aspx">merchantMain</a></li>
         <li><a runat="server" href="~/Business/AddMerchant.aspx">AddMerchant</a></li>
-        <li><a runat="server" href="~/Business/UpdateMerchant.aspx">UpdateMerchant</a></li>
-        <li><a runat="server" href="~/Business/Comment.aspx">Comment</a></li>
         <li><a runat="server" href="~/POS/MerchantSettle.aspx">MerchantSettle</a></li>
     </ul></li>
     <li>Claims<ul>
         <li><a runat="server" href="~/POS/ClaimsATM.aspx">ClaimsATM</a></li>
         <li><a runat="server" href="~/POS/ClaimHistory.aspx">ClaimHistory</a></li>
-        <li><a runat="server" href="~/ClaimsSummary.aspx">ClaimsSummary</a></li>
+        <li><a runat="server" href="~/POS/ClaimsSummary.aspx">ClaimsSummary</a></li>
         <li><a runat="server" href="~/Business/AutomaticClaims.aspx">AutomaticClaims</a></li>
         <li><a runat="server" href="~/CPS/MD5.aspx">MD5</a></li>
     </ul></li>

@@ -80,6 +80,7 @@ error_log $STATE/run/nginx-error.log;
 events { worker_connections 256; }
 http {
   access_log off;
+  charset utf-8;
   client_body_temp_path $STATE/run/nginx; fastcgi_temp_path $STATE/run/nginx;
   proxy_temp_path $STATE/run/nginx; uwsgi_temp_path $STATE/run/nginx; scgi_temp_path $STATE/run/nginx;
   client_max_body_size 50m;

@@ -531,7 +531,7 @@ public class UpdateVisaBillingTests
     public void SearchKeys_ThenEdit_SavesThem()
     {
         var w = WebForm.LoggedIn();
-        w.Get("UpdateVisaBilling.aspx");
+        w.Get("Business/UpdateVisaBilling.aspx");
         w.Post("ButtonSearch", new() { ["ddlchname"] = "ATM", ["txtchkeys"] = "cash" });
         Assert.Contains("M ATM ATM,CASH Edit", w.Text);
         Assert.Contains("Q ATM ATM,CASH Edit", w.Text);

@@ -195,7 +195,7 @@ public class ClaimsTests : IDisposable
     {
         for (int i = 1; i <= 3; i++) Claim("CLT70" + i, onOff: "on", sama: "1", age: 100);
         long entered = (long)Db.Scalar("select count(*) from claims where active = 'Y' and on_off_us = 'on' and claim_status || sama_status = '0001' and current_date - claim_date::date >= 61");
-        var w = Open("ClaimsSummary.aspx");
+        var w = Open("POS/ClaimsSummary.aspx");
         Assert.DoesNotContain("AgingDays", w.Text);
         w.Post("btnSearch", new() { ["onoff"] = "rdClaimOn" });
         Assert.Contains("AgingDays Sent to CPS Entered CPS pending Pre-Approved CPS pending Approved CPS pending Closed accepted Posting pending", w.Text);
@@ -210,7 +210,7 @@ public class ClaimsTests : IDisposable
     public void ClaimsSummary_CellClick_ListsItsClaimsPaged_AndDrawsTheRowsDonut()
     {
         for (int i = 1; i <= 11; i++) Claim("CLT8" + i.ToString("00"), onOff: "on", sama: "1", age: 100 + i);
-        var w = Open("ClaimsSummary.aspx");
+        var w = Open("POS/ClaimsSummary.aspx");
         w.Post("btnSearch", new() { ["onoff"] = "rdClaimOn" });
         var link = Regex.Match(Row(w, ">61+<"), @"__doPostBack\(&#39;([^&]+)&#39;").Groups[1].Value;
         w.Event(link, "4");                                                   // column 4: Entered, CPS pending (0001)

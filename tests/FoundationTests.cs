@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -75,21 +76,25 @@ public class FoundationTests
     [Fact]
     public void PageGuard_NoSessionGoesToLogin_UnpermittedPageToDefault_FunctionsHidden()
     {
-        var anonymous = new WebForm();
-        anonymous.Get("UserControls/LOVExample.aspx");
-        Assert.EndsWith("Security/LoginPage.aspx", anonymous.Url.AbsolutePath);
-
         var w = WebForm.LoggedIn();
-        Db.Exec("update sec_group_pages set app_status = 0 where pid = (select pid from pages where url = 'UserControls/LOVExample.aspx')");
-        try
+        // the pages the guard's ../ links once sent out of the site, and one more
+        foreach (var page in new[] { "UserControls/LOVExample.aspx", "Admin/sysparams.aspx", "Admin/merchantMain.aspx",
+                     "POS/ClaimsSummary.aspx", "Business/UpdateVisaBilling.aspx" })
         {
-            w.Get("UserControls/LOVExample.aspx");
-            Assert.EndsWith("Business/default.aspx", w.Url.AbsolutePath);
-            Assert.Contains("You are not Authorized to enter this page", w.Text);
-        }
-        finally
-        {
-            Db.Exec("update sec_group_pages set app_status = 1 where pid = (select pid from pages where url = 'UserControls/LOVExample.aspx')");
+            var anonymous = new WebForm();
+            anonymous.Get(page);
+            Assert.EndsWith("/ReconSS/Security/LoginPage.aspx", anonymous.Url.AbsolutePath);
+            Db.Exec($"update sec_group_pages set app_status = 0 where pid = (select pid from pages where url = '{page}')");
+            try
+            {
+                w.Get(page);
+                Assert.EndsWith("/ReconSS/Business/default.aspx", w.Url.AbsolutePath);
+                Assert.Contains("You are not Authorized to enter this page", w.Text);
+            }
+            finally
+            {
+                Db.Exec($"update sec_group_pages set app_status = 1 where pid = (select pid from pages where url = '{page}')");
+            }
         }
 
         Db.Exec("insert into sec_page_functions values (9001, (select pid from pages where url = 'UserControls/LOVExample.aspx'), 'Card lookup', 'LOV1')");
@@ -105,6 +110,25 @@ public class FoundationTests
         {
             Db.Exec("delete from sec_page_functions where fid = 9001");
         }
+    }
+
+    [Fact]
+    public void Menu_LinksOnlyPagesThatOpenBare_EachOpens_AsUtf8()
+    {
+        var w = WebForm.LoggedIn();
+        var home = w.Url;
+        var menu = Regex.Match(w.Html, "<ul class=\"menu\">.*</ul>", RegexOptions.Singleline).Value;
+        var links = Regex.Matches(menu, "href=\"([^\"]+)\"").Select(m => m.Groups[1].Value).ToList();
+        Assert.DoesNotContain(links, l => l.Contains("GroupPermissions") || l.Contains("UpdateMerchant") || l.Contains("Comment") || l.Contains("ViewConfiguration"));
+        Assert.Contains("../Admin/sysparams.aspx", links);
+        foreach (var link in links)
+        {
+            w.Get(new Uri(home, link).AbsoluteUri);
+            Assert.DoesNotContain("Server Error", w.Html);
+            Assert.DoesNotContain("not Authorized", w.Text);
+        }
+        var answer = new HttpClient().GetAsync(WebForm.Site + "Business/ManageBranch.aspx").Result;
+        Assert.Equal("utf-8", answer.Content.Headers.ContentType.CharSet);
     }
 
     [Fact]

@@ -38,7 +38,7 @@ public class MerchantsTests
         try
         {
             var w = WebForm.LoggedIn();
-            w.Get("merchantMain.aspx");
+            w.Get("Admin/merchantMain.aspx");
             Assert.Contains("900001001", w.Text);
             w.Post("Button1", new() { ["txtRetailerID"] = " T11P " });
             Assert.Contains("T11P00", w.Text);
@@ -57,7 +57,7 @@ public class MerchantsTests
     {
         Db.Exec("delete from merchants where retailer_id = 'T11MAIN'");
         var w = WebForm.LoggedIn();
-        w.Get("merchantMain.aspx");
+        w.Get("Admin/merchantMain.aspx");
         w.Post("btnAdd");
         w.Post("btnSave", new() { ["txtRetailer"] = "T11MAIN", ["txtMerchantName"] = "Main Street Cafe", ["txtAccNo"] = "T11ACC1" });
         Assert.Contains("Merchant saved", w.Text);
@@ -90,7 +90,7 @@ public class MerchantsTests
         try
         {
             var w = WebForm.LoggedIn();
-            w.Get("merchantMain.aspx");
+            w.Get("Admin/merchantMain.aspx");
             w.Post("Button1", new() { ["txtRetailerID"] = "T11TERM" });
             w.Event("GridView1", "vt$0");
             w.Post("btnAddTerminal");
@@ -123,7 +123,7 @@ public class MerchantsTests
         try
         {
             var w = WebForm.LoggedIn();
-            w.Get("merchantMain.aspx");
+            w.Get("Admin/merchantMain.aspx");
             w.Post("Button1", new() { ["txtRetailerID"] = "T11SERV" });
             w.Event("GridView1", "vt$0");
             w.Event("gvTerminals", "v$0");

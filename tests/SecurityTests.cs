@@ -495,7 +495,7 @@ public class SecurityTests
     {
         Db.Exec("delete from system_parameters where param_name = 'TST Footer'");
         var w = WebForm.LoggedIn();
-        w.Get("sysparams.aspx");
+        w.Get("Admin/sysparams.aspx");
         w.Post("btnAdd");
         w.Post("btnSave", new() { ["txtName"] = "TST Footer", ["ddlRecordType"] = "2", ["txtDesc"] = "Bank;Branch" });
         try
@@ -525,7 +525,7 @@ public class SecurityTests
     public void Sysparams_SetATextValue_AndTheRefusals()
     {
         var w = WebForm.LoggedIn();
-        w.Get("sysparams.aspx");
+        w.Get("Admin/sysparams.aspx");
         try
         {
             w.Event("GridView1", "p$0");

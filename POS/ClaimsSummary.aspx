@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/MasterPages/Main.master" Inherits="ClaimsSummary" EnableEventValidation="false" Title="Claims Summary" %>
 <asp:Content ContentPlaceHolderID="head" runat="server">
-    <script type="text/javascript" src="jquery/jquery.min.js"></script>
-    <script type="text/javascript" src="stubs/RGraph.js"></script>
+    <script type="text/javascript" src="../jquery/jquery.min.js"></script>
+    <script type="text/javascript" src="../stubs/RGraph.js"></script>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>Claims Ageing Summary</h3>
