@@ -73,13 +73,15 @@
             <asp:Button ID="ButtonRejectForApproval" runat="server" Text="Reject" OnClick="ButtonRejectForApproval_Click" />
             <asp:Button ID="bttn_Approve" runat="server" Text="Approve and Create GL" OnClick="bttn_ApproveAndCreateGL" />
             <asp:Button ID="btnReprocess" runat="server" Text="Reprocess" OnClick="btnReprocess_Click" />
-            <asp:Button ID="btnGenDtlReport" runat="server" Text="Detail Report" OnClick="btnGenDtlReport_Click" />
-            <asp:Button ID="btnGenSumReport" runat="server" Text="Summary Report" OnClick="btnGenSumReport_Click" />
             <asp:Button ID="btnMCSumReport" runat="server" Text="MasterCard Summary Report" OnClick="btnMCSumReport_Click" />
             <asp:Button ID="btnGenAmexSumReport" runat="server" Text="Amex Summary Report" OnClick="btnGenAmexSumReport_Click" />
             <asp:Button ID="btnGenMDSSumReport" runat="server" Text="Maestro Summary Report" OnClick="btnGenMDSSumReport_Click" />
         </asp:Panel>
     </asp:Panel>
+    <div>
+        <asp:Button ID="btnGenDtlReport" runat="server" Text="Detail Report" OnClick="btnGenDtlReport_Click" />
+        <asp:Button ID="btnGenSumReport" runat="server" Text="Summary Report" OnClick="btnGenSumReport_Click" />
+    </div>
 
     <asp:Panel ID="pnlAddMannualDiff" runat="server" Visible="false">
         <h4>Manual GL Difference</h4>

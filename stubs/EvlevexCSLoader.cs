@@ -1,8 +1,8 @@
 // Stand-in for EvlevexCSLoader.dll, the bank's loader of card-scheme and settlement files, which can't be had here.
 // Load_CS loads each file saved for a job (in <CSLoader_Files>/<folder>/, the folder the loader's configuration file
 // names for the job in a line "job=folder", else the job's own name) through the database function
-// cs_loader.load_<job>(p_date, p_file_name, p_content) that knows that job's records, then moves the file into the
-// job's backup/ folder.
+// cs_loader.load_<job>(p_date, p_file_name, p_content) that knows that job's records, then moves the file, loaded or
+// refused, into the job's backup/ folder.
 using System;
 using System.Configuration;
 using System.Data;
@@ -31,6 +31,7 @@ namespace EvlevexCSLoader
                 conn.Open();
                 foreach (string file in files)
                 {
+                    string refused = null;
                     using (NpgsqlCommand cmd = new NpgsqlCommand("select * from " + function + "(@d, @f, @c)", conn))
                     {
                         cmd.Parameters.AddWithValue("d", date ?? "");
@@ -39,20 +40,22 @@ namespace EvlevexCSLoader
                         using (NpgsqlDataReader reader = cmd.ExecuteReader())
                         {
                             reader.Read();
-                            if (Convert.ToInt32(reader["p_res_code"]) != 0) { result = reader["p_res_msg"].ToString(); return; }
+                            if (Convert.ToInt32(reader["p_res_code"]) != 0) refused = reader["p_res_msg"].ToString();
                         }
                     }
+                    // a refused file leaves the job's folder too, so that the next upload is not refused for it
+                    try
+                    {
+                        string backup = Directory.CreateDirectory(Path.Combine(folder, "backup")).FullName;
+                        File.Move(file, Path.Combine(backup, DateTime.Now.ToString("yyyyMMddHHmmss_") + Path.GetFileName(file)));
+                    }
+                    catch (Exception)
+                    {
+                        result = "Unable to Move Files to Backup folder!";
+                        return;
+                    }
+                    if (refused != null) { result = refused; return; }
                 }
-            }
-            try
-            {
-                string backup = Directory.CreateDirectory(Path.Combine(folder, "backup")).FullName;
-                foreach (string file in files) File.Move(file, Path.Combine(backup, DateTime.Now.ToString("yyyyMMddHHmmss_") + Path.GetFileName(file)));
-            }
-            catch (Exception)
-            {
-                result = "Unable to Move Files to Backup folder!";
-                return;
             }
             result = "Process Completed Successfully!!";
         }

@@ -316,6 +316,11 @@ public class SettlSearchTests
         Assert.Contains("rpt=10432&p1=12&p3=250309&p4=1", w.Html);
         w.Post("btnGenMDSSumReport");
         Assert.Contains("rpt=10433&p1=7&p3=250309&p4=1", w.Html);
+
+        w.Event("ddlProducts", "", new() { ["ddlProducts"] = "17" });      // the SWIFT fees' detail report
+        w.Post("Button3", new() { ["ddlCurrency"] = "USD", ["txtDate"] = "10-03-2025" });
+        w.Post("btnGenDtlReport");
+        Assert.Contains("window.open('../Reports/Default.aspx?rpt=10012&p1=20250310&p2=17&p3=USD&p4=15&p5=Visa','Report')", w.Html);
     }
 }
 
@@ -462,12 +467,12 @@ public class CSBillingTests
             Assert.Contains("Uploaded file has more than one extension. Please check the file and upload again", b.Text);
             b.Post("btnUpload", null, ("FileUpload1", "bill.txt", "x"));
             Assert.Contains("Invalid File. Please upload a File with extension csv / xls", b.Text);
-            b.Post("btnUpload", null, ("FileUpload1", "VISA_BILL_M_240301.csv", "CARD_TYPE,DESCRIPTION,USD_AMOUNT\nCLASSIC,ATM CASH FEE,abc\n"));
-            Assert.Contains("VISA_BILL_M_240301.csv line 2: card type, description and USD amount expected", b.Text);
-            b.Post("btnUpload", null, ("FileUpload1", "VISA_BILL_M_240301.csv",
+            b.Post("btnUpload", null, ("FileUpload1", "VISA_BILL_M_240301_v1.csv", "CARD_TYPE,DESCRIPTION,USD_AMOUNT\nCLASSIC,ATM CASH FEE,abc\n"));
+            Assert.Contains("VISA_BILL_M_240301_v1.csv line 2: card type, description and USD amount expected", b.Text);
+            b.Post("btnUpload", null, ("FileUpload1", "VISA_BILL_M_240301_v2.csv",       // the refused file is not read again
                 "CARD_TYPE,DESCRIPTION,USD_AMOUNT\nCLASSIC,ATM CASH FEE,10.00\nGOLD,POS MERCHANT FEE,20.00\nGOLD,MEMBERSHIP FEE,5.00\n"));
             Assert.Contains("Process Completed Successfully!!", b.Text);
-            Assert.Contains("VISA_BILL_M_240301.csv 01-03-2024 3 Successful", b.Text);
+            Assert.Contains("VISA_BILL_M_240301_v2.csv 01-03-2024 3 Successful", b.Text);
             Assert.Equal("ATM,GENERAL,POS", Db.Scalar("select string_agg(channel, ',' order by channel) from cs_bill_records where file_date = '240301'"));
             Assert.Equal("5", Db.Scalar("select status from cs_settl_files where product_id = 20 and file_date = '240301'"));
         }
