@@ -38,20 +38,6 @@ create table if not exists atm_channel_repl (
   channel_ref varchar(30)
 );
 
--- claims raised on ATM transactions (the claims a replenishment's period covers)
-create sequence if not exists atm_repl_claims_seq start 1;
-create table if not exists atm_repl_claims (
-  claim_id numeric primary key default nextval('atm_repl_claims_seq'),
-  terminal_id varchar(16) not null,
-  rec_type varchar(3) not null,             -- 009 dispense, 030 deposit
-  txn_date date not null,
-  txn_time varchar(6),                      -- HHMMSS
-  card_no varchar(19),
-  amount numeric,
-  claim_status varchar(50),
-  created_on timestamp default now()
-);
-
 -- manual (BaNCS) GL entries of a replenishment, approved by a checker on ManualGLEntry.aspx
 create table if not exists banc_repl_status (status_code varchar(3) primary key, status_desc varchar(50));
 create sequence if not exists banc_atm_repl_seq start 1;

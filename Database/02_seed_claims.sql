@@ -30,7 +30,16 @@ insert into claims (claim_id, org_claim_id, product, on_off_us, claim_status, or
    '65', '80', 'SAMA claim accepted', now() - interval '70 days', 1),
   ('CL000106', null, 2, 'on-us', '002', '000', '0', null, 50, null, 'Branch', 'Duplicate Debit', 'SAR', 75, '100999',
    '4847830066667777', '2024-03-14', '141000', '70001234', 'SAR', 75, '000000', '000456', '991122', '407412345683', 'Y', null,
-   '80', '80', 'Purchase debited twice', now() - interval '5 days', 1);
+   '80', '80', 'Purchase debited twice', now() - interval '5 days', 1),
+  ('CL000107', null, 1, 'on-us', '000', '000', '0', null, 4, '009', 'Branch', 'Cash Not Dispensed', 'SAR', 400, '100301',
+   '4000123412341234', '2024-04-03', '161000', 'RSS00401', 'SAR', 400, '010000', '000457', '123457', '409412345684', 'Y', null,
+   '80', '80', 'Customer reports no cash dispensed', now() - interval '12 days', 1),
+  ('CL000108', null, 1, 'on-us', '000', '000', '0', null, 4, '009', 'Call Center', 'Partial Dispense', 'SAR', 200, '100302',
+   '5200567856785678', '2024-04-10', '091500', 'RSS00401', 'SAR', 400, '010000', '000458', '123458', '410112345685', 'Y', null,
+   '80', '80', 'Customer received 200 of 400', now() - interval '12 days', 1),
+  ('CL000109', 'SC24040301', 1, 'off', '301', '301', '1', 'RVS', 13, null, 'SAMA', 'Reversal Not Received', 'SAR', 1000, null,
+   '4000123499998888', '2024-04-02', '100500', 'RSS00402', 'SAR', 1000, null, null, null, '409312345686', 'Y', '2024-04-03',
+   '45', '80', 'SAMA claim received', now() - interval '12 days', 1);
 -- amendments: CL000102 approved (after the customer's statement was checked), CL000106 rejected
 update claims set claim_status = '003', note_text = 'Checked against the ATM journal', from_acct_desc = 'ATM 0124 cash GL',
   to_acct_desc = 'Customer account', last_modified_date = clock_timestamp() where claim_id = 'CL000102';

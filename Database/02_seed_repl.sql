@@ -79,11 +79,6 @@ insert into atm_channel_repl (terminal_id, re_code, repl_date, repl_time, amount
   ('RSS00401', 2, '2024-04-08', '100000', 300000, 'SAR', 'B24-55001'),
   ('RSS00401', 1, '2024-04-15', '110500', 300000, 'SAR', 'FIN-77002');
 
-insert into atm_repl_claims (terminal_id, rec_type, txn_date, txn_time, card_no, amount, claim_status) values
-  ('RSS00401', '009', '2024-04-03', '161000', '4000123412341234', 400, 'Open'),
-  ('RSS00401', '009', '2024-04-10', '091500', '5200567856785678', 200, 'Closed'),
-  ('RSS00402', '030', '2024-04-02', '100500', '4000123499998888', 1000, 'Open');
-
 insert into banc_atm_repl_data (atm_no, atm_type, repl_date, repl_time, spot_time, repl_cur, gl_account, opening_balance,
     closing_balance, retract_amt, rec_status, created_by, create_date) values
   ('0401', '009', '2024-04-08', '100000', '101500', 682, '1030000401', 500000, 210000, 0, '007', 1, '2024-04-08 12:00'),

@@ -323,6 +323,8 @@ public class ClaimsTests : IDisposable
             Assert.Contains("filename=TCLAIMS0201-MD5.CPS", w.Disposition);
             Assert.Matches("^[0-9a-f]{32}  TCLAIMS0201.CPS\n$", w.Download);
             Assert.False(File.Exists(md5 + "TCLAIMS0201.CPS"));
+            w.Get("Business/AutomaticClaims.aspx");
+            Assert.DoesNotContain("TCLAIMS0201-MD5.CPS", Options(w, "ddlCPSPFiles"));   // the MD5 file is no CPS file to pick
             File.Delete(md5 + "TCLAIMS0202.CPS");                                // gone before the MD5 program runs
             w.Post("btnGeneratemd5", new() { ["ddlCPSPFiles"] = "TCLAIMS0202.CPS" });
             Assert.Equal("MD5 File is not generated..", Error(w));

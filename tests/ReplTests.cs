@@ -3,7 +3,7 @@ using Xunit;
 namespace ReconSS.Tests;
 
 // Replenishment pages (Business/Repl_1.aspx dispense, Business/Repl_2.aspx deposit). Seeded: ATMs 0401 (RSS00401,
-// dispense) and 0402 (RSS00402, deposit) with replenishments in April 2024; the tests add their own in 2025.
+// dispense) and 0402 (RSS00402, deposit) with replenishments and ATM claims in April 2024; the tests add their own in 2025.
 public class ReplTests
 {
     const string P = "ctl00$ContentPlaceHolder1$";
@@ -42,7 +42,7 @@ public class ReplTests
         Assert.Equal("1500", w.Value("txtDivertedSAR"));
         Assert.Equal("100", w.Value("txtDivertedUSD"));
         Assert.Equal("2500", w.Value("txtDebitDrop"));
-        Assert.Contains("4000123412341234", w.Text);        // the claim of 03-04-2024
+        Assert.Contains("CL000107 RSS00401 03-04-2024 16:10:00 4000123412341234 400.00 Entered", w.Text);   // the claim of 03-04-2024
         Assert.DoesNotContain("5200567856785678", w.Text);  // the one of 10-04-2024 is outside the period
     }
 
@@ -113,6 +113,7 @@ public class ReplTests
     {
         Cleanup("RSS00401");
         var rid = AddRepl("RSS00401", "009", "2025-03-10", "1000", "300000", "100000", "200000");
+        Db.Exec($"update atm_repl_details set ej_flag = 'N' where rid = {rid}");
         var w = Open("Business/Repl_1.aspx", "0401", "10-03-2025");
         w.Post("btnEdit");
         Assert.Equal("020", w.Fields()[w.Name("ddlStatus")]);
@@ -122,6 +123,20 @@ public class ReplTests
         Assert.Equal("090", Db.Scalar($"select status_code from atm_repl_details where rid = {rid}"));
         Assert.Equal(1L, Db.Scalar($@"select count(*) from atm_repl_details where parent_rid = {rid} and amount_dispensed = 199000
             and status_code = '020' and modify_reason = '4' and opening_balance = 300000 and repl_curr = 'SAR'"));
+        // the superseded one counts nowhere on the cash recon summary, nor takes the checker's approval of a manual GL entry
+        Db.Exec(@"insert into banc_atm_repl_data (atm_no, atm_type, repl_date, repl_time, repl_cur, gl_account, opening_balance,
+            closing_balance, rec_status, created_by) values ('0401', '009', '2025-03-10', '100000', 682, '1030000401', 300000, 100000, '007', 1)");
+        w.Get("Business/ManualGLEntry.aspx");
+        w.Post("btnSearch", new() { [P + "dtSearchReplDate$txtDate"] = "10-03-2025", ["ddlRecordStatus"] = "007" });
+        w.Event("GridView1", "a$0");
+        w.Post("btnApprove");
+        Assert.Equal("020", Db.Scalar("select string_agg(status_code, ',') from atm_repl_details where terminal_id = 'RSS00401' and repl_date = '2025-03-10' and gl_manual_status = 'A'"));
+        w.Get("Business/ATMCashReconS.aspx");
+        w.Post("Button1", new() { ["txtDate"] = "10-03-2025", ["ddlRecordType"] = "009" });
+        Assert.Contains("Unmatched 1 300000 100000 199000", w.Text);
+        Assert.Contains("Replenished ATMs 1 View Select EJ Available, GL Missing 0 View Select EJ Missing, GL Available 0 View Select GL Manual Entry Approved 1", w.Text);
+        w.Event("gvGL", "v$1");
+        Assert.Equal(2, w.Text.Split("RSS00401 Dispense").Length);     // listed once among the replenished ATMs
         Cleanup("RSS00401");
     }
 
@@ -221,7 +236,7 @@ public class ReplTests
         Assert.Equal("1000", w.Value("TextBox15"));
         Assert.Equal("400", w.Value("txtRejected"));
         Assert.Equal("650", w.Value("txtRetracted"));
-        Assert.Contains("4000123499998888", w.Text);
+        Assert.Contains("CL000109 RSS00402 02-04-2024 10:05:00 4000123499998888 1000.00 SAMA Claim (CPS)", w.Text);   // SAMA's, no ATM type
     }
 
     [Fact]

@@ -16,7 +16,7 @@ begin
       coalesce(sum(r.amount_dispensed), 0) as amount_dispensed
     from atm_repl_match_status s
       join atm_repl_details r on r.record_status = s.status_code and r.repl_date = to_date(p_repl_date, 'YYMMDD')
-        and (p_repl_type is null or r.record_type = p_repl_type)
+        and coalesce(r.status_code, '') <> '090' and (p_repl_type is null or r.record_type = p_repl_type)
     group by s.status_code, s.status_desc order by s.status_code;
   p_res_code := 0; p_res_type := 'S'; p_res_msg := '';
 end $$;
@@ -35,7 +35,7 @@ begin
       coalesce(sum(r.amount_dispensed), 0) as amount_dispensed
     from atm_repl_recon_status s
       join atm_repl_details r on r.recon_status = s.status_code and r.repl_date = to_date(p_repl_date, 'YYMMDD')
-        and (p_repl_type is null or r.record_type = p_repl_type)
+        and coalesce(r.status_code, '') <> '090' and (p_repl_type is null or r.record_type = p_repl_type)
     group by s.status_code, s.status_desc order by s.status_code;
   p_res_code := 0; p_res_type := 'S'; p_res_msg := '';
 end $$;
@@ -57,16 +57,16 @@ begin
       (select count(*) from atm_data_table where status = 1 and (p_repl_type is null or type_code = p_repl_type)) as atm_count
     union all
     select '2', 'Replenished ATMs', count(*) from atm_repl_details
-      where repl_date = d and (p_repl_type is null or record_type = p_repl_type)
+      where repl_date = d and coalesce(status_code, '') <> '090' and (p_repl_type is null or record_type = p_repl_type)
     union all
     select '3', 'EJ Available, GL Missing', count(*) from atm_repl_details
-      where repl_date = d and (p_repl_type is null or record_type = p_repl_type) and ej_flag = 'Y' and gl_flag = 'N'
+      where repl_date = d and coalesce(status_code, '') <> '090' and (p_repl_type is null or record_type = p_repl_type) and ej_flag = 'Y' and gl_flag = 'N'
     union all
     select '4', 'EJ Missing, GL Available', count(*) from atm_repl_details
-      where repl_date = d and (p_repl_type is null or record_type = p_repl_type) and ej_flag = 'N' and gl_flag = 'Y'
+      where repl_date = d and coalesce(status_code, '') <> '090' and (p_repl_type is null or record_type = p_repl_type) and ej_flag = 'N' and gl_flag = 'Y'
     union all
     select '5', 'GL Manual Entry Approved', count(*) from atm_repl_details
-      where repl_date = d and (p_repl_type is null or record_type = p_repl_type) and gl_manual_status = 'A';
+      where repl_date = d and coalesce(status_code, '') <> '090' and (p_repl_type is null or record_type = p_repl_type) and gl_manual_status = 'A';
   p_res_code := 0; p_res_type := 'S'; p_res_msg := '';
 end $$;
 
@@ -94,7 +94,7 @@ begin
     return;
   end if;
   select ceil(count(*) / v_size) into p_total_pages from atm_repl_details r
-    where r.repl_date = d and (p_repl_type is null or r.record_type = p_repl_type)
+    where r.repl_date = d and coalesce(r.status_code, '') <> '090' and (p_repl_type is null or r.record_type = p_repl_type)
       and case p_list when 'match' then r.record_status = p_status when 'overage' then r.recon_status = p_status
         when 'ej_gl_miss' then r.ej_flag = 'Y' and r.gl_flag = 'N' when 'ej_miss_gl' then r.ej_flag = 'N' and r.gl_flag = 'Y'
         when 'gl_approved' then r.gl_manual_status = 'A' else true end;
@@ -106,7 +106,7 @@ begin
       left join atm_types t on t.type_code = r.record_type
       left join atm_repl_match_status m on m.status_code = r.record_status
       left join atm_repl_recon_status c on c.status_code = r.recon_status
-    where r.repl_date = d and (p_repl_type is null or r.record_type = p_repl_type)
+    where r.repl_date = d and coalesce(r.status_code, '') <> '090' and (p_repl_type is null or r.record_type = p_repl_type)
       and case p_list when 'match' then r.record_status = p_status when 'overage' then r.recon_status = p_status
         when 'ej_gl_miss' then r.ej_flag = 'Y' and r.gl_flag = 'N' when 'ej_miss_gl' then r.ej_flag = 'N' and r.gl_flag = 'Y'
         when 'gl_approved' then r.gl_manual_status = 'A' else true end
@@ -285,7 +285,7 @@ begin
       checked_by = p_current_uid, check_date = now()
     where bard_id = b.bard_id;
   update atm_repl_details set gl_manual_status = 'A', gl_flag = 'Y'
-    where terminal_id like '%' || p_atm_no and record_type = p_atm_type and repl_date = b.repl_date;
+    where terminal_id like '%' || p_atm_no and record_type = p_atm_type and repl_date = b.repl_date and coalesce(status_code, '') <> '090';
   p_res_code := 0; p_res_type := 'S'; p_res_msg := 'Successful';
 end $$;
 

@@ -44,7 +44,7 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
       foreach (FileInfo fi in MyFile)
       {
 
-         if (!fi.Name.Substring(fi.Name.Length - 8).Contains("-MD5.cps"))
+         if (!fi.Name.Substring(fi.Name.Length - 8).Contains("-MD5.CPS"))
          {
 
             ddlCPSPFiles.Items.Add(fi.Name);
