@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/MasterPages/Main.master" CodeFile="~/012_UI/src/UI/Business/AddMerchant.aspx.cs" Inherits="Business_AddMerchant" Title="Add Merchant" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterPages/Main.master" CodeFile="~/012_UI/src/UI/Business/AddMerchant.aspx.cs" Inherits="Business_AddMerchant" Title="Add Merchant" EnableEventValidation="false" %>
 <%@ Register Src="~/UserControls/DatePicker.ascx" TagName="DatePicker" TagPrefix="uc" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h3>Add Merchant</h3>
@@ -29,7 +29,7 @@
         <tr><td>Fee Group</td><td>
             <asp:RadioButton ID="rdDynamic" runat="server" GroupName="FeeGroup" Text="Dynamic" />
             <asp:DropDownList ID="ddlDynamicG" runat="server" DataTextField="description" DataValueField="code" />
-            <asp:RadioButton ID="rdFixed" runat="server" GroupName="FeeGroup" Text="Fixed" Checked="True" />
+            <asp:RadioButton ID="rdFixed" runat="server" GroupName="FeeGroup" Text="Fixed" />
             <asp:DropDownList ID="ddlFixedG" runat="server" DataTextField="description" DataValueField="code" /></td></tr>
     </table>
     <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />

@@ -61,18 +61,7 @@ create table if not exists banc_atm_repl_data (
   check_date timestamp
 );
 
--- issue 6's tables (01_tables_glposting.sql), copied verbatim: the recon channels, events and channel types, and the
--- GL entries (a replenishment's overage / shortage entry is one of ch_type 5, recon_ref 'RPL' || rid)
--- reconciliation channels and events, channel types, posting account types
-create table if not exists recon_channels (
-  rc_code numeric primary key,
-  rc_name varchar(100) not null
-);
-create table if not exists recon_events (
-  re_code numeric primary key,
-  re_name varchar(200) not null,
-  ch_type numeric
-);
+-- a replenishment's overage / shortage GL entry (issue 6's gl_posting_entries) is one of ch_type 5, recon_ref 'RPL' || rid
 
 -- GL accounts per channel, event (with its channel type and match result), or POS settlement (GL_SETUP_EDITOR)
 -- ch_type 3 channel, 6 POS settlement 1, 7 POS settlement 2, else an event's channel type

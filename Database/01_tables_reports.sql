@@ -5,9 +5,10 @@ create table if not exists reports_groups (
   rg_name varchar(200) not null unique
 );
 create table if not exists reports (
-  report_id numeric primary key,         -- the number the report launchers open (49 -> rpt=1049, ...)
+  report_id numeric not null,            -- the number the report launchers open (49 -> rpt=1049, ...)
   report_name varchar(200) not null,
-  rg_id numeric not null                 -- its reports group
+  rg_id numeric not null,                -- its reports group
+  primary key (rg_id, report_id)         -- a number is per reports group (63 is in groups 2 and 3)
 );
 create table if not exists group_reports (
   gid numeric not null,
@@ -16,23 +17,7 @@ create table if not exists group_reports (
   status numeric default 0,              -- 0 pending, 1 approved, 3 pending deletion
   created_by numeric,
   created_on timestamp default now(),
-  primary key (gid, report_id)
-);
-create table if not exists recon_channel (
-  rc_code numeric primary key,
-  rc_name varchar(100) not null,
-  revert_flag varchar(1) default 'N',    -- Y: a loaded file of this channel may be reverted (FLS)
-  status varchar(1) default '1'
-);
-create table if not exists recon_event (
-  re_code numeric primary key,
-  rc_code numeric not null,
-  re_name varchar(200) not null,
-  re_type varchar(20),                   -- ISSUER / ACQUIRER (RECONS' event types)
-  master_file_type varchar(20),          -- the "recon" side (Master / host / GL)
-  tran_file_type varchar(20),            -- the "transaction" side (Switch)
-  on_recon_page varchar(1) default 'Y',  -- offered on the recon monitor
-  status varchar(1) default '1'
+  primary key (gid, rg_id, report_id)
 );
 
 -- the claim lookups the launchers offer: lookup_type CLAIM_CHANNEL (get_claimchannel), CLAIM_CHANNEL_TYPE

@@ -24,11 +24,10 @@ insert into reports (report_id, report_name, rg_id) values
   (29, 'Account Statement', 3), (30, 'Merchant Daily Statement', 3), (31, 'Claims by User', 3),
   (32, 'Claims by User (no date)', 3), (33, 'Unmatched Claims by User', 3), (34, 'Disputed Claims', 3),
   (42, 'POS Contra Matched Transactions', 3), (46, 'POS Claims Matched - No Action', 3), (48, 'POS Debited Claims', 3),
-  (58, 'POS Proof Account', 3), (61, 'POS Claims Proof Period', 3), (100, 'Card Scheme Settlement GL Posting', 3),
-  (101, 'MasterCard Billing', 3), (112, 'Visa CTF', 3)
+  (58, 'POS Proof Account', 3), (61, 'POS Claims Proof Period', 3), (63, 'Unmatched Terminal Recon', 3),
+  (100, 'Card Scheme Settlement GL Posting', 3), (101, 'MasterCard Billing', 3), (112, 'Visa CTF', 3)
   on conflict do nothing;
--- (report 63 is Business' Missing EJ; the same number in POS/ReconResult opens the unmatched terminal recon report:
--- a group holds a report number in one reports group at a time)
+-- (a report is known by its reports group and number: 63 is Business' Missing EJ and POS' unmatched terminal recon)
 insert into group_reports (gid, report_id, rg_id, status)
   select 1, report_id, rg_id, 1 from reports where rg_id in (2, 3) and report_id not in (223) on conflict do nothing;
 insert into group_reports (gid, report_id, rg_id, status) values (1, 3, 2, 1) on conflict do nothing;

@@ -207,6 +207,24 @@ public class MerchantsTests
         Assert.Contains("Account Verification Done...", w.Text);
     }
 
+    [Fact]
+    public void AddMerchant_ParentWithADynamicFeeGroup_IsCopiedAndSavedWithIt()
+    {
+        M.Merchant(9004, "T11PAR");
+        Db.Exec("update merchants set dynamic_group_code = 'D2', fixed_group_code = null where client_number = 9004; delete from merchants where acct_number = 'T11ADD3'");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/AddMerchant.aspx");
+            w.Event("ddlClientLevel", "", new() { ["ddlClientLevel"] = "002" });
+            w.Post("btnParentData", new() { ["txtParent"] = "T11PAR" });
+            Assert.Equal("rdDynamic", w.Fields()[w.Name("FeeGroup")]);
+            w.Post("btnSave", new() { ["txtAccNo"] = "T11ADD3" });
+            Assert.Equal("D2|", Db.Scalar("select dynamic_group_code || '|' || coalesce(fixed_group_code, '') from merchants where acct_number = 'T11ADD3'"));
+        }
+        finally { Db.Exec("delete from merchants where acct_number = 'T11ADD3'"); M.Drop(9004); }
+    }
+
     // ---- UpdateMerchant: general data (merchant_reg) and notes ----
 
     [Fact]
@@ -704,6 +722,15 @@ public class MerchantsTests
             Assert.Contains("Support Declined", w.Text);
             Assert.Contains("window.open('Comment.aspx?clID=9053&action=Support Rejected Terminal'", w.Html);
             Assert.Equal("005|A", Db.Scalar("select l.status || '|' || d.status from device_links l join devices d using (terminal_id) where l.client_number = 9053"));
+            // the freed device replaces another terminal; cancelling the declined link then leaves it linked
+            M.Link(9053, "T11D0034", "004");
+            w.Get("Business/UpdateMerchant.aspx?clID=9053");
+            w.Event("gvTerminals", "d$1");
+            w.Post("btnSaveReplace", new() { ["txtNewTerminalID"] = "T11D0033" });
+            w.Event("gvTerminals", "d$0");
+            w.Post("btnSaveReplace", new() { ["txtNewTerminalID"] = "" });
+            Assert.Contains("Terminal Canceled", w.Text);
+            Assert.Equal("L", Db.Scalar("select status from devices where terminal_id = 'T11D0033'"));
         }
         finally { M.Drop(9053); }
     }

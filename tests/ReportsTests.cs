@@ -235,17 +235,13 @@ public class ReportsTests
     [Fact]
     public void PosReconResult_UnmatchedTerminalRecon()
     {
-        // report 63 is held in one reports group at a time: the seed gives it to Business/ReconResult
-        Db.Exec("update group_reports set rg_id = 3 where gid = 1 and report_id = 63");
-        try
-        {
-            var w = Report("POS/ReconResult.aspx", "63");
-            w.Post("btnSearch", Values("@dtUnmatchTerminalRecon=10-03-2024;TextBoxTerm_ID=  "));
-            Assert.Equal("Please select a Date and Terminal ID", Error(w));
-            w.Post("btnSearch", Values("@dtUnmatchTerminalRecon=10-03-2024;TextBoxTerm_ID=POS00123"));
-            Assert.Equal("rpt=1054&p1=240310&p2=POS00123&p3=1", Popup(w));
-        }
-        finally { Db.Exec("update group_reports set rg_id = 2 where gid = 1 and report_id = 63"); }
+        // POS report 63, beside Business' report 63 (Missing EJ)
+        var w = Report("POS/ReconResult.aspx", "63");
+        Assert.Contains("<option selected=\"selected\" value=\"63\">Unmatched Terminal Recon</option>", w.Html);
+        w.Post("btnSearch", Values("@dtUnmatchTerminalRecon=10-03-2024;TextBoxTerm_ID=  "));
+        Assert.Equal("Please select a Date and Terminal ID", Error(w));
+        w.Post("btnSearch", Values("@dtUnmatchTerminalRecon=10-03-2024;TextBoxTerm_ID=POS00123"));
+        Assert.Equal("rpt=1054&p1=240310&p2=POS00123&p3=1", Popup(w));
     }
 
     [Fact]

@@ -177,6 +177,7 @@ public class SecurityTests
     public void Groups_Delete_AfterCanDelete_IsARequestTheCheckerApproves()
     {
         AddGroup(9302, "TST GROUP DEL");
+        Db.Exec("insert into group_reports (gid, report_id, rg_id, status) values (9302, 3, 2, 1) on conflict do nothing");
         try
         {
             var w = WebForm.LoggedIn();
@@ -194,8 +195,9 @@ public class SecurityTests
             w.Event("GridView1", "approve$" + GroupRow("TST GROUP DEL"));
             Assert.Contains("Group status updated", w.Text);
             Assert.Equal(0L, N("select count(*) from sec_groups where gid = 9302"));
+            Assert.Equal(0L, N("select count(*) from group_reports where gid = 9302"));
         }
-        finally { Db.Exec("delete from sec_groups where gid = 9302"); }
+        finally { Db.Exec("delete from sec_groups where gid = 9302; delete from group_reports where gid = 9302"); }
     }
 
     [Fact]
@@ -333,6 +335,31 @@ public class SecurityTests
             Assert.Equal(0L, N("select count(*) from group_reports where gid = 9321"));
         }
         finally { Db.Exec("delete from sec_groups where gid = 9321; delete from group_reports where gid = 9321"); }
+    }
+
+    [Fact]
+    public void ReportsGroupPermissions_AReportNumberIsGrantedPerReportsGroup_AndTheGroupRunsIt()
+    {
+        AddGroup(9322, "TST REPORTS 63");
+        AddUser(9322, "TSTREP63", 9322);
+        Db.Exec("insert into sec_group_pages (gid, pid) select 9322, pid from pages where url in ('Business/Default.aspx', 'POS/ReconResult.aspx');" +
+                "delete from group_reports where gid = 9322; insert into group_reports (gid, report_id, rg_id, status) values (9322, 63, 2, 1)");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Security/ReportsGroupPermissions.aspx?gid=9322&GName=TST");
+            w.Event("ddl_reportsGroups", "", new() { ["ddl_reportsGroups"] = "3" });
+            w.Post("btn_add");
+            w.Post("btn_save", new() { ["ddl_reports"] = "63" });
+            Assert.Contains("Unmatched Terminal Recon Pending approval", w.Text);
+            w.Event("grd_reports", "approve$0");
+            Assert.Contains("Unmatched Terminal Recon Approved", w.Text);
+            Assert.Equal("2:1|3:1", Db.Scalar("select string_agg(rg_id || ':' || status, '|' order by rg_id) from group_reports where gid = 9322"));
+            var user = WebForm.LoggedIn("tstrep63", "Operator1");
+            user.Get("POS/ReconResult.aspx");
+            Assert.Contains("<option value=\"63\">Unmatched Terminal Recon</option>", user.Html);
+        }
+        finally { Db.Exec("delete from sec_users where uid = 9322; delete from sec_groups where gid = 9322; delete from group_reports where gid = 9322"); }
     }
 
     [Fact]

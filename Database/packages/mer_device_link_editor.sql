@@ -162,7 +162,7 @@ begin
   end if;
   update device_links set status = '006', replacement_term_id = nullif(p_replace_term, ''), updated_by = p_current_uid,
     updated_date = now() where dvl_code = p_dvl_code;
-  update devices set status = 'A' where terminal_id = v_link.terminal_id;
+  update devices set status = 'A' where terminal_id = v_link.terminal_id and v_link.status not in ('003', '005');
   p_res_code := 0; p_res_type := 'I'; p_res_msg := 'Terminal ' || v_link.terminal_id || ' cancelled';
 end $$;
 

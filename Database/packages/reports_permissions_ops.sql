@@ -22,7 +22,7 @@ begin
     select r.report_name,
       case gr.status when 0 then 'Pending approval' when 1 then 'Approved' when 3 then 'Pending deletion' end as status_desc,
       r.report_id, gr.status
-    from group_reports gr join reports r on r.report_id = gr.report_id
+    from group_reports gr join reports r on r.report_id = gr.report_id and r.rg_id = gr.rg_id
     where gr.gid = p_group_id and gr.rg_id = p_reports_group_id order by r.report_id;
   if not exists (select 1 from group_reports where gid = p_group_id and rg_id = p_reports_group_id) then
     p_res_code := 10; p_res_type := 'E'; p_res_msg := 'No reports found'; return;
@@ -36,7 +36,7 @@ create or replace function reports_permissions_ops.get_active_permitted_reports(
 language plpgsql as $$
 begin
   open p_output for
-    select r.report_id, r.report_name from group_reports gr join reports r on r.report_id = gr.report_id
+    select r.report_id, r.report_name from group_reports gr join reports r on r.report_id = gr.report_id and r.rg_id = gr.rg_id
     where gr.gid = p_group_id and gr.rg_id = p_reports_group_id and gr.status in (1, 3) order by r.report_id;
   if not exists (select 1 from group_reports where gid = p_group_id and rg_id = p_reports_group_id and status in (1, 3)) then
     p_res_code := 9; p_res_type := 'E'; p_res_msg := 'You are not permitted to run any of these reports'; return;
@@ -63,7 +63,7 @@ begin
   if not exists (select 1 from reports where report_id = p_report_id and rg_id = p_reports_group_id) then
     p_res_code := 1; p_res_type := 'E'; p_res_msg := 'The report is not in this reports group'; return;
   end if;
-  if exists (select 1 from group_reports where gid = p_group_id and report_id = p_report_id) then
+  if exists (select 1 from group_reports where gid = p_group_id and report_id = p_report_id and rg_id = p_reports_group_id) then
     p_res_code := 2; p_res_type := 'E'; p_res_msg := 'The report is already assigned to this group'; return;
   end if;
   insert into group_reports (gid, report_id, rg_id, status, created_by)
@@ -89,14 +89,14 @@ create or replace function reports_permissions_ops.approve_decline_report(p_curr
 language plpgsql as $$
 declare s numeric;
 begin
-  select status into s from group_reports where gid = p_group_id and report_id = p_report_id;
+  select status into s from group_reports where gid = p_group_id and report_id = p_report_id and status in (0, 3);
   if s is null or s not in (0, 3) then
     p_res_code := 4; p_res_type := 'E'; p_res_msg := 'Nothing is pending approval for this report'; return;
   end if;
   if (s = 3 and p_action = 1) or (s = 0 and p_action = 0) then
-    delete from group_reports where gid = p_group_id and report_id = p_report_id;
+    delete from group_reports where gid = p_group_id and report_id = p_report_id and status = s;
   else
-    update group_reports set status = 1 where gid = p_group_id and report_id = p_report_id;
+    update group_reports set status = 1 where gid = p_group_id and report_id = p_report_id and status = s;
   end if;
   p_res_code := 0; p_res_type := 'S'; p_res_msg := 'Success';
 end $$;

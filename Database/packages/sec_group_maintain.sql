@@ -88,6 +88,7 @@ begin
   end if;
   if s = 3 then
     delete from sec_groups where gid = p_gid;
+    delete from group_reports where gid = p_gid;
   else
     update sec_groups set app_status = 1 where gid = p_gid;
   end if;
