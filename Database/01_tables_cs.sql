@@ -44,19 +44,6 @@ create table if not exists sama_settl_entries (
   submitted_by numeric,
   approved_by numeric
 );
-create table if not exists sama_settl_gl (
-  gl_id serial primary key,
-  entry_id numeric,
-  scheme varchar(10),
-  settl_date varchar(6),
-  file_number numeric,
-  gl_account varchar(50),
-  amt_sign varchar(2),                   -- DR, CR
-  amount numeric(15,2),
-  narrative varchar(500),
-  created_by numeric,
-  created_on timestamp default now()
-);
 
 -- the host's exchange rates against SAR (what the MQ rate request answers from: stubs/EjadaMQProcessor.cs)
 create table if not exists cb_exchange_rates (

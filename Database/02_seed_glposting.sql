@@ -25,6 +25,14 @@ insert into cb_accounts (account_no, account_name, currency, balance, status) va
   ('0104900000000004', 'Visa Clearing', 'SAR', 0, 'A'),
   ('0109100200300409', 'Closed Suspense', 'SAR', 0, 'C')
   on conflict do nothing;
+-- the accounts of the card-scheme settlement events, and the settlement accounts of the Discover and Mada monthly
+-- channels (their GL setup): the approved settlement entries book against them on GLPosting
+insert into cb_accounts (account_no, account_name, currency, balance, status)
+  select distinct a, 'Card Scheme GL ' || a, 'SAR', 0, 'A' from cs_events, unnest(array[from_account, to_account]) a
+  union all values ('0110900000000020', 'Discover Settlement', 'SAR', 0, 'A'), ('0110900000000016', 'Mada Monthly Settlement', 'SAR', 0, 'A')
+  on conflict do nothing;
+insert into gl_setup (ch_type, rc_code, acct_name, account_number, gl_posting_req, created_by) values
+  (3, 20, 'Discover Settlement', '0110900000000020', '1', 1), (3, 16, 'Mada Monthly Settlement', '0110900000000016', '1', 1);
 
 insert into gl_posting_entries (ch_type, rc_code, re_code, branch, atm_no, atm_type, client_num, term_id, claim_id, card_no,
     trace_id, claim_src, gl_date, recon_ref, md, account, settle_acct, gl_type, amount, sar_amount, dr_currency, cr_currency,

@@ -21,7 +21,9 @@ static class CsFiles
 
     public static void Drop(int no)
     {
-        foreach (var table in new[] { "sama_settl_gl", "sama_settl_entries", "cs_settl_trans", "cs_mcacq_cycles", "cs_settl_files" })
+        Db.Exec($"delete from cb_journal where narrative in (select gl_desc from gl_posting_entries where ch_type = 9 and recon_ref = '{no}'); " +
+                $"delete from gl_posting_entries where ch_type = 9 and recon_ref = '{no}'");
+        foreach (var table in new[] { "sama_settl_entries", "cs_settl_trans", "cs_mcacq_cycles", "cs_settl_files" })
             Db.Exec($"delete from {table} where file_number = {no}");
         Db.Exec("update cs_currencies set sell_rate = 3.75, buy_rate = 3.74 where cardscheme_curr_name = 'USD'");
     }
@@ -181,10 +183,42 @@ public class SettlSearchTests
             w.Post("bttn_Approve");
             Assert.Contains("3 entries of file 8003 approved: GL entries created", w.Text);
             Assert.Contains("GL Status: GL Created", w.Text);
-            Assert.Equal(375.50m, Db.Scalar("select sum(amount) from sama_settl_gl where file_number = 8003 and amt_sign = 'DR'"));
-            Assert.Equal(375.50m, Db.Scalar("select sum(amount) from sama_settl_gl where file_number = 8003 and amt_sign = 'CR'"));
+            Assert.Equal("0103900000000003>0104900000000004 375.50,0104100200300404>0104900000000004 367.99,0104600000000001>0104900000000004 7.51",
+                Db.Scalar("select string_agg(account || '>' || settle_acct || ' ' || amount, ',' order by amount desc) from gl_posting_entries where ch_type = 9 and rc_code = 15 and product = 1 and gl_date = '2024-01-04' and recon_ref = '8003'"));
+            Assert.Contains("Visa No No No 375.50", Gl.ApproveAndPostCardScheme("rdVisaSett", "1", "04-01-2024"));
+            Assert.Equal(1L, Gl.Booked("8003"));
         }
         finally { CsFiles.Drop(8003); }
+    }
+
+    [Fact]
+    public void MultiCurrencyFile_SubmitDifferenceAndApprove_ActOnTheChosenCurrency()
+    {
+        CsFiles.Make(8005, 15, 2, "240107", "5", "PURCHASE C USD 100.00; NET D USD 100.00; PURCHASE C GBP 10.00; NET D GBP 9.00");
+        try
+        {
+            var w = WebForm.LoggedIn();
+            w.Get("Business/SettlSearch.aspx?cs=Visa");
+            w.Event("ddlProducts", "", new() { ["ddlProducts"] = "2" });
+            w.Post("Button3", new() { ["ddlCurrency"] = "USD", ["txtDate"] = "07-01-2024" });
+            Assert.Contains("CR - DR Difference: 0.00", w.Text);
+            w.Post("ButtonSubmitForApproval");
+            Assert.Contains("2 entries of file 8005 submitted for approval", w.Text);
+            w.Post("Button3", new() { ["ddlCurrency"] = "GBP" });
+            Assert.Contains("File: 8005 GL Status: Not Submitted", w.Text);
+            w.Post("ButtonSubmitForApproval");
+            Assert.Contains("Entries of file 8005 are not balanced (difference 4.80)", w.Text);
+            w.Post("bttn_AddDiff");
+            w.Post("btnSavePost", new() { ["ddl_CS_EventList"] = "V_DIF_GBP", ["txtAmount"] = "4.80", ["ddlGLtype"] = "DB" });
+            Assert.Contains("CR - DR Difference: 0.00", w.Text);
+            w.Post("Button3", new() { ["ddlCurrency"] = "USD" });
+            w.Post("bttn_Approve");
+            Assert.Contains("2 entries of file 8005 approved: GL entries created", w.Text);
+            Assert.Contains("CR - DR Difference: 0.00", w.Text);
+            Assert.Equal("USD", Db.Scalar("select string_agg(distinct currency, ',') from gl_posting_entries where ch_type = 9 and recon_ref = '8005'"));
+            Assert.Equal("GBP Entered 3", Db.Scalar("select string_agg(distinct currency || ' ' || status, ',') || ' ' || count(*) from sama_settl_entries where file_number = 8005 and coalesce(currency, 'GBP') = 'GBP'"));
+        }
+        finally { CsFiles.Drop(8005); }
     }
 
     [Fact]
@@ -259,11 +293,11 @@ public class SettlSearchTests
             w.Post("Button8");
             w.Post("Button9");
             Assert.Contains("2 entries of file 7006 approved: GL entries created", w.Text);
-            Assert.Equal(47.50m, Db.Scalar("select sum(amount) from sama_settl_gl where file_number = 7006"));
+            Assert.Equal("0104500000000001>0104100200300404 USD 47.50", Db.Scalar("select string_agg(distinct account || '>' || settle_acct || ' ' || currency, ',') || ' ' || sum(amount) from gl_posting_entries where ch_type = 9 and recon_ref = '7006'"));
         }
         finally
         {
-            Db.Exec("delete from sama_settl_gl where file_number = 7006; update sama_settl_entries set status = 'Entered', submitted_by = null, approved_by = null where file_number = 7006");
+            Db.Exec("delete from gl_posting_entries where ch_type = 9 and recon_ref = '7006'; update sama_settl_entries set status = 'Entered', submitted_by = null, approved_by = null where file_number = 7006");
         }
     }
 
@@ -386,7 +420,7 @@ public class VisaSettlSearchTests
             Assert.Contains("Failed to Complete Requeset.", w.Text);
             w.Post("bttn_Approve");
             Assert.Equal("Approved", CsFiles.Status(8031));
-            Assert.Equal(0m, Db.Scalar("select sum(case amt_sign when 'DR' then amount else -amount end) from sama_settl_gl where file_number = 8031"));
+            Assert.Equal(3L, Db.Scalar("select count(*) from gl_posting_entries where ch_type = 9 and recon_ref = '8031' and account <> settle_acct"));
         }
         finally { CsFiles.Drop(8031); }
     }

@@ -35,6 +35,28 @@ static class Gl
         w.Post("Button1", values);
         return w;
     }
+
+    // GLPosting's card-scheme settlement mode, a scheme (rdVisaSett, rdMadaMonthly, ...), its product and a date: lists
+    // the new entries, approves the first and posts it through the host (Post Selected: the mode hides the row's Post);
+    // answers the listing's text
+    public static string ApproveAndPostCardScheme(string scheme, string product, string date)
+    {
+        var w = WebForm.LoggedIn();
+        w.Get("Business/GLPosting.aspx");
+        w.Event(Cp + "rdCSSett", "", new() { [Cp + "mode"] = "rdCSSett" });
+        w.Event(Cp + scheme, "", new() { [Cp + "cs"] = scheme });
+        w.Post("Button1", new() { ["ddlProducts"] = product, ["txtDate"] = date, ["chkApproved"] = "" });
+        var listed = w.Text;
+        w.Event(Grid, "a$0");
+        w.Post("Button1", new() { ["chkApproved"] = "on" });
+        w.Post("BtnPostSelClaim", new() { [Grid + "$ctl02$chkRow"] = "on" });
+        Assert.Contains("Total GL Entries (1) Posted (1) Rejected (0)", w.Text);
+        return listed;
+    }
+
+    // the posted card-scheme GL entries of a settlement file that the host booked from their account to their settlement account
+    public static object Booked(string file) => Db.Scalar($@"select count(*) from gl_posting_entries g join cb_journal j on j.dr_account = g.account
+        and j.cr_account = g.settle_acct and j.amount = g.amount and j.narrative = g.gl_desc where g.ch_type = 9 and g.recon_ref = '{file}' and g.posted = 1");
 }
 
 public class GLPostingTests : IDisposable

@@ -34,13 +34,15 @@ public class SamaTests
     // a MADA monthly PDF, loaded: two detail lines and their summary line (difference 12.50, under the limit of 100)
     static void Monthly(string d, int file) => Db.Exec($@"insert into mm_pdf_files (file_date, file_number, status) values ('{d}', {file}, 0);
         insert into span_settlement_summary (settl_date, file_number, seq, settl_category, description, event_desc, amount, net_summary, vat_amount, vat_summary, event_code, prd_grp_id, gl_account, status) values
-        ('{d}', {file}, 1, 'ATMACQ', 'MADA ATM ACQUIRER', 'ATM Acquirer - ATM', 1000, 0, 0, 0, 'TM1', '1', '1991001', 'NOT PROCESSED'),
-        ('{d}', {file}, 2, 'ATMISS', 'MADA ATM ISSUER', 'ATM Issuer - ATM', -400, 0, 0, 0, 'TM2', '1', '1991002', 'NOT PROCESSED'),
-        ('{d}', {file}, 3, 'SPSETSUM', 'MADA ATM NET SETTLEMENT', 'ATM Net Settlement - ATM', 600, 612.50, 0, 0, 'TM3', '1', '1991003', 'NOT PROCESSED')");
+        ('{d}', {file}, 1, 'ATMACQ', 'MADA ATM ACQUIRER', 'ATM Acquirer - ATM', 1000, 0, 0, 0, 'TM1', '1', '0101900000000001', 'NOT PROCESSED'),
+        ('{d}', {file}, 2, 'ATMISS', 'MADA ATM ISSUER', 'ATM Issuer - ATM', -400, 0, 0, 0, 'TM2', '1', '0103900000000003', 'NOT PROCESSED'),
+        ('{d}', {file}, 3, 'SPSETSUM', 'MADA ATM NET SETTLEMENT', 'ATM Net Settlement - ATM', 600, 612.50, 0, 0, 'TM3', '1', '0104900000000004', 'NOT PROCESSED')");
 
     static void Clean(string d) => Db.Exec($@"delete from sama_settl_amounts where settl_date = '{d}';
         delete from network_settl_amounts where settl_date = '{d}'; delete from gcc_net_settl where settl_date = '{d}';
-        delete from tlf_gl_totals where settle_date = '{d}'; delete from sama_settl_gl where settl_date = '{d}';
+        delete from tlf_gl_totals where settle_date = '{d}';
+        delete from cb_journal where narrative in (select gl_desc from gl_posting_entries where ch_type = 9 and gl_date = to_date('{d}', 'YYMMDD'));
+        delete from gl_posting_entries where ch_type = 9 and gl_date = to_date('{d}', 'YYMMDD');
         delete from sama_settl_entries where settl_date = '{d}'; delete from span_settlement_summary where settl_date = '{d}';
         delete from mm_pdf_files where file_date = '{d}'");
 
@@ -138,7 +140,6 @@ public class SamaTests
             w.Post("ButtonApproveAndCreateGL");
             Assert.Equal("5 entries approved, GL created", Label(w, "lbl_error"));
             Assert.Equal("GL Created", Label(w, "lbl_Status"));
-            Assert.Equal(5L, Db.Scalar("select count(*) from sama_settl_gl where settl_date = '300105' and file_number = 9105"));
             w.Post("ButtonApproveAndCreateGL");
             Assert.Equal("No entries pending approval for file 9105", Label(w, "lbl_error"));
         }
@@ -384,6 +385,10 @@ public class SamaTests
             Assert.Equal("3 entries submitted for approval", Label(w, "lbl_error"));
             w.Post("ButtonApproveAndCreateGL");
             Assert.Equal("3 entries approved, GL created", Label(w, "lbl_error"));
+            Assert.Equal("0110900000000016>0101900000000001 1000.00,0103900000000003>0110900000000016 400.00,0110900000000016>0104900000000004 12.50",
+                Db.Scalar("select string_agg(account || '>' || settle_acct || ' ' || amount, ',' order by amount desc) from gl_posting_entries where ch_type = 9 and rc_code = 16 and product = 8 and recon_ref = '9203'"));
+            Assert.Contains("Mada Monthly No No No", Gl.ApproveAndPostCardScheme("rdMadaMonthly", "8", "03-02-2030"));
+            Assert.Equal(1L, Gl.Booked("9203"));
             File.Delete(file);
             w.Post("ButtonGenerateGL");
             var lines = File.ReadAllLines(file);

@@ -42,8 +42,8 @@ language plpgsql as $$
 begin
   open p_output_cur for select event_code, event_name from cs_events
     where cs_rc_code = p_cs_rc_code
-      and (product_id is null and coalesce(p_product, 0) <> 17 or product_id = p_product)
-      and (p_currency is null or product_id is null or settl_currency = p_currency)
+      and (product_id is null and nullif(p_currency, '') is null and coalesce(p_product, 0) <> 17 or product_id = p_product)
+      and (nullif(p_currency, '') is null or settl_currency = p_currency)
     order by event_name;
 end $$;
 
@@ -53,12 +53,13 @@ begin
   open p_output_cur for select narrative, from_account, to_account, settl_currency from cs_events where event_code = p_evnt_code;
 end $$;
 
--- the GL status of a file's entries: GL Created (all approved), Pending Approval (some submitted), else Not Submitted
-create or replace function cs_settl_info_editor.gl_status(p_file_number numeric) returns varchar
+-- the GL status of a file's entries (of a currency): GL Created (all approved), Pending Approval (some submitted), else Not Submitted
+create or replace function cs_settl_info_editor.gl_status(p_file_number numeric, p_currency varchar) returns varchar
 language sql stable as $$
   select case when count(*) > 0 and bool_and(status = 'Approved') then 'GL Created'
               when bool_or(status = 'Submitted') then 'Pending Approval' else 'Not Submitted' end
-    from sama_settl_entries where file_number = p_file_number;
+    from sama_settl_entries where file_number = p_file_number
+     and (nullif(p_currency, '') is null or currency is null or currency = p_currency);
 $$;
 
 -- the settlement entries of a scheme's day: p_evnt_code E (entries), V (VAT entries) or one event's entries
@@ -82,7 +83,7 @@ begin
     select e.event_name, e.gl_account, v.to_account, e.currency, e.narrative,
            coalesce(e.dr_amount, 0) as dbamt, coalesce(e.cr_amount, 0) as cramt,
            e.event_code, e.file_number, e.status, e.manual_flag,
-           cs_settl_info_editor.gl_status(e.file_number) as cs_gl_code, e.entry_id
+           cs_settl_info_editor.gl_status(e.file_number, p_currency) as cs_gl_code, e.entry_id
       from cs_settl_page e left join cs_events v on v.event_code = e.event_code
      order by e.vat_flag, e.manual_flag, e.entry_id
      limit size offset (greatest(coalesce(p_page_num, 1), 1) - 1) * size;
@@ -131,9 +132,10 @@ begin
   p_res_code := 0; p_res_type := 'S'; p_res_msg := 'Entry deleted';
 end $$;
 
--- submit (001), approve and create the GL (002) or reject (008) the entries of a file
+-- submit (001), approve and create the GL (002) or reject (008) the entries of a file (of a currency)
 create or replace function cs_settl_info_editor.approve_entries(p_uid numeric, p_rc numeric, p_product numeric, p_date varchar,
-  p_status varchar, p_file_number numeric, p_fees boolean, out p_res_code numeric, out p_res_type varchar, out p_res_msg varchar)
+  p_status varchar, p_file_number numeric, p_fees boolean, p_currency varchar,
+  out p_res_code numeric, out p_res_type varchar, out p_res_msg varchar)
 language plpgsql as $$
 declare n integer; diff numeric;
 begin
@@ -142,7 +144,8 @@ begin
   truncate cs_approval;
   insert into cs_approval select entry_id from sama_settl_entries
    where file_number = p_file_number and cs_rc_code = p_rc and settl_date = right(p_date, 6)
-     and (p_product is null or prd_id = p_product) and (prd_id = 17) = p_fees;
+     and (p_product is null or prd_id = p_product) and (prd_id = 17) = p_fees
+     and (nullif(p_currency, '') is null or currency is null or currency = p_currency);
   if p_status = '001' then
     select count(*) into n from sama_settl_entries where entry_id in (select entry_id from cs_approval) and status in ('Entered', 'Cancelled');
     if n = 0 then p_res_msg := 'No entries to submit for file ' || coalesce(p_file_number::varchar, ''); return; end if;
@@ -163,12 +166,15 @@ begin
       update sama_settl_entries set status = 'Cancelled' where entry_id in (select entry_id from cs_approval) and status = 'Submitted';
       p_res_msg := n || ' entries of file ' || p_file_number || ' rejected';
     else
-      -- a GL line per side of each entry (a VAT entry's credit goes to its event's other account)
-      insert into sama_settl_gl (entry_id, scheme, settl_date, file_number, gl_account, amt_sign, amount, narrative, created_by)
-        select s.entry_id, s.scheme, s.settl_date, s.file_number, case when x.sign = 'CR' and s.vat_flag = 'V' then v.to_account else s.gl_account end,
-               x.sign, x.amount, s.narrative, p_uid
+      -- a GL entry for GLPosting (card-scheme settlement, ch_type 9) per side of each entry: a debit books from the entry's
+      -- account to its event's other account, a credit the other way (a VAT entry's debit and credit are one booking)
+      insert into gl_posting_entries (ch_type, rc_code, product, currency, gl_date, recon_ref, account, settle_acct, gl_type,
+          amount, sar_amount, dr_currency, cr_currency, gl_desc, uniq_id)
+        select 9, s.cs_rc_code, s.prd_id, s.currency, to_date(s.settl_date, 'YYMMDD'), s.file_number::varchar,
+               case when x.sign = 'DR' then s.gl_account else v.to_account end, case when x.sign = 'DR' then v.to_account else s.gl_account end,
+               left(s.event_name, 50), x.amount, x.amount, 'SAR', 'SAR', left(coalesce(s.narrative, s.event_name), 200), s.entry_id::varchar
           from sama_settl_entries s left join cs_events v on v.event_code = s.event_code
-          cross join lateral (values ('DR', s.dr_amount), ('CR', s.cr_amount)) x(sign, amount)
+          cross join lateral (values ('DR', s.dr_amount), ('CR', case when s.vat_flag = 'V' and s.dr_amount <> 0 then 0 else s.cr_amount end)) x(sign, amount)
          where s.entry_id in (select entry_id from cs_approval) and s.status = 'Submitted' and coalesce(x.amount, 0) <> 0;
       update sama_settl_entries set status = 'Approved', approved_by = p_uid where entry_id in (select entry_id from cs_approval) and status = 'Submitted';
       p_res_msg := n || ' entries of file ' || p_file_number || ' approved: GL entries created';
@@ -185,7 +191,7 @@ create or replace function cs_settl_info_editor.submitforapprvl(p_current_uid nu
 language plpgsql as $$
 begin
   select a.p_res_code, a.p_res_type, a.p_res_msg into p_res_code, p_res_type, p_res_msg
-    from cs_settl_info_editor.approve_entries(p_current_uid, p_cs_rc_code, p_product, p_date, p_status, p_file_number, false) a;
+    from cs_settl_info_editor.approve_entries(p_current_uid, p_cs_rc_code, p_product, p_date, p_status, p_file_number, false, p_currency) a;
 end $$;
 
 create or replace function cs_settl_info_editor.swift_submitforapprvl(p_current_uid numeric, p_product numeric, p_cs_rc_code numeric,
@@ -194,7 +200,7 @@ create or replace function cs_settl_info_editor.swift_submitforapprvl(p_current_
 language plpgsql as $$
 begin
   select a.p_res_code, a.p_res_type, a.p_res_msg into p_res_code, p_res_type, p_res_msg
-    from cs_settl_info_editor.approve_entries(p_current_uid, p_cs_rc_code, p_product, p_date, p_status, p_file_number, true) a;
+    from cs_settl_info_editor.approve_entries(p_current_uid, p_cs_rc_code, p_product, p_date, p_status, p_file_number, true, p_currency) a;
 end $$;
 
 -- a hand-made entry (a settlement difference, or a SWIFT fee) on a file, debit (DB) or credit (CR)
@@ -202,11 +208,13 @@ create or replace function cs_settl_info_editor.addmanualglentry(p_current_uid n
   p_amt varchar, p_amt_sign varchar, p_file_number numeric, p_settl_date varchar, p_swift_refnum varchar, p_cs_rc_code numeric,
   out p_res_code numeric, out p_res_type varchar, out p_res_msg varchar)
 language plpgsql as $$
-declare ev record; amt numeric;
+declare ev record; amt numeric; cur varchar;
 begin
   p_res_code := 1; p_res_type := 'E';
   select * into ev from cs_events where event_code = p_evnt_code and cs_rc_code = p_cs_rc_code;
   if not found then p_res_msg := 'Event ' || coalesce(p_evnt_code, '') || ' not found'; return; end if;
+  -- a multi-currency product's (system parameter 315) entry on an event of its own is in the event's currency
+  cur := case when ev.product_id = p_product and lookup_getter.get_sys_param(315) like '%(' || p_product || ')%' then ev.settl_currency end;
   amt := round(p_amt::numeric, 2);
   if amt is null or amt <= 0 then p_res_msg := 'Invalid amount'; return; end if;
   if coalesce(p_amt_sign, '') not in ('DB', 'CR') then p_res_msg := 'Invalid amount sign'; return; end if;
@@ -214,7 +222,7 @@ begin
     p_res_msg := 'File ' || coalesce(p_file_number::varchar, '') || ' of ' || coalesce(p_settl_date, '') || ' not found'; return;
   end if;
   if exists (select 1 from sama_settl_entries where file_number = p_file_number and (prd_id = 17) = (p_product = 17)
-             and status in ('Submitted', 'Approved')) then
+             and (cur is null or currency = cur) and status in ('Submitted', 'Approved')) then
     p_res_msg := 'Entries of file ' || p_file_number || ' are pending approval or approved'; return;
   end if;
   insert into sama_settl_entries (scheme, prd_id, settl_date, file_number, event_code, event_name, gl_account, dr_amount, cr_amount,
@@ -222,7 +230,7 @@ begin
     values (cs_settl_interface.scheme_name(p_cs_rc_code), p_product, p_settl_date, p_file_number, ev.event_code, ev.event_name, ev.from_account,
       case when p_amt_sign = 'DB' then amt else 0 end, case when p_amt_sign = 'CR' then amt else 0 end,
       ev.narrative || ' ' || coalesce(nullif(p_swift_refnum, ''), p_settl_date), 'Entered', 'Y', p_current_uid,
-      p_cs_rc_code, case when p_product = 17 then ev.settl_currency end, ev.vat_flag, nullif(p_swift_refnum, ''));
+      p_cs_rc_code, cur, ev.vat_flag, nullif(p_swift_refnum, ''));
   p_res_code := 0; p_res_type := 'S';
   p_res_msg := 'Entry added: ' || ev.event_name || ' ' || p_amt_sign || ' ' || to_char(amt, 'FM999,999,990.00');
 end $$;

@@ -105,7 +105,7 @@ end $$;
 create or replace function sama_settl_operations.submitforaprvl(p_current_uid numeric, p_date varchar, p_status varchar, p_file_number numeric,
   out p_res_code numeric, out p_res_type varchar, out p_res_msg varchar)
 language plpgsql as $$
-declare n integer;
+declare n integer; rc numeric; acct varchar;
 begin
   p_res_code := 1; p_res_type := 'E';
   if p_status = '001' then
@@ -121,16 +121,24 @@ begin
     if n = 0 then p_res_msg := 'No entries pending approval for file ' || p_file_number; return; end if;
     p_res_msg := n || ' entries rejected';
   elsif p_status = '002' then
-    insert into sama_settl_gl (entry_id, scheme, settl_date, file_number, gl_account, amt_sign, amount, narrative, created_by)
-    select entry_id, scheme, settl_date, file_number, gl_account,
-           case when dr_amount <> 0 then 'DR' else 'CR' end, case when dr_amount <> 0 then dr_amount else cr_amount end,
-           coalesce(narrative, event_name), p_current_uid
-      from sama_settl_entries
+    -- Discover (DGN) and MADA monthly entries go to GLPosting's card-scheme settlement (ch_type 9, channel 20 / 16): each
+    -- entry's account against its channel's settlement account (GL setup of the channel, channel type 3)
+    select case scheme when 'DGN' then 20 when 'MADA' then 16 end into rc from sama_settl_entries
+     where file_number = p_file_number and settl_date = p_date and status = 'Submitted' limit 1;
+    if rc is not null then
+      select account_number into acct from gl_setup where ch_type = 3 and rc_code = rc order by ga_code limit 1;
+      insert into gl_posting_entries (ch_type, rc_code, product, currency, gl_date, recon_ref, account, settle_acct, gl_type,
+          amount, sar_amount, dr_currency, cr_currency, gl_desc, uniq_id)
+        select 9, rc, (select min(product_id) from cs_products where rc_code = rc and billing = 'N'), 'SAR', to_date(settl_date, 'YYMMDD'),
+               file_number::varchar, case when x.sign = 'DR' then gl_account else acct end, case when x.sign = 'DR' then acct else gl_account end,
+               left(event_name, 50), x.amount, x.amount, 'SAR', 'SAR', left(coalesce(narrative, event_name), 200), entry_id::varchar
+          from sama_settl_entries cross join lateral (values ('DR', dr_amount), ('CR', cr_amount)) x(sign, amount)
+         where file_number = p_file_number and settl_date = p_date and status = 'Submitted' and coalesce(x.amount, 0) <> 0;
+    end if;
+    update sama_settl_entries set status = 'Approved', approved_by = p_current_uid
      where file_number = p_file_number and settl_date = p_date and status = 'Submitted';
     get diagnostics n = row_count;
     if n = 0 then p_res_msg := 'No entries pending approval for file ' || p_file_number; return; end if;
-    update sama_settl_entries set status = 'Approved', approved_by = p_current_uid
-     where file_number = p_file_number and settl_date = p_date and status = 'Submitted';
     p_res_msg := n || ' entries approved, GL created';
   else
     p_res_msg := 'Unknown status ' || coalesce(p_status, ''); return;

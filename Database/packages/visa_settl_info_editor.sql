@@ -68,7 +68,7 @@ create or replace function visa_settl_info_editor.submitforapprvl(p_current_uid 
 language plpgsql as $$
 begin
   select a.p_res_code, a.p_res_type, a.p_res_msg into p_res_code, p_res_type, p_res_msg
-    from cs_settl_info_editor.approve_entries(p_current_uid, 15, p_product, p_date, p_status, p_file_number, false) a;
+    from cs_settl_info_editor.approve_entries(p_current_uid, 15, p_product, p_date, p_status, p_file_number, false, p_currency) a;
 end $$;
 
 create or replace function visa_settl_info_editor.addmanualglentry(p_current_uid numeric, p_product numeric, p_evnt_code varchar,
