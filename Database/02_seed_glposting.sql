@@ -23,13 +23,9 @@ insert into cb_accounts (account_no, account_name, currency, balance, status) va
   ('0103900000000003', 'POS Settlement', 'SAR', 0, 'A'),
   ('0104100200300404', 'Visa Settlement', 'SAR', 750000, 'A'),
   ('0104900000000004', 'Visa Clearing', 'SAR', 0, 'A'),
-  ('0109100200300409', 'Closed Suspense', 'SAR', 0, 'C')
-  on conflict do nothing;
--- the accounts of the card-scheme settlement events, and the settlement accounts of the Discover and Mada monthly
--- channels (their GL setup): the approved settlement entries book against them on GLPosting
-insert into cb_accounts (account_no, account_name, currency, balance, status)
-  select distinct a, 'Card Scheme GL ' || a, 'SAR', 0, 'A' from cs_events, unnest(array[from_account, to_account]) a
-  union all values ('0110900000000020', 'Discover Settlement', 'SAR', 0, 'A'), ('0110900000000016', 'Mada Monthly Settlement', 'SAR', 0, 'A')
+  ('0109100200300409', 'Closed Suspense', 'SAR', 0, 'C'),
+  ('0110900000000020', 'Discover Settlement', 'SAR', 0, 'A'),     -- the Discover and Mada monthly channels' GL setup
+  ('0110900000000016', 'Mada Monthly Settlement', 'SAR', 0, 'A')
   on conflict do nothing;
 insert into gl_setup (ch_type, rc_code, acct_name, account_number, gl_posting_req, created_by) values
   (3, 20, 'Discover Settlement', '0110900000000020', '1', 1), (3, 16, 'Mada Monthly Settlement', '0110900000000016', '1', 1);

@@ -97,8 +97,10 @@ insert into span_settlement_summary (settl_date, file_number, seq, settl_categor
   ('250228', 401, 8, 'SPSETSUM', 'MADA POS NET SETTLEMENT VAT', 'POS VAT Settlement - POS', 0, 0, 150.00, 152.25, 'MM08', '2', '1904008', 'NOT PROCESSED'),
   ('250228', 401, 9, 'SPSETSUM', 'SPAN CLEARG NET', 'SPAN Clearing - ALL', 9000.00, 9012.50, 0, 0, 'MM09', '0', '1904009', 'NOT PROCESSED'),
   ('250228', 401, 10, 'SPSETSUM', 'SPAN CLEARG NET VAT', 'SPAN Clearing VAT - ALL', 0, 0, 150.00, 152.25, 'MM10', '0', '1904010', 'NOT PROCESSED');
--- the host (core_banking) knows the accounts of these settlement entries and MADA monthly lines: GLPosting posts them
+-- the host (core_banking) knows the accounts of the card-scheme events, these settlement entries and MADA monthly lines:
+-- the approved settlement entries book against them on GLPosting
 insert into cb_accounts (account_no, account_name, currency, balance, status)
   select distinct a, 'Settlement GL ' || a, 'SAR', 0, 'A'
-    from (select gl_account from sama_settl_entries union select gl_account from span_settlement_summary) s(a) where a is not null
+    from (select unnest(array[from_account, to_account]) from cs_events union select gl_account from sama_settl_entries
+          union select gl_account from span_settlement_summary) s(a) where a is not null
   on conflict do nothing;

@@ -1,5 +1,9 @@
 create schema if not exists atm_summary_viewer;
 
+-- the replenishments that count: one re-entered as new on Repl_1/Repl_2 is superseded (status_code 090) by its new row
+create or replace view atm_summary_viewer.repl_current as
+  select * from atm_repl_details where coalesce(status_code, '') <> '090';
+
 -- The replenishments of a day (p_repl_date yyMMdd) and record type ('009' Dispense, '030' Deposit; null: both)
 -- counted by match status (record_status), by cash status (recon_status), and by EJ / GL status.
 create or replace function atm_summary_viewer.get_atm_summary_by_match(p_current_uid numeric, p_repl_date varchar,
@@ -15,8 +19,8 @@ begin
       coalesce(sum(r.opening_balance), 0) as opening_balance, coalesce(sum(r.closing_balance), 0) as closing_balance,
       coalesce(sum(r.amount_dispensed), 0) as amount_dispensed
     from atm_repl_match_status s
-      join atm_repl_details r on r.record_status = s.status_code and r.repl_date = to_date(p_repl_date, 'YYMMDD')
-        and coalesce(r.status_code, '') <> '090' and (p_repl_type is null or r.record_type = p_repl_type)
+      join atm_summary_viewer.repl_current r on r.record_status = s.status_code and r.repl_date = to_date(p_repl_date, 'YYMMDD')
+        and (p_repl_type is null or r.record_type = p_repl_type)
     group by s.status_code, s.status_desc order by s.status_code;
   p_res_code := 0; p_res_type := 'S'; p_res_msg := '';
 end $$;
@@ -34,8 +38,8 @@ begin
       coalesce(sum(r.opening_balance), 0) as opening_balance, coalesce(sum(r.closing_balance), 0) as closing_balance,
       coalesce(sum(r.amount_dispensed), 0) as amount_dispensed
     from atm_repl_recon_status s
-      join atm_repl_details r on r.recon_status = s.status_code and r.repl_date = to_date(p_repl_date, 'YYMMDD')
-        and coalesce(r.status_code, '') <> '090' and (p_repl_type is null or r.record_type = p_repl_type)
+      join atm_summary_viewer.repl_current r on r.recon_status = s.status_code and r.repl_date = to_date(p_repl_date, 'YYMMDD')
+        and (p_repl_type is null or r.record_type = p_repl_type)
     group by s.status_code, s.status_desc order by s.status_code;
   p_res_code := 0; p_res_type := 'S'; p_res_msg := '';
 end $$;
@@ -56,17 +60,17 @@ begin
     select '1'::varchar as status, 'Active ATMs'::varchar as status_desc,
       (select count(*) from atm_data_table where status = 1 and (p_repl_type is null or type_code = p_repl_type)) as atm_count
     union all
-    select '2', 'Replenished ATMs', count(*) from atm_repl_details
-      where repl_date = d and coalesce(status_code, '') <> '090' and (p_repl_type is null or record_type = p_repl_type)
+    select '2', 'Replenished ATMs', count(*) from atm_summary_viewer.repl_current
+      where repl_date = d and (p_repl_type is null or record_type = p_repl_type)
     union all
-    select '3', 'EJ Available, GL Missing', count(*) from atm_repl_details
-      where repl_date = d and coalesce(status_code, '') <> '090' and (p_repl_type is null or record_type = p_repl_type) and ej_flag = 'Y' and gl_flag = 'N'
+    select '3', 'EJ Available, GL Missing', count(*) from atm_summary_viewer.repl_current
+      where repl_date = d and (p_repl_type is null or record_type = p_repl_type) and ej_flag = 'Y' and gl_flag = 'N'
     union all
-    select '4', 'EJ Missing, GL Available', count(*) from atm_repl_details
-      where repl_date = d and coalesce(status_code, '') <> '090' and (p_repl_type is null or record_type = p_repl_type) and ej_flag = 'N' and gl_flag = 'Y'
+    select '4', 'EJ Missing, GL Available', count(*) from atm_summary_viewer.repl_current
+      where repl_date = d and (p_repl_type is null or record_type = p_repl_type) and ej_flag = 'N' and gl_flag = 'Y'
     union all
-    select '5', 'GL Manual Entry Approved', count(*) from atm_repl_details
-      where repl_date = d and coalesce(status_code, '') <> '090' and (p_repl_type is null or record_type = p_repl_type) and gl_manual_status = 'A';
+    select '5', 'GL Manual Entry Approved', count(*) from atm_summary_viewer.repl_current
+      where repl_date = d and (p_repl_type is null or record_type = p_repl_type) and gl_manual_status = 'A';
   p_res_code := 0; p_res_type := 'S'; p_res_msg := '';
 end $$;
 
@@ -93,8 +97,8 @@ begin
       order by a.term_id limit v_size offset v_offset;
     return;
   end if;
-  select ceil(count(*) / v_size) into p_total_pages from atm_repl_details r
-    where r.repl_date = d and coalesce(r.status_code, '') <> '090' and (p_repl_type is null or r.record_type = p_repl_type)
+  select ceil(count(*) / v_size) into p_total_pages from atm_summary_viewer.repl_current r
+    where r.repl_date = d and (p_repl_type is null or r.record_type = p_repl_type)
       and case p_list when 'match' then r.record_status = p_status when 'overage' then r.recon_status = p_status
         when 'ej_gl_miss' then r.ej_flag = 'Y' and r.gl_flag = 'N' when 'ej_miss_gl' then r.ej_flag = 'N' and r.gl_flag = 'Y'
         when 'gl_approved' then r.gl_manual_status = 'A' else true end;
@@ -102,11 +106,11 @@ begin
     select r.terminal_id, t.type_name as rec_type, to_char(r.prev_repl_date, 'DD-MM-YYYY') as prev_repl_date, r.prev_repl_time,
       to_char(r.repl_date, 'DD-MM-YYYY') as repl_date, r.repl_time, r.amount_dispensed, r.opening_balance, r.closing_balance,
       count(*) over () as row_count, coalesce(m.status_desc, '') || ' / ' || coalesce(c.status_desc, '') as status_desc, r.repl_curr
-    from atm_repl_details r
+    from atm_summary_viewer.repl_current r
       left join atm_types t on t.type_code = r.record_type
       left join atm_repl_match_status m on m.status_code = r.record_status
       left join atm_repl_recon_status c on c.status_code = r.recon_status
-    where r.repl_date = d and coalesce(r.status_code, '') <> '090' and (p_repl_type is null or r.record_type = p_repl_type)
+    where r.repl_date = d and (p_repl_type is null or r.record_type = p_repl_type)
       and case p_list when 'match' then r.record_status = p_status when 'overage' then r.recon_status = p_status
         when 'ej_gl_miss' then r.ej_flag = 'Y' and r.gl_flag = 'N' when 'ej_miss_gl' then r.ej_flag = 'N' and r.gl_flag = 'Y'
         when 'gl_approved' then r.gl_manual_status = 'A' else true end
@@ -284,8 +288,8 @@ begin
       opening_balance = coalesce(p_opening_balance, opening_balance), closing_balance = coalesce(p_closing_balance, closing_balance),
       checked_by = p_current_uid, check_date = now()
     where bard_id = b.bard_id;
-  update atm_repl_details set gl_manual_status = 'A', gl_flag = 'Y'
-    where terminal_id like '%' || p_atm_no and record_type = p_atm_type and repl_date = b.repl_date and coalesce(status_code, '') <> '090';
+  update atm_summary_viewer.repl_current set gl_manual_status = 'A', gl_flag = 'Y'
+    where terminal_id like '%' || p_atm_no and record_type = p_atm_type and repl_date = b.repl_date;
   p_res_code := 0; p_res_type := 'S'; p_res_msg := 'Successful';
 end $$;
 
