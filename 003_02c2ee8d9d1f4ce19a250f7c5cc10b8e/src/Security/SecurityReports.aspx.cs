@@ -158,6 +158,7 @@ public partial class Security_SecurityReports : System.Web.UI.Page
 
     protected void ddl_userProfile_userGroup_SelectedIndexChanged(object sender, EventArgs e)
     {
+        if (ddl_userProfile_userGroup.SelectedIndex == 0) return;
         int gid = Int32.Parse(ddl_userProfile_userGroup.SelectedValue);
     }
 
