@@ -135,7 +135,7 @@ public partial class Security_LoginPage : System.Web.UI.Page, System.Web.Session
     {
         String error = "";
         String clientIPAddess = Request.ServerVariables["REMOTE_ADDR"].ToString();
-        if (txtUserID.Text.Equals(""))
+        if (!LM.Equals("AU") && txtUserID.Text.Equals(""))
         {
             lblError.Text = "Please enter a user ID.";
             return;
