@@ -117,6 +117,8 @@ public class ReportsGroupPermissions : System.Web.UI.Page
         if (result == 10)
         {
             lbl_error.Text = "Sorry, No Reports Found...";
+            grd_reports.DataSource = null;
+            grd_reports.DataBind();
             return;
         }
 
@@ -161,6 +163,7 @@ public class ReportsGroupPermissions : System.Web.UI.Page
         if (result == 10)
         {
             lbl_error.Text = "Sorry, No Reports Found...";
+            ddl_reports.Items.Clear();
             return;
         }
 
@@ -331,6 +334,11 @@ public class ReportsGroupPermissions : System.Web.UI.Page
     }
     protected void btn_save_Click(object sender, EventArgs e)
     {
+        if (ddl_reports.SelectedIndex <= 0)
+        {
+            lbl_error.Text = "Please select a report...";
+            return;
+        }
         int reportId = int.Parse(ddl_reports.SelectedValue.ToString());
         int groupId = int.Parse(Request.QueryString["gid"].ToString());
         int reportGroupId = int.Parse(ddl_reportsGroups.SelectedValue.ToString());
@@ -352,6 +360,10 @@ public class ReportsGroupPermissions : System.Web.UI.Page
     }
     protected void grd_reports_RowCommand(object sender, GridViewCommandEventArgs e)
     {
+        if (!e.CommandName.Equals("d") && !e.CommandName.Equals("approve") && !e.CommandName.Equals("decline"))
+        {
+            return;
+        }
         int index = int.Parse(e.CommandArgument.ToString());
         int reportId = int.Parse(grd_reports.DataKeys[index].Value.ToString());
         int groupId = int.Parse(Request.QueryString["gid"].ToString());
