@@ -58,20 +58,22 @@ public class Pages : System.Web.UI.Page
             this.pnlControls.Visible = true;
             this.pnlGrid.Enabled = false;
             ViewState["uid"] = PID;
-            this.txtPageName.Text = GridView1.Rows[index].Cells[0].Text;
-            this.txtURL.Text = GridView1.Rows[index].Cells[2].Text;
-            this.txtDesc.Text = GridView1.Rows[index].Cells[1].Text;
-            this.txtModule.Text = GridView1.Rows[index].Cells[4].Text;
+            this.txtPageName.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[0].Text.Replace("&nbsp;", ""));
+            this.txtURL.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[2].Text.Replace("&nbsp;", ""));
+            this.txtDesc.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[1].Text.Replace("&nbsp;", ""));
+            this.txtModule.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[4].Text.Replace("&nbsp;", ""));
 
             int status = int.Parse(GridView1.Rows[index].Cells[3].Text);
 
             if (status == 1)
             {
                 this.rdActive.Checked = true;
+                this.rdInActive.Checked = false;
             }
             else
             {
                 this.rdInActive.Checked = true;
+                this.rdActive.Checked = false;
             }
         }
 
@@ -153,6 +155,11 @@ public class Pages : System.Web.UI.Page
         {
             if (ex.Message.Equals("ORA-00001: unique constraint (FENNERIO.SEC_USER_UK) violated\n"))
             {
+                setMessage("This record already exists.");
+            }
+            else
+            {
+                setMessage("The page could not be saved: " + HttpUtility.JavaScriptStringEncode(ex.Message));
             }
 
         }
