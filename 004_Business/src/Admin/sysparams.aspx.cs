@@ -83,9 +83,9 @@ public partial class sysparams : System.Web.UI.Page
             pnlControls.Visible = true;
             pnlGrid.Enabled = false;
             ViewState["uid"] = uid;
-            txtCurrCode.Text = GridView1.Rows[rIndex].Cells[0].Text;
-            txtCurrName.Text = GridView1.Rows[rIndex].Cells[1].Text;
-            txtXERate.Text = GridView1.Rows[rIndex].Cells[2].Text;
+            txtCurrCode.Text = HttpUtility.HtmlDecode(GridView1.Rows[rIndex].Cells[0].Text.Replace("&nbsp;", ""));
+            txtCurrName.Text = HttpUtility.HtmlDecode(GridView1.Rows[rIndex].Cells[1].Text.Replace("&nbsp;", ""));
+            txtXERate.Text = HttpUtility.HtmlDecode(GridView1.Rows[rIndex].Cells[2].Text.Replace("&nbsp;", ""));
         }
     }
     protected void btnCancel_Click(object sender, EventArgs e)
@@ -125,7 +125,9 @@ public partial class sysparams : System.Web.UI.Page
 
         }
         catch (Exception)
-        { }
+        {
+            lblError.Text = "Exchange Rate could not be saved";
+        }
     }
 
     private void clearControls()
