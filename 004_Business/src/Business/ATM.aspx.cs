@@ -672,8 +672,9 @@ public partial class Business_ATM : System.Web.UI.Page
             this.pnlControls.Visible = false;
             this.pnlResult.Enabled = true;
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            lblError.Text = ex.Message;
         }
 
 
@@ -1017,7 +1018,7 @@ public partial class Business_ATM : System.Web.UI.Page
     #endregion
     protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
     {
-        if (e.Row.RowType == DataControlRowType.Header || e.Row.RowType == DataControlRowType.DataRow)
+        if (e.Row.RowType == DataControlRowType.DataRow)
         {
             int approveStaus = Convert.ToInt16(DataBinder.Eval(e.Row.DataItem, "app_status"));
             if (approveStaus == 0)
