@@ -284,6 +284,10 @@ public partial class Business_DailySettlement : System.Web.UI.Page
                 lbl_debitECOM_BankAmount.Text = "";
                 lbl_creditECOM_diff.Text = "";
                 lbl_debitECOM_diff.Text = "";
+                lbl_debitPOS_diff.Text = "";
+                lbl_creditPOS_diff.Text = "";
+                lbl_debitATM_diff.Text = "";
+                lbl_creditATM_diff.Text = "";
                 
                 // bank amounts, debit and credit
                 lbl_creditATM_BankAmount.Text = "";
