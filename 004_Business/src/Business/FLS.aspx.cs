@@ -172,6 +172,14 @@ public class Business_FLS : System.Web.UI.Page
         adapter.Fill(myDataSet);
         conn.Close();
 
+        string resCode = cmd.Parameters["p_res_code"].Value.ToString();
+        if (resCode != "0" || myDataSet.Tables.Count == 0 || myDataSet.Tables[0].Rows.Count == 0)
+        {
+            lbl_error.Text = cmd.Parameters["p_res_msg"].Value.ToString();
+            pnlResult.Visible = false;
+            return;
+        }
+
         lblstime.Text = myDataSet.Tables[0].Rows[0]["proc_start_time"].ToString();
         lblet.Text = myDataSet.Tables[0].Rows[0]["proc_end_time"].ToString();
         lblstatus.Text = myDataSet.Tables[0].Rows[0]["processing_status"].ToString();
