@@ -71,8 +71,8 @@ public partial class Business_ManageBranch : System.Web.UI.Page
             ViewState["branchCode"] = branchCode;
 
 
-            txtBranchCode1.Text = GridView1.Rows[selectedRowIndex].Cells[0].Text;
-            txtEnBranch.Text = GridView1.Rows[selectedRowIndex].Cells[1].Text;
+            txtBranchCode1.Text = HttpUtility.HtmlDecode(GridView1.Rows[selectedRowIndex].Cells[0].Text.Replace("&nbsp;", ""));
+            txtEnBranch.Text = HttpUtility.HtmlDecode(GridView1.Rows[selectedRowIndex].Cells[1].Text.Replace("&nbsp;", ""));
           
             if (GridView1.Rows[selectedRowIndex].Cells[2].Text == "&nbsp;")
             {
@@ -80,7 +80,7 @@ public partial class Business_ManageBranch : System.Web.UI.Page
             }
             else
             {
-                txtARBranch.Text = GridView1.Rows[selectedRowIndex].Cells[2].Text;
+                txtARBranch.Text = HttpUtility.HtmlDecode(GridView1.Rows[selectedRowIndex].Cells[2].Text.Replace("&nbsp;", ""));
             }
            
           
@@ -101,10 +101,11 @@ public partial class Business_ManageBranch : System.Web.UI.Page
     }
     private void getBranch(int pageSize, int pageNumber)
     {
+        OracleConnection con = null;
         try
         {
             string connectionString = Helper.dbConnection();
-            OracleConnection con = new OracleConnection(connectionString);
+            con = new OracleConnection(connectionString);
             con.Open();
 
             OracleCommand cmd = new OracleCommand();
@@ -161,6 +162,17 @@ public partial class Business_ManageBranch : System.Web.UI.Page
                 GridView1.DataSource = null;
                 GridView1.DataBind();
             }
+            else
+            {
+                lblError.Text = ex.Message;
+            }
+        }
+        finally
+        {
+            if (con != null)
+            {
+                con.Close();
+            }
         }
     }
     protected void ddlPages_SelectedIndexChanged(object sender, EventArgs e)
@@ -171,8 +183,6 @@ public partial class Business_ManageBranch : System.Web.UI.Page
     {
         string connectionString = Helper.dbConnection();
         OracleConnection con = new OracleConnection(connectionString);
-        con.Open();
-
         OracleCommand cmd = new OracleCommand();
         cmd.Connection = con;
 
@@ -191,8 +201,15 @@ public partial class Business_ManageBranch : System.Web.UI.Page
         cmd.Parameters["p_lang"].Value = "EN";
         cmd.Parameters["p_current_uid"].Value = Session["uid"].ToString();
 
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            con.Open();
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
 
         string statusCode = cmd.Parameters["p_res_code"].Value.ToString();
         error = cmd.Parameters["p_res_msg"].Value.ToString();
@@ -211,8 +228,6 @@ public partial class Business_ManageBranch : System.Web.UI.Page
     {
         string connectionString = Helper.dbConnection();
         OracleConnection con = new OracleConnection(connectionString);
-        con.Open();
-
         OracleCommand cmd = new OracleCommand();
         cmd.Connection = con;
 
@@ -235,8 +250,15 @@ public partial class Business_ManageBranch : System.Web.UI.Page
         cmd.Parameters["p_lang"].Value = "EN";
         cmd.Parameters["p_current_uid"].Value = Session["uid"].ToString();
 
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            con.Open();
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
 
         string statusCode = cmd.Parameters["p_res_code"].Value.ToString();
         error = cmd.Parameters["p_res_msg"].Value.ToString();
@@ -255,8 +277,6 @@ public partial class Business_ManageBranch : System.Web.UI.Page
     {
         string connectionString = Helper.dbConnection();
         OracleConnection con = new OracleConnection(connectionString);
-        con.Open();
-
         OracleCommand cmd = new OracleCommand();
         cmd.Connection = con;
 
@@ -279,8 +299,15 @@ public partial class Business_ManageBranch : System.Web.UI.Page
         cmd.Parameters["p_lang"].Value = "EN";
         cmd.Parameters["p_current_uid"].Value = Session["uid"].ToString();
 
-        cmd.ExecuteNonQuery();
-        con.Close();
+        try
+        {
+            con.Open();
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            con.Close();
+        }
 
         string statusCode = cmd.Parameters["p_res_code"].Value.ToString();
         error = cmd.Parameters["p_res_msg"].Value.ToString();
@@ -348,6 +375,10 @@ public partial class Business_ManageBranch : System.Web.UI.Page
             if (ex.Message.Equals("ORA-00001: unique constraint (FENNERIO.SEC_USER_UK) violated\n"))
             {
                 setMessage("This Branch already exists");
+            }
+            else
+            {
+                lblError.Text = ex.Message;
             }
         }
     }
