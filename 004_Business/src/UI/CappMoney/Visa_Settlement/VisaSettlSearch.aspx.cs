@@ -9,6 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.OracleClient;
+using System.Globalization;
 using DecryptLibrary;
 using EjadaMQProcessor;
 using SingleRateRequestMsgProcessor;
@@ -747,7 +748,16 @@ public partial class VisaSettlSearch : System.Web.UI.Page
         string param2;
         string param3;
         string param4; 
+        if (string.IsNullOrEmpty(mqOutput))
+        {
+            return;
+        }
         s1.ParseRespCode(mqOutput, out resultCode, out recNo, out exRate, out param1, out param2, out param3, out param4);
+        decimal parsedRate;
+        if (!decimal.TryParse(exRate, NumberStyles.Number, CultureInfo.InvariantCulture, out parsedRate) || parsedRate <= 0)
+        {
+            return;
+        }
         updateExchangeRate(currency, exRate, param2);
     }
     private DataSet getCurrencies()
