@@ -480,6 +480,14 @@ public partial class Business_RECONS : System.Web.UI.Page
 
         GridView1.Columns[0].Visible = true;
         ListItem eventItem = ddlEvents.Items.FindByText(GridView1.Rows[RowInd].Cells[5].Text.ToString());
+        if (ddlChannels.SelectedIndex == 0)
+        {
+            ddlChannels.SelectedIndex = ddlChannels.Items.IndexOf(channelItem);
+            loadEvents();
+            eventItem = ddlEvents.Items.FindByText(GridView1.Rows[RowInd].Cells[5].Text.ToString());
+            ddlChannels.SelectedIndex = 0;
+            loadEvents();
+        }
         int eventId =  int.Parse(eventItem.Value.ToString());
 
         GridView1.Columns[0].Visible = false;
