@@ -17,7 +17,8 @@ public partial class Business_EJHistory : System.Web.UI.Page
     {
         string dbConnStr = Helper.dbConnection();
         OracleConnection conn = new OracleConnection(dbConnStr);
-
+        try
+        {
         conn.Open();
         OracleCommand cmd = new OracleCommand();
         cmd.Connection = conn;
@@ -72,7 +73,11 @@ public partial class Business_EJHistory : System.Web.UI.Page
                 ddlPages.Items.Add(i.ToString());
             }
         }
-
+        }
+        finally
+        {
+            conn.Close();
+        }
     }
     protected void Button1_Click(object sender, EventArgs e)
     {
@@ -131,7 +136,8 @@ public partial class Business_EJHistory : System.Web.UI.Page
     {
         string dbConnStr = Helper.dbConnection();
         OracleConnection conn = new OracleConnection(dbConnStr);
-
+        try
+        {
         conn.Open();
         OracleCommand cmd = new OracleCommand();
         cmd.Connection = conn;
@@ -181,6 +187,11 @@ public partial class Business_EJHistory : System.Web.UI.Page
         else
         {
             return false;
+        }
+        }
+        finally
+        {
+            conn.Close();
         }
     }
 }
