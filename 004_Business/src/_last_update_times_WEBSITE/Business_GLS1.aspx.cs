@@ -66,9 +66,14 @@ public partial class Business_GLS1 : System.Web.UI.Page
         cmd.Parameters["p_bank_code"].Value = txtBankCode.Text;
         cmd.Parameters["p_bin"].Value = txtBankBin.Text;
 
-        cmd.ExecuteNonQuery();
-
-        conn.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            conn.Close();
+        }
 
         string res_code = cmd.Parameters["p_res_code"].Value.ToString();
         error = cmd.Parameters["p_res_msg"].Value.ToString();
