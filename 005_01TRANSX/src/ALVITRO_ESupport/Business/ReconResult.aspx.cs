@@ -643,7 +643,7 @@ public partial class Business_ReconResult : System.Web.UI.Page
             else
             {
                 string date = DatePicker8.date;
-                string ATMNumber = txtATMNumber8.Text;
+                string ATMNumber = HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(txtATMNumber8.Text));
                 string destination = ddlDestination8.SelectedValue;
                 string scheme = ddlRecordType8.SelectedValue;
                 ScriptManager.RegisterClientScriptBlock(this, typeof(string), "new window", "window.open('../Reports/Default.aspx?rpt=8&p1=" + date + "&p2=" + ATMNumber + "&p3=" + destination + "&p4=" + scheme + "','Report')", true);
@@ -1442,9 +1442,9 @@ public partial class Business_ReconResult : System.Web.UI.Page
                 string uid = Session["uid"].ToString();
                 string switchOrSettl = type;
                 string event_id = eventId;
-                string CardNo = cardNo;
-                string TermID = termId;
-                string RRN_no = RRN;
+                string CardNo = HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(cardNo));
+                string TermID = HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(termId));
+                string RRN_no = HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(RRN));
 
 
                 string d_f = d1;
