@@ -146,14 +146,17 @@ public partial class Security_Users : System.Web.UI.Page
             this.pnlGrid.Enabled = false;
             this.ViewState["uid"] = tmpUID;
 
-            this.txtUserID.Text = this.GridView1.Rows[rID].Cells[1].Text;
-            this.txtUserName.Text = this.GridView1.Rows[rID].Cells[2].Text;
+            this.txtUserID.Text = HttpUtility.HtmlDecode(this.GridView1.Rows[rID].Cells[1].Text.Replace("&nbsp;", ""));
+            this.txtUserName.Text = HttpUtility.HtmlDecode(this.GridView1.Rows[rID].Cells[2].Text.Replace("&nbsp;", ""));
             string tempGroups;
             tempGroups = GetUserGroups(txtUserID.Text);
             string[] gIDs = tempGroups.Split(':');
             foreach (string item in gIDs)
             {
-                chkBoxGroups.SelectedValue = item;
+                if (chkBoxGroups.Items.FindByValue(item) != null)
+                {
+                    chkBoxGroups.SelectedValue = item;
+                }
             }
 
             foreach (string it in gIDs)
@@ -268,8 +271,9 @@ public partial class Security_Users : System.Web.UI.Page
             clearControls();
 
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            this.lblError.Text = ex.Message;
         }
     }
 
@@ -326,7 +330,7 @@ public partial class Security_Users : System.Web.UI.Page
             }
         }
 
-        cmd.Parameters["p_gid"].Value = gid.Substring(0, gid.Length - 1);
+        cmd.Parameters["p_gid"].Value = gid.TrimEnd(',');
 
 
         cmd.Parameters["p_lang"].Value = "EN";
@@ -424,7 +428,7 @@ public partial class Security_Users : System.Web.UI.Page
                 gid = item.Value + "," + gid;
             }
         }
-        cmd.Parameters["p_gid"].Value = gid.Substring(0, gid.Length - 1);
+        cmd.Parameters["p_gid"].Value = gid.TrimEnd(',');
 
 
 
