@@ -79,6 +79,8 @@ public partial class Groups : System.Web.UI.Page
         string connstring = Helper.dbConnection();
         OracleConnection conn = new OracleConnection(connstring);
         conn.Open();
+        try
+        {
 
         OracleCommand myCommand = new OracleCommand();
         myCommand.Connection = conn;
@@ -130,6 +132,11 @@ public partial class Groups : System.Web.UI.Page
         else
         {
             return false;
+        }
+        }
+        finally
+        {
+            conn.Close();
         }
     }
 
@@ -193,6 +200,8 @@ public partial class Groups : System.Web.UI.Page
         string connstring = Helper.dbConnection();
         OracleConnection conn = new OracleConnection(connstring);
         conn.Open();
+        try
+        {
 
         OracleCommand myCommand = new OracleCommand();
         myCommand.Connection = conn;
@@ -248,6 +257,11 @@ public partial class Groups : System.Web.UI.Page
         {
             return false;
         }
+        }
+        finally
+        {
+            conn.Close();
+        }
 
 
     }
@@ -257,6 +271,8 @@ public partial class Groups : System.Web.UI.Page
         string connstring = Helper.dbConnection();
         OracleConnection conn = new OracleConnection(connstring);
         conn.Open();
+        try
+        {
 
         OracleCommand myCommand = new OracleCommand();
         myCommand.Connection = conn;
@@ -320,6 +336,11 @@ public partial class Groups : System.Web.UI.Page
         {
             return false;
         }
+        }
+        finally
+        {
+            conn.Close();
+        }
     }
 
     protected void GridView1_RowCommand(object sender, GridViewCommandEventArgs e)
@@ -369,8 +390,8 @@ public partial class Groups : System.Web.UI.Page
             pnlGrid.Enabled = false;
             ViewState["uid"] = uid;
 
-            txtGroupName.Text = GridView1.Rows[index].Cells[0].Text;
-            txtDesc.Text = GridView1.Rows[index].Cells[1].Text;
+            txtGroupName.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[0].Text.Replace("&nbsp;", ""));
+            txtDesc.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[1].Text.Replace("&nbsp;", ""));
             string status = GridView1.Rows[index].Cells[2].Text;
 
             if (status.Equals("1"))
@@ -521,6 +542,10 @@ public partial class Groups : System.Web.UI.Page
             {
                 setMessage("This group name already exists");
             }
+            else
+            {
+                lblError.Text = excep.Message;
+            }
 
         }
 
@@ -551,6 +576,8 @@ public partial class Groups : System.Web.UI.Page
         string connstring = Helper.dbConnection();
         OracleConnection conn = new OracleConnection(connstring);
         conn.Open();
+        try
+        {
 
         OracleCommand myCommand = new OracleCommand();
         myCommand.Connection = conn;
@@ -603,6 +630,11 @@ public partial class Groups : System.Web.UI.Page
         {
             return false;
         }
+        }
+        finally
+        {
+            conn.Close();
+        }
     }
 
     private bool declineGroup(string groupID, ref string error)
@@ -610,6 +642,8 @@ public partial class Groups : System.Web.UI.Page
         string connstring = Helper.dbConnection();
         OracleConnection conn = new OracleConnection(connstring);
         conn.Open();
+        try
+        {
 
         OracleCommand myCommand = new OracleCommand();
         myCommand.Connection = conn;
@@ -661,6 +695,11 @@ public partial class Groups : System.Web.UI.Page
         else
         {
             return false;
+        }
+        }
+        finally
+        {
+            conn.Close();
         }
     }
     #endregion
