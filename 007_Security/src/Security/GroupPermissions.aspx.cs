@@ -26,7 +26,8 @@ public partial class GroupPermissions : System.Web.UI.Page
     private void getPages()
     {
         string connString = Helper.dbConnection();
-        OracleConnection conn = new OracleConnection(connString);
+        using (OracleConnection conn = new OracleConnection(connString))
+        {
         conn.Open();
 
         OracleCommand cmd = new OracleCommand();
@@ -48,12 +49,14 @@ public partial class GroupPermissions : System.Web.UI.Page
 
         ddlPages.DataSource = ds;
         ddlPages.DataBind();
+        }
     }
 
     private void getGroupPages()
     {
         string connString = Helper.dbConnection();
-        OracleConnection conn = new OracleConnection(connString);
+        using (OracleConnection conn = new OracleConnection(connString))
+        {
         conn.Open();
 
         OracleCommand cmd = new OracleCommand();
@@ -77,12 +80,14 @@ public partial class GroupPermissions : System.Web.UI.Page
         GridView1.DataBind();
 
        
+        }
     }
 
     private bool deletePage(string pageID, ref string error)
     {
         string connString = Helper.dbConnection();
-        OracleConnection conn = new OracleConnection(connString);
+        using (OracleConnection conn = new OracleConnection(connString))
+        {
         conn.Open();
 
         OracleCommand cmd = new OracleCommand();
@@ -122,12 +127,14 @@ public partial class GroupPermissions : System.Web.UI.Page
         {
             return false;
         }
+        }
     }
 
     private bool addPage(string pageID, ref string error)
     {
         string connString = Helper.dbConnection();
-        OracleConnection conn = new OracleConnection(connString);
+        using (OracleConnection conn = new OracleConnection(connString))
+        {
         conn.Open();
 
         OracleCommand cmd = new OracleCommand();
@@ -166,6 +173,7 @@ public partial class GroupPermissions : System.Web.UI.Page
         else
         {
             return false;
+        }
         }
     }
     protected void GridView1_RowCommand(object sender, GridViewCommandEventArgs e)
@@ -292,7 +300,8 @@ public partial class GroupPermissions : System.Web.UI.Page
     private void getGroupPageFunctions(string PID)
     {
         string connString = Helper.dbConnection();
-        OracleConnection conn = new OracleConnection(connString);
+        using (OracleConnection conn = new OracleConnection(connString))
+        {
         conn.Open();
 
         OracleCommand cmd = new OracleCommand();
@@ -313,13 +322,15 @@ public partial class GroupPermissions : System.Web.UI.Page
 
         grd_pageFunctions.DataSource = ds;
         grd_pageFunctions.DataBind();
+        }
     }
 
 
     private bool approvePage(string pageID, ref string error)
     {
         string connString = Helper.dbConnection();
-        OracleConnection conn = new OracleConnection(connString);
+        using (OracleConnection conn = new OracleConnection(connString))
+        {
         conn.Open();
 
         OracleCommand cmd = new OracleCommand();
@@ -353,12 +364,14 @@ public partial class GroupPermissions : System.Web.UI.Page
         {
             return false;
         }
+        }
     }
 
     private bool declinePage(string pageID, ref string error)
     {
         string connString = Helper.dbConnection();
-        OracleConnection conn = new OracleConnection(connString);
+        using (OracleConnection conn = new OracleConnection(connString))
+        {
         conn.Open();
 
         OracleCommand cmd = new OracleCommand();
@@ -392,13 +405,15 @@ public partial class GroupPermissions : System.Web.UI.Page
         {
             return false;
         }
+        }
     }
 
 
     private int addFunction(string groupId, string pageId, string functionId, ref string erroMsg)
     {
         string connString = Helper.dbConnection();
-        OracleConnection conn = new OracleConnection(connString);
+        using (OracleConnection conn = new OracleConnection(connString))
+        {
         conn.Open();
 
         OracleCommand cmd = new OracleCommand();
@@ -430,6 +445,7 @@ public partial class GroupPermissions : System.Web.UI.Page
         return int.Parse(res_code);
 
       
+        }
     }
     protected void btn_AddFnction_Click(object sender, EventArgs e)
     {
@@ -496,7 +512,8 @@ public partial class GroupPermissions : System.Web.UI.Page
     {
 
         string connString = Helper.dbConnection();
-        OracleConnection conn = new OracleConnection(connString);
+        using (OracleConnection conn = new OracleConnection(connString))
+        {
         conn.Open();
 
         OracleCommand cmd = new OracleCommand();
@@ -527,12 +544,14 @@ public partial class GroupPermissions : System.Web.UI.Page
 
         return int.Parse(res_code);
 
+        }
     }
 
     private int declineFunction(string groupId, string pageId, string functionId, ref string errorMsg)
     {
         string connString = Helper.dbConnection();
-        OracleConnection conn = new OracleConnection(connString);
+        using (OracleConnection conn = new OracleConnection(connString))
+        {
         conn.Open();
 
         OracleCommand cmd = new OracleCommand();
@@ -566,12 +585,14 @@ public partial class GroupPermissions : System.Web.UI.Page
  
  
  
+        }
     }
 
     private int approveFunction(string groupId, string pageId, string functionId, ref string errorMsg)
     {
         string connString = Helper.dbConnection();
-        OracleConnection conn = new OracleConnection(connString);
+        using (OracleConnection conn = new OracleConnection(connString))
+        {
         conn.Open();
 
         OracleCommand cmd = new OracleCommand();
@@ -601,5 +622,6 @@ public partial class GroupPermissions : System.Web.UI.Page
         errorMsg = cmd.Parameters["p_res_msg"].Value.ToString();
 
         return int.Parse(res_code);
+        }
     }
 }
