@@ -1722,6 +1722,7 @@ public partial class Business_UpdateMerchant : System.Web.UI.Page
         }//try
         catch (Exception)
         {
+            lblError.Text = "Service data could not be saved";
         }
 
     }
