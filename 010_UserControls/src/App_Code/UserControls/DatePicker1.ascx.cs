@@ -35,7 +35,7 @@ public class UserControls_DatePicker1 : System.Web.UI.UserControl
         get
         {
             string _date = "";
-            if (txtDate.Value.Length > 0)
+            if (txtDate.Value.Length >= 10)
             {
                 _date = txtDate.Value.Substring(8, 2) + txtDate.Value.Substring(3, 2) + txtDate.Value.Substring(0, 2);
 
