@@ -559,6 +559,7 @@ public class Lookup
         OracleDataAdapter da = new OracleDataAdapter(cmd);
         DataSet ds = new DataSet();
         da.Fill(ds);
+        conn.Close();
 
         return ds;
     }
@@ -786,6 +787,13 @@ public class SFTPSender
                 _process.StartInfo.CreateNoWindow = true;
 
                 _process.Start();
+                _process.StandardOutput.ReadToEnd();
+                _process.WaitForExit();
+                if (_process.ExitCode != 0)
+                {
+                    error = "Exit code:" + _process.ExitCode;
+                    return false;
+                }
 
                 do
                 {
@@ -825,12 +833,18 @@ public class SFTPSender
                     _process.StartInfo.CreateNoWindow = true;
 
                     _process.Start();
-
+                    _process.StandardOutput.ReadToEnd();
                     
                     do
                     {
 
                     } while (!_process.HasExited);
+
+                    if (_process.ExitCode != 0)
+                    {
+                        error = "Exit code:" + _process.ExitCode;
+                        return false;
+                    }
                     
                     return true;
                   
