@@ -573,7 +573,14 @@ public partial class merchantMain : System.Web.UI.Page
         dbCmd.Parameters["p_client_num"].Value = ViewState["rowid"].ToString();
         dbCmd.Parameters["p_service_id"].Value = ddlServices.SelectedValue;
         dbCmd.Parameters["p_acct_no"].Value = txtAccountNoService.Text;
-        dbCmd.Parameters["p_merchant_fee"].Value = Convert.ToDecimal(txtMerchantFee.Text);
+        decimal merchantFee;
+        if (!Decimal.TryParse(txtMerchantFee.Text, out merchantFee))
+        {
+            dbConn.Close();
+            error = "Invalid merchant fee";
+            return false;
+        }
+        dbCmd.Parameters["p_merchant_fee"].Value = merchantFee;
         dbCmd.ExecuteNonQuery();
 
         dbConn.Close();
