@@ -405,6 +405,7 @@ public partial class Business_ATM : System.Web.UI.Page
         }
         catch (Exception)
         {
+            lblError.Text = "ATM data not saved";
 
         }
 
