@@ -41,7 +41,7 @@ public class CPS_MD5 : System.Web.UI.Page, System.Web.SessionState.IRequiresSess
             try
             {
                 String salarypath = ConfigurationSettings.AppSettings["MD5EXE"];
-                System.Diagnostics.Process.Start(ConfigurationSettings.AppSettings["MD5EXE"], ddlFiles.SelectedValue);
+                System.Diagnostics.Process.Start(ConfigurationSettings.AppSettings["MD5EXE"], ddlFiles.SelectedValue).WaitForExit();
                 lblError.Text = "MD5 file generated successfully";
                 Boolean j = true;
                 while (j == true)
@@ -56,7 +56,7 @@ public class CPS_MD5 : System.Web.UI.Page, System.Web.SessionState.IRequiresSess
                     }
                     catch (Exception ex)
                     {
-
+                        throw;
                     }
                 }
               j = true;
@@ -70,7 +70,7 @@ public class CPS_MD5 : System.Web.UI.Page, System.Web.SessionState.IRequiresSess
                     }
                     catch (Exception ex)
                     {
-
+                        throw;
                     }
                 }
              
