@@ -136,6 +136,13 @@ public partial class POS_ClaimHistory : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            GridView1.DataSource = null;
+            GridView1.DataBind();
+            if (pageNumber == 1)
+            {
+                ddlPages.Items.Clear();
+            }
+            ClientScript.RegisterStartupScript(GetType(), "loadClaimsError", "alert('Unable to load claims. Please try again.');", true);
         }
 
     }
