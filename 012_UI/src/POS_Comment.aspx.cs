@@ -74,8 +74,14 @@ public partial class POS_Comment : System.Web.UI.Page
       cmd.Parameters["p_act_name"].Value = Request.QueryString["action"];
       cmd.Parameters["p_note"].Value = txtCardNo.Text;
 
+      try
+      {
       cmd.ExecuteNonQuery();
+      }
+      finally
+      {
       cn.Close();
+      }
 
       string code = cmd.Parameters["p_res_code"].Value.ToString();
       error = cmd.Parameters["p_res_msg"].Value.ToString();
