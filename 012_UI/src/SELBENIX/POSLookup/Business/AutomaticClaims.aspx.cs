@@ -325,7 +325,11 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
       {
          string MD5File;
          String md5exe = System.Configuration.ConfigurationSettings.AppSettings["MD5EXE"];
-         System.Diagnostics.Process.Start(md5exe, fileName);
+         System.Diagnostics.Process md5Process = System.Diagnostics.Process.Start(md5exe, fileName);
+         if (md5Process != null)
+         {
+            md5Process.WaitForExit();
+         }
 
          bool x = true;
 
@@ -341,6 +345,7 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
             }
             catch (Exception ex1)
             {
+               throw;
             }
          }
          x = true;
@@ -354,6 +359,7 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
             }
             catch (Exception ex)
             {
+               throw;
             }
          }
 
@@ -449,12 +455,13 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
       }
 
 
+      string SavePath = null;
       try
       {
 
          String UploadingDir = Server.MapPath("../UploadedFiles") + "\\";
          string fileName = FileUpload1.FileName.Replace(" ", "");
-         string SavePath = Path.Combine(Server.MapPath("../UploadedFiles"), fileName);
+         SavePath = Path.Combine(Server.MapPath("../UploadedFiles"), fileName);
 
          if (!System.IO.File.Exists(SavePath))
          {
@@ -515,6 +522,10 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
       {
          error = ex.Message;
          ExceptionUtility.LogException(ex);
+         if (SavePath != null && File.Exists(SavePath))
+         {
+            File.Delete(SavePath);
+         }
          return false;
 
       }
