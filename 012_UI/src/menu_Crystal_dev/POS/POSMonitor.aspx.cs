@@ -65,6 +65,8 @@ public class POS_POSMonitor : System.Web.UI.Page
         OracleConnection conn = new OracleConnection(connectionString);
 
         conn.Open();
+        try
+        {
 
         OracleCommand cmd = new OracleCommand();
         cmd.Connection = conn;
@@ -78,9 +80,12 @@ public class POS_POSMonitor : System.Web.UI.Page
         cmd.Parameters["p_date"].Value = date;
         cmd.ExecuteNonQuery();
 
-        conn.Close();
-
         percent = cmd.Parameters["p_percent"].Value.ToString();
+        }
+        finally
+        {
+            conn.Close();
+        }
     }
     private void Execute(string date, ref string error)
     {
