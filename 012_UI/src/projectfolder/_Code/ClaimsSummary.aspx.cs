@@ -301,32 +301,7 @@ public class ClaimsSummary : System.Web.UI.Page
               {    
                 data1 += GridView1.Rows[GridView1.SelectedIndex].Cells[c].Text + ",";
                 
-                    switch (c)
-                    {
-                        case 1:
-                            labels += "'Entered',";
-                            break;
-                        case 2:
-                            labels += "'PreApproved',";
-                            break;
-                        case 3:
-                            labels += "'Approved',";
-                            break;
-                        case 4:
-                            labels += "'Declined',";
-                            break;
-                        case 5:
-                            labels += "'AutoEntered',";
-                            break;
-                        case 6:
-                            labels += "'JE Posted',";
-                            break;
-                        case 7:
-                            labels += "'SAMAClaim',";
-                            break;
-                        default:
-                            break;
-                    }
+                    labels += "'" + GridView1.Columns[c].HeaderText.Replace("<br/>", " ").Replace("'", "\\'") + "',";
               
             }
         }
