@@ -183,14 +183,14 @@ namespace ASP {
                     this.rd.Load(this.Server.MapPath("RptPOS_ServiceSettlement.rpt"));
                     this.rd = this.UpdConnectionInfo(this.rd);
                     this.rd.Refresh();
-                    this.rd.SetParameterValue("p_current_uid", Request.QueryString["p1"]);
+                    this.rd.SetParameterValue("p_current_uid", Session["uid"].ToString());
                     this.rd.SetParameterValue("p_pts_code", Request.QueryString["p2"]);
                     break;
                 case 101:
                     this.rd.Load(this.Server.MapPath("RptPOS_TerminalSettlement.rpt"));
                     this.rd = this.UpdConnectionInfo(this.rd);
                     this.rd.Refresh();
-                    this.rd.SetParameterValue("p_current_uid", Request.QueryString["p1"]);
+                    this.rd.SetParameterValue("p_current_uid", Session["uid"].ToString());
                     this.rd.SetParameterValue("p_term_id", Request.QueryString["p2"]);
                     this.rd.SetParameterValue("p_date", Request.QueryString["p3"]);
                     this.rd.SetParameterValue("p_time", Request.QueryString["p4"]);
@@ -497,7 +497,7 @@ namespace ASP {
                     this.rd = this.UpdConnectionInfo(this.rd);
                     this.rd.Refresh();
                     this.rd.SetParameterValue("p_settl_date", Request.QueryString["p1"]);
-                    this.rd.SetParameterValue("p_current_uid", Request.QueryString["p2"]);
+                    this.rd.SetParameterValue("p_current_uid", Session["uid"].ToString());
                     break;
                 case 223:
                     this.rd.Load(this.Server.MapPath("AtmJard.rpt"));
@@ -505,7 +505,7 @@ namespace ASP {
                     this.rd.Refresh();
                     this.rd.SetParameterValue("P_JARD_ID", Request.QueryString["p1"]);
                     this.rd.SetParameterValue("P_JARD_ID", Request.QueryString["p1"], "CapturedReports.rpt");
-                    this.rd.SetParameterValue("P_CURRENT_UID", Request.QueryString["p2"]);
+                    this.rd.SetParameterValue("P_CURRENT_UID", Session["uid"].ToString());
                     break;
                 case 1041:
                     this.rd.Load(this.Server.MapPath("ContraMatchedTrans.rpt"));
@@ -514,7 +514,7 @@ namespace ASP {
                     this.rd.SetParameterValue("P_CHANNEL", Request.QueryString["p1"]);
                     this.rd.SetParameterValue("P_EVENT", Request.QueryString["p2"]);
                     this.rd.SetParameterValue("P_TRAN_DATE", Request.QueryString["p3"]);
-                    this.rd.SetParameterValue("P_UID", Request.QueryString["p4"]);
+                    this.rd.SetParameterValue("P_UID", Session["uid"].ToString());
                     break;
                 case 1044:
                     this.rd.Load(this.Server.MapPath("SamaCoreBankingSettl.rpt"));
@@ -524,7 +524,7 @@ namespace ASP {
                     this.rd.SetParameterValue("p_from_time", Request.QueryString["p2"]);
                     this.rd.SetParameterValue("p_to_time", Request.QueryString["p3"]);
                     this.rd.SetParameterValue("p_event_id", Request.QueryString["p4"]);
-                    this.rd.SetParameterValue("p_current_uid", Request.QueryString["p5"]);
+                    this.rd.SetParameterValue("p_current_uid", Session["uid"].ToString());
                     break;
                 case 1045:
                     this.rd.Load(this.Server.MapPath("Claims_NoAction_ATM.rpt"));
@@ -533,7 +533,7 @@ namespace ASP {
                     this.rd.SetParameterValue("P_FROM_DATE", Request.QueryString["p1"]);
                     this.rd.SetParameterValue("P_TO_DATE", Request.QueryString["p2"]);
                     this.rd.SetParameterValue("P_PRODUCT", "1");
-                    this.rd.SetParameterValue("P_CURRENT_UID", Request.QueryString["p3"]);
+                    this.rd.SetParameterValue("P_CURRENT_UID", Session["uid"].ToString());
                     break;
                 case 1046:
                     this.rd.Load(this.Server.MapPath("Claims_NoAction_POS.rpt"));
@@ -542,7 +542,7 @@ namespace ASP {
                     this.rd.SetParameterValue("P_FROM_DATE", Request.QueryString["p1"]);
                     this.rd.SetParameterValue("P_TO_DATE", Request.QueryString["p2"]);
                     this.rd.SetParameterValue("P_PRODUCT", "2");
-                    this.rd.SetParameterValue("P_CURRENT_UID", Request.QueryString["p3"]);
+                    this.rd.SetParameterValue("P_CURRENT_UID", Session["uid"].ToString());
                     break;
                 case 1047:
                     this.rd.Load(this.Server.MapPath("Claims_DebitedToAccount_ATM.rpt"));
@@ -579,7 +579,7 @@ namespace ASP {
                     this.rd.SetParameterValue("p_tran_time_from", Request.QueryString["timeF"]);
                     this.rd.SetParameterValue("p_tran_time_to", Request.QueryString["timeT"]);
                     this.rd.SetParameterValue("p_ch_b24", Request.QueryString["chb24"]);
-                    this.rd.SetParameterValue("p_current_uid", Request.QueryString["uid"]);
+                    this.rd.SetParameterValue("p_current_uid", Session["uid"].ToString());
                     this.rd.SetParameterValue("p_from_period_date", Request.QueryString["perFdate"]);
                     this.rd.SetParameterValue("p_to_period_date", Request.QueryString["perTdate"]);
                     this.rd.SetParameterValue("p_from_period_time", Request.QueryString["perFtime"]);
