@@ -226,7 +226,7 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
         try
         {
               string FullPath = ConfigurationSettings.AppSettings["MD5EXE"];
-              System.Diagnostics.Process.Start(FullPath,fileName );      
+              System.Diagnostics.Process md5Process = System.Diagnostics.Process.Start(FullPath,fileName );      
             bool Flage = true;
             string MD5FileName;
             while (Flage == true)
@@ -238,7 +238,11 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
                     Flage = false;
                 }
                 catch (Exception e)
-                { }
+                {
+                    if (md5Process.HasExited)
+                        throw;
+                    md5Process.WaitForExit();
+                }
             }
             Flage = true;
             while (Flage == true)
@@ -249,7 +253,11 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
                     Flage = false;
                 }
                 catch (Exception e)
-                { }
+                {
+                    if (md5Process.HasExited)
+                        throw;
+                    md5Process.WaitForExit();
+                }
             }
 
         }
