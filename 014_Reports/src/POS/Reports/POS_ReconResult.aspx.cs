@@ -841,6 +841,7 @@ public partial class POS_ReconResult : System.Web.UI.Page
 	}//Search Button - Onclicks
 	protected void ddlReports_SelectedIndexChanged(object sender, EventArgs e)
 	{
+		btnSearch.Enabled = true;
 		hide();
 	}
 
