@@ -75,6 +75,23 @@ public partial class Business_T24Setttl : System.Web.UI.Page
         {
             int TotalRecourds = 0;
 
+            HttpContext ctx = HttpContext.Current;
+            string sRedirectURL = "";
+            string sAttributeValue = "";
+            if (ctx.Session["uid"] != null)
+            {
+                string[] ps = ctx.Request.FilePath.Split('/');
+                SecurityAgent.authenticateUserPage(ctx.Session["uid"].ToString(), ps[ps.Length - 2] + "/" + ps[ps.Length - 1], ref sRedirectURL, ref sAttributeValue);
+            }
+            if (ctx.Session["uid"] == null || !sRedirectURL.Equals("0"))
+            {
+                return new
+                {
+                    Result = "ERROR",
+                    Message = "Access denied"
+                };
+            }
+
             if (Settle_Date.Length < 10)
             {
                 return new
