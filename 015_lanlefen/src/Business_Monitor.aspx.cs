@@ -32,10 +32,11 @@ public partial class Business_Monitor : System.Web.UI.Page
 
     private void loadJobs()
     {
+        OracleConnection dbConn = null;
         try
         {
         string t = Helper.dbConnection();
-        OracleConnection dbConn = new OracleConnection(t);
+        dbConn = new OracleConnection(t);
         dbConn.Open();
         OracleCommand dbCommand = new OracleCommand();
         dbCommand.Connection = dbConn;
@@ -92,6 +93,10 @@ public partial class Business_Monitor : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            if (dbConn != null)
+                dbConn.Close();
+            ExceptionUtility.LogException(ex);
+            lblError.Text = "Exception: Please Refer to application Log";
             
         } 
 
