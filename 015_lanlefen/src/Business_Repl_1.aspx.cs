@@ -472,6 +472,7 @@ public partial class Business_Repl_1 : System.Web.UI.Page
         ds = new DataSet();
         adap.Fill(ds);
         txtDebitDrop.Text = cmd.Parameters["p_Credit"].Value.ToString();
+        _cnn.Close();
 
         grDropDetails.DataSource = null;
         grFinacleReplDet.DataSource = null;
@@ -822,6 +823,7 @@ public partial class Business_Repl_1 : System.Web.UI.Page
             ds = new DataSet();
             adap.Fill(ds);
             txtDebitDrop.Text = cmd.Parameters["p_Credit"].Value.ToString();
+            _cnn.Close();
 
             grDropDetails.DataSource = null;
             grFinacleReplDet.DataSource = null;
@@ -898,6 +900,7 @@ public partial class Business_Repl_1 : System.Web.UI.Page
         grDropDetails.DataSource = ds;
         grDropDetails.DataBind();
         int totalPages = int.Parse(cmd.Parameters["p_total_pages"].Value.ToString());
+        _cnn.Close();
 
         if ((pageNumber == 1) && (totalPages > 0))
         {
@@ -1830,6 +1833,7 @@ public partial class Business_Repl_1 : System.Web.UI.Page
         adap.Fill(ds);
 
         String p_Res = cmd.Parameters["p_Res"].Value.ToString();
+        _cnn.Close();
         if (p_Res != "Successful")
         {
             lblError_PanelGlEntrySave.Text = p_Res;
