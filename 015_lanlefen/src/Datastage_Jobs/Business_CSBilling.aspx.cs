@@ -1326,7 +1326,7 @@ public partial class Business_CSBilling : System.Web.UI.Page
             else
             { SA_RRate.Visible = false; }
 
-            if (Convert.ToInt32(cmd.Parameters["P_SAR_RATE"].Value) <= 0)
+            if (cmd.Parameters["P_SAR_RATE"].Value.ToString() == "" || Convert.ToInt32(cmd.Parameters["P_SAR_RATE"].Value) <= 0)
                 btnGenerate.Enabled = false;            
 
             if (cmd.Parameters["P_SAR_AMT"].Value.ToString() != "")
