@@ -543,7 +543,7 @@ public partial class Business_Checker : System.Web.UI.Page
 
                     if (isVarchar)
                     {
-                        pValues = pValues + "'" + newValue + "',";
+                        pValues = pValues + "'" + newValue.Replace("'", "''") + "',";
                     }
                     else
                     {
@@ -564,7 +564,7 @@ public partial class Business_Checker : System.Web.UI.Page
 
                     if (isVarchar)
                     {
-                        gValues = gValues + "'" + newValue + "',";
+                        gValues = gValues + "'" + newValue.Replace("'", "''") + "',";
                     }
                     else
                     {
@@ -588,7 +588,7 @@ public partial class Business_Checker : System.Web.UI.Page
 
                     if (isVarchar)
                     {
-                        pValues = pValues + "'" + newValue + "',";
+                        pValues = pValues + "'" + newValue.Replace("'", "''") + "',";
                     }
                     else
                     {
@@ -609,7 +609,7 @@ public partial class Business_Checker : System.Web.UI.Page
 
                     if (isVarchar)
                     {
-                        gValues = gValues + "'" + newValue + "',";
+                        gValues = gValues + "'" + newValue.Replace("'", "''") + "',";
                     }
                     else
                     {
@@ -630,7 +630,7 @@ public partial class Business_Checker : System.Web.UI.Page
 
                     if (isVarchar)
                     {
-                        bValues = bValues + "'" + newValue + "',";
+                        bValues = bValues + "'" + newValue.Replace("'", "''") + "',";
                     }
                     else
                     {
@@ -646,7 +646,7 @@ public partial class Business_Checker : System.Web.UI.Page
 
             if (isVarchar)
             {
-                values = values + "'" + newValue + "',";
+                values = values + "'" + newValue.Replace("'", "''") + "',";
             }
             else
             {
@@ -661,6 +661,10 @@ public partial class Business_Checker : System.Web.UI.Page
             if (chgStatus != 0)
             {
                 bApprove = approve(chgId, tableName, columnName, newValue, changedRecId, chgStatus, ref error);
+                if (!bApprove)
+                {
+                    break;
+                }
             }
         }
 
