@@ -34,7 +34,8 @@ public partial class Business_MonitorRecon : System.Web.UI.Page
         try
         {
             string connectionString = Helper.dbConnection();
-            OracleConnection dbConn1 = new OracleConnection(connectionString);
+            using (OracleConnection dbConn1 = new OracleConnection(connectionString))
+            {
             dbConn1.Open();
 
             OracleCommand dbProc = new OracleCommand();
@@ -63,6 +64,7 @@ public partial class Business_MonitorRecon : System.Web.UI.Page
             GridView1.DataSource = datSet;
             GridView1.DataBind();
             dbConn1.Close();
+            }
         }
         catch (Exception)
         {
