@@ -184,6 +184,7 @@ public partial class Business_Repl_2 : System.Web.UI.Page
         {
             txtRejected.Text = "NA";
             txtRetracted.Text = "NA";
+            conn.Close();
             return;
         }
         cmd = new OracleCommand();
@@ -216,6 +217,7 @@ public partial class Business_Repl_2 : System.Web.UI.Page
         adapter.Fill(ds);
         txtRetracted.Text = cmd.Parameters["p_amount_ret"].Value.ToString();
         txtRejected.Text = cmd.Parameters["p_amount_rej"].Value.ToString();
+        conn.Close();
 
     }
     private void loadBranches()
@@ -506,6 +508,7 @@ public partial class Business_Repl_2 : System.Web.UI.Page
             {
                 txtRejected.Text = "NA";
                 txtRetracted.Text = "NA";
+                conn.Close();
                 return;
             }
             cmd = new OracleCommand();
@@ -544,6 +547,7 @@ public partial class Business_Repl_2 : System.Web.UI.Page
             ds = new DataSet();
             adapter.Fill(ds);
             txtRejected.Text = cmd.Parameters["p_amount_rej"].Value.ToString();
+            conn.Close();
         }
     }
     private void viewClaims(string fromdate, string todate, string fromtime, string totime, int index, int pageSize, int pageNumber)
@@ -1163,6 +1167,8 @@ public partial class Business_Repl_2 : System.Web.UI.Page
         }
         catch (Exception)
         {
+            lblError.Text = "Replenishment data could not be saved";
+            pnlControls.Visible = true;
         }
     }
     [System.Web.Script.Services.ScriptMethod()]
@@ -1491,6 +1497,7 @@ public partial class Business_Repl_2 : System.Web.UI.Page
         adapter = new OracleDataAdapter(cmd);
         ds = new DataSet();
         adapter.Fill(ds);
+        conn.Close();
         string res = cmd.Parameters["p_Res"].Value.ToString();
         if (res != "Successful")
         {
