@@ -190,10 +190,10 @@ public partial class sysparams : System.Web.UI.Page
             pnlGrid.Enabled = false;
 
             txtHiddeneEvenCode.Text = Id;
-            txtUpdateEventName.Text = GridView1.Rows[index].Cells[1].Text;
-            txtUpdateNarrative.Text = GridView1.Rows[index].Cells[2].Text;
-            txtUpdateFromAccount.Text = GridView1.Rows[index].Cells[3].Text;
-            txtUpdateToAccount.Text = GridView1.Rows[index].Cells[4].Text;
+            txtUpdateEventName.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[1].Text.Replace("&nbsp;", ""));
+            txtUpdateNarrative.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[2].Text.Replace("&nbsp;", ""));
+            txtUpdateFromAccount.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[3].Text.Replace("&nbsp;", ""));
+            txtUpdateToAccount.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[4].Text.Replace("&nbsp;", ""));
             ddlFromCurrency.SelectedValue = GridView1.Rows[index].Cells[5].Text;
             ddlToCurrency.SelectedValue = GridView1.Rows[index].Cells[6].Text;
 
@@ -269,7 +269,7 @@ public partial class sysparams : System.Web.UI.Page
     {
        
             GridView1.PageIndex = e.NewPageIndex;
-            GetCSEvents(Helper.gridSize(), int.Parse(ddlPages.SelectedValue));
+            GetCSEvents(Helper.gridSize(), e.NewPageIndex + 1);
        
     
     }
