@@ -568,7 +568,7 @@ public partial class Business_DiscoveryDailySettlement : System.Web.UI.Page
 
 
 
-            if ((eventstatus.Substring(0, 6).ToLower().Equals("cancel") || (eventstatus.ToLower().Equals("entered"))))
+            if ((eventstatus.ToLower().StartsWith("cancel") || (eventstatus.ToLower().Equals("entered"))))
             {
                 if (isAuto.ToUpper().Equals("Y"))
                 {
@@ -816,7 +816,7 @@ public partial class Business_DiscoveryDailySettlement : System.Web.UI.Page
 
         ExceptionUtility.LogEvent_Errors(0, "", "btnUpload_Click", "Load '" + JobName + "' File");
         string path1 = System.IO.Path.Combine(ConfigurationSettings.AppSettings["CSLoader_Files"], xmlPath);
-        FileUpload1.SaveAs(System.IO.Path.Combine(path1, FileUpload1.PostedFile.FileName));
+        FileUpload1.SaveAs(System.IO.Path.Combine(path1, System.IO.Path.GetFileName(FileUpload1.PostedFile.FileName)));
         string ret = "";
         if (JobName.Length > 1)
         {
