@@ -176,6 +176,13 @@ public partial class Business_GLSetup : System.Web.UI.Page
             cmd.Parameters["p_ch_type"].Value = "6";
             cmd.Parameters["p_re_code"].Value = OracleNumber.Null;
         }
+        //pos2
+        if (rdPOS2.Checked)
+        {
+            cmd.Parameters["p_rc_code"].Value = OracleNumber.Null;
+            cmd.Parameters["p_ch_type"].Value = "7";
+            cmd.Parameters["p_re_code"].Value = OracleNumber.Null;
+        }
 
         cmd.Parameters["p_page_size"].Value = pageSize;  
         cmd.Parameters["p_page_num"].Value = pageNumber;
@@ -429,8 +436,9 @@ public partial class Business_GLSetup : System.Web.UI.Page
             pnlResult.Enabled = true;
 
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            lblError.Text = ex.Message;
         }
     }
     protected void GridView1_RowCreated(object sender, GridViewRowEventArgs e)
