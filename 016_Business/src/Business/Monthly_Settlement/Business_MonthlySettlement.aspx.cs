@@ -94,6 +94,12 @@ public partial class Business_MonthlySettlement : System.Web.UI.Page
 
         string p1 = dtp_filter_sttlDate.date;
 
+        if (String.IsNullOrEmpty(p1))
+        {
+            lbl_error.Text = "Please Enter the Transaction Date";
+            return;
+        }
+
         string p2;
         DateTime fileDate = DateTime.ParseExact(p1, "yyMMdd", null);
         p2 = fileDate.AddDays(1).ToString("yyMMdd");
@@ -977,6 +983,7 @@ public partial class Business_MonthlySettlement : System.Web.UI.Page
             {
                 if (oDs.Tables[0].Rows.Count > 0)
                 {
+                    settlsum = 0; vatsum = 0; settldiff = 0; vatdiff = 0; spsetsum = 0; spsetvatsum = 0;
                     GV_Settlement.DataSource = oDs;
                     GV_Settlement.DataBind();
                     pnl_result.Visible = true;
@@ -1290,7 +1297,7 @@ public partial class Business_MonthlySettlement : System.Web.UI.Page
 
             string eventCode = GV_TicketEntry.DataKeys[index].Value.ToString();
             string stlflNo = GV_TicketEntry.Rows[index].Cells[7].Text.ToString();
-            int id = Convert.ToInt16(GV_TicketEntry.Rows[index].Cells[8].Text);
+            int id = Convert.ToInt32(GV_TicketEntry.Rows[index].Cells[8].Text);
             string opResp = "";
 
             string status = GV_TicketEntry.Rows[index].Cells[9].Text.ToString();
