@@ -236,7 +236,7 @@ public partial class sysparams : System.Web.UI.Page
             pnlGrid.Enabled = false;
             this.ViewState["uid"] = paramID;
             //FILL VALUES
-            txtName.Text = GridView1.Rows[rowIndex].Cells[0].Text;
+            txtName.Text = HttpUtility.HtmlDecode(GridView1.Rows[rowIndex].Cells[0].Text.Replace("&nbsp;", ""));
             txtDesc.Text = GridView1.Rows[rowIndex].Cells[5].Text.Replace("&nbsp;", "");
             ddlRecordType.SelectedValue = GridView1.Rows[rowIndex].Cells[4].Text;
         }
@@ -256,7 +256,7 @@ public partial class sysparams : System.Web.UI.Page
                 txtValue.Visible = true;
                 ddlValue.Visible = false;
                 chkBox.Visible = false;
-                txtValue.Text = GridView1.Rows[rowIndex].Cells[1].Text;
+                txtValue.Text = HttpUtility.HtmlDecode(GridView1.Rows[rowIndex].Cells[1].Text.Replace("&nbsp;", ""));
             }
             else if(type.Equals("1"))
             {
@@ -295,7 +295,7 @@ public partial class sysparams : System.Web.UI.Page
                 }
             }
 
-            txtName.Text = GridView1.Rows[rowIndex].Cells[0].Text;
+            txtName.Text = HttpUtility.HtmlDecode(GridView1.Rows[rowIndex].Cells[0].Text.Replace("&nbsp;", ""));
             txtDesc.Text = GridView1.Rows[rowIndex].Cells[5].Text.Replace("&nbsp;", "");
             ddlRecordType.SelectedValue = GridView1.Rows[rowIndex].Cells[4].Text;
         }
@@ -366,6 +366,7 @@ public partial class sysparams : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            lblError.Text = ex.Message;
         }
 
     }
@@ -426,6 +427,7 @@ public partial class sysparams : System.Web.UI.Page
         }
         catch (Exception ex)
         {
+            lblError.Text = ex.Message;
         }
 
     }
