@@ -582,6 +582,7 @@ public partial class Business_ManualGLEntry : System.Web.UI.Page
                         else
                         {
                             dtReplDate.date = "";
+                            ViewState["repl_date"] = "";
                         }
                         if (!replTime.Equals("&nbsp;"))
                             txtReplTime.Text = replTime;
