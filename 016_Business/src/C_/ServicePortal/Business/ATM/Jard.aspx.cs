@@ -584,11 +584,18 @@ public partial class Business_ATM_Jard : System.Web.UI.Page
         string errorMsg = "";
         int res_code,current_count;
         string capturedCardNumber = txt_capturedCard_cardNo.Text;
-        int cardID = int.Parse(ddl_capturedCard_cardType.SelectedValue);
+        int cardID;
+        if (!int.TryParse(ddl_capturedCard_cardType.SelectedValue, out cardID))
+        {
+            lbl_capturedCardsError.Text = "Please select the card type.";
+            return;
+        }
         string issuer = txt_capturedCard_issuerBank.Text;
         string holder = txt_capturedCard_holderName.Text;
         current_count = grd_capturedCards.Rows.Count;
-        if (current_count < int.Parse(txt_capturedCardsNo.Text))
+        int capturedCardsNo;
+        int.TryParse(txt_capturedCardsNo.Text, out capturedCardsNo);
+        if (current_count < capturedCardsNo)
         {
             res_code = addCapturedCard(int.Parse(jardID.Value), capturedCardNumber, cardID, issuer, holder, ref errorMsg);
             if (res_code == 0)
@@ -610,6 +617,7 @@ public partial class Business_ATM_Jard : System.Web.UI.Page
     }
     protected void grd_jardResult_RowCommand(object sender, GridViewCommandEventArgs e)
     {
+        if (e.CommandName == "Page") return;
         int index = int.Parse(e.CommandArgument.ToString());
         int jardID = int.Parse(grd_jardResult.DataKeys[index].Value.ToString());
         String currency = grd_jardResult.Rows[index].Cells[1].Text.ToString();
@@ -1038,10 +1046,15 @@ public partial class Business_ATM_Jard : System.Web.UI.Page
     {
         if (ddl_rplCurrency.SelectedValue == "SAR")
         {
-            lbl_openPhyCashTotal.Text = ((int.Parse(txt_opnPhyCash_10SR.Text)*10)+(int.Parse(txt_opnPhyCash_20SR.Text)*20)+(int.Parse(txt_opnPhyCash_50SR.Text)*50)+(int.Parse(txt_opnPhyCash_100SR.Text)*100)+(int.Parse(txt_opnPhyCash_500SR.Text)*500)).ToString();
+            lbl_openPhyCashTotal.Text = ((parseOrZero(txt_opnPhyCash_10SR.Text)*10)+(parseOrZero(txt_opnPhyCash_20SR.Text)*20)+(parseOrZero(txt_opnPhyCash_50SR.Text)*50)+(parseOrZero(txt_opnPhyCash_100SR.Text)*100)+(parseOrZero(txt_opnPhyCash_500SR.Text)*500)).ToString();
         }
         else if (ddl_rplCurrency.SelectedValue == "USD") lbl_openPhyCashTotal.Text = "USD";
         else lbl_openPhyCashTotal.Text = "ELSE";
+    }
+    private static int parseOrZero(string text)
+    {
+        int value;
+        return int.TryParse(text, out value) ? value : 0;
     }
     private void clearDemosControls()
     {
