@@ -87,7 +87,8 @@ public partial class Business_Archive : System.Web.UI.Page
     protected void btnSave_Click(object sender, EventArgs e)
     {
         if (txtDays.Text.Length == 0) { lblError.Text = "please enter a number"; return; }
-        Int32 numDays = Int32.Parse(txtDays.Text);
+        Int32 numDays;
+        if (!Int32.TryParse(txtDays.Text, out numDays)) { lblError.Text = "please enter a number"; return; }
         Int32 min = Int32.Parse(this.ViewState["min"].ToString());
         if (numDays < min) { lblError.Text = "Number of days must be bigger than : " + min; return; }
         setNumberOfDays();
