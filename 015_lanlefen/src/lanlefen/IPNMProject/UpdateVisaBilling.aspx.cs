@@ -221,14 +221,14 @@ public partial class UpdateVisaBilling : System.Web.UI.Page
             pnlGrid.Enabled = false;
 
             txtHiddenChannelCode.Text = id;
-            txtHiddenBillType.Text = GridView1.Rows[index].Cells[1].Text;
-            txtHiddenchname.Text = GridView1.Rows[index].Cells[2].Text;
+            txtHiddenBillType.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[1].Text.Replace("&nbsp;", ""));
+            txtHiddenchname.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[2].Text.Replace("&nbsp;", ""));
             txtHiddenchkeys.Text =GridView1.Rows[index].Cells[3].Text;
 
             txtUpdateChannelCode.Text =id;
-            txtUpdateBillType.Text = GridView1.Rows[index].Cells[1].Text;
+            txtUpdateBillType.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[1].Text.Replace("&nbsp;", ""));
             ddlUpdatechname.SelectedValue = GridView1.Rows[index].Cells[2].Text;
-            txtUpdatechkeys.Text = GridView1.Rows[index].Cells[3].Text;
+            txtUpdatechkeys.Text = HttpUtility.HtmlDecode(GridView1.Rows[index].Cells[3].Text.Replace("&nbsp;", ""));
             
         }
     }
