@@ -61,6 +61,9 @@ public class GLSetupTests
         w.Post("btnSave", new() { [P + "addmode"] = "rdPOS22", ["txtAccount"] = "2990000003", ["txtAccountName"] = "POS 2" });
         Assert.Equal("GL data Saved", Message(w));
         Assert.Equal(1L, Db.Scalar("select count(*) from gl_setup where account_number = '2990000003' and ch_type = 7 and rc_code is null and re_code is null"));
+        w.Post("Button1");
+        Assert.Contains("2990000003", w.Text);
+        Assert.DoesNotContain("2990000002", w.Text);
 
         w.Event(P + "rdChannel", "", new() { [P + "mode"] = "rdChannel" });
         w.Post("Button1", new() { ["ddlChannels"] = "7" });

@@ -325,6 +325,8 @@ public class JobsTests
             Assert.Equal("4", w.Value("txtRecords"));
             w.Post("btnSave", new() { ["txtDays"] = "" });
             Assert.Contains("please enter a number", w.Text);
+            w.Post("btnSave", new() { ["txtDays"] = "sixty" });
+            Assert.Contains("please enter a number", w.Text);
             w.Post("btnSave", new() { ["txtDays"] = "29" });
             Assert.Contains("Number of days must be bigger than : 30", w.Text);
             Db.Exec("insert into channel_transactions (file_id, rc_code, file_type, tran_date, rrn, amount, dr_cr) values (9920, 1, 'ATM_SW', current_date - 70, 'T9A', 1, 'D')");

@@ -317,6 +317,8 @@ public class SamaTests
             Db.Exec("insert into mm_pdf_files (file_date, file_number) values ('300130', 9130)");
             var w = Search("MonthlySettlement.aspx", "", "btnSearch");
             Assert.Equal("Please Enter the Transaction Date", Label(w, "lbl_error"));
+            w.Post("btnClaimReport");
+            Assert.Equal("Please Enter the Transaction Date", Label(w, "lbl_error"));
             w.Post("btnSearch", new() { ["txtDate"] = "29-01-2030" });
             Assert.Equal("PDF File not Loaded", Label(w, "lbl_error"));
             w.Post("btnSearch", new() { ["txtDate"] = "30-01-2030" });

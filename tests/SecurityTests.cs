@@ -169,6 +169,11 @@ public class SecurityTests
             w.Post("btnSave", new() { ["txtDesc"] = "Edited", ["status"] = "rdInActive" });
             Assert.Contains("Group Saved", w.Text);
             Assert.Equal("TST GROUP EDIT|Edited|0", Db.Scalar("select group_name || '|' || group_desc || '|' || status from sec_groups where gid = 9301"));
+            Db.Exec("update sec_groups set group_desc = 'R&D' where gid = 9301");
+            w.Get("Security/Groups.aspx");
+            w.Event("GridView1", "u$" + GroupRow("TST GROUP EDIT"));
+            w.Post("btnSave");
+            Assert.Equal("R&D", Db.Scalar("select group_desc from sec_groups where gid = 9301"));
         }
         finally { Db.Exec("delete from sec_groups where gid = 9301"); }
     }
@@ -333,6 +338,16 @@ public class SecurityTests
             Assert.Contains("The report is already assigned to this group", w.Text);
             w.Event("grd_reports", "decline$0");
             Assert.Equal(0L, N("select count(*) from group_reports where gid = 9321"));
+
+            Db.Exec("insert into group_reports (gid, report_id, rg_id, status) select 9321, report_id, 2, 1 from reports where rg_id = 2 and report_id <= 11");
+            w.Event("ddl_reportsGroups", "", new() { ["ddl_reportsGroups"] = "3" });
+            w.Event("ddl_reportsGroups", "", new() { ["ddl_reportsGroups"] = "2" });
+            Assert.DoesNotContain("Job and System Manager</td>", w.Html);
+            w.Event("grd_reports", "Page$2");
+            Assert.Contains("Job and System Manager</td>", w.Html);
+            w.Event("ddl_reportsGroups", "", new() { ["ddl_reportsGroups"] = "3" });
+            Assert.Contains("Sorry, No Reports Found...", w.Text);
+            Assert.DoesNotContain("Job and System Manager</td>", w.Html);
         }
         finally { Db.Exec("delete from sec_groups where gid = 9321; delete from group_reports where gid = 9321"); }
     }
