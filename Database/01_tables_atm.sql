@@ -1,4 +1,4 @@
--- ATM and branches (issue 4): maker-checker, ATM groups, branches, ATMs, replenishment summary, JARD forms.
+-- ATM and branches: maker-checker, ATM groups, branches, ATMs, replenishment summary, JARD forms.
 
 -- maker-checker: one row per changed column of a request; the rows of one request share chg_id.
 -- chg_type 0 add, 1 update, 2 delete; chg_status 0 pending, 1 approved, 2 declined.

@@ -1,4 +1,4 @@
--- Claims (issue 12): ATM/POS claims, their amendment history, the SAMA (CPS) claim files and the claim lookups.
+-- Claims: ATM/POS claims, their amendment history, the SAMA (CPS) claim files and the claim lookups.
 
 -- claim statuses (claim_status) and SAMA/CPS statuses (sama_status, the "claim action status"); a summary key is
 -- claim_status || sama_status, e.g. 3011 = sent to CPS (301) and pending (1)

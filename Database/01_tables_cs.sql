@@ -1,4 +1,4 @@
--- Card-scheme settlement and billing (issue 8): the schemes' settlement files and their transactions, the settlement
+-- Card-scheme settlement and billing: the schemes' settlement files and their transactions, the settlement
 -- entries generated from them, MasterCard acquirer cycles, SWIFT fees, the Visa / MasterCard billing files, the
 -- channel keys of Visa billing, the card-scheme currencies and the host's exchange rates.
 

@@ -1,4 +1,4 @@
--- GL posting and maker-checker (issue 6): GL entries to approve and post, the lookups of the GL posting search,
+-- GL posting and maker-checker: GL entries to approve and post, the lookups of the GL posting search,
 -- T24 settlement entries, the GL files written, and the core-banking host the MQ stand-ins answer from.
 
 -- reconciliation channels and events, channel types, posting account types

@@ -1,4 +1,4 @@
--- issue 11: merchants (merchant registration, addresses, services, device links, notes, merchant settlement)
+-- merchants (merchant registration, addresses, services, device links, notes, merchant settlement)
 
 -- the merchant lookups (poslookup_getter): client levels, languages, business classes (rate = category commission),
 -- cities, product types, posting/settlement methods, business units (acct = the unit's account), services

@@ -61,7 +61,7 @@ create table if not exists banc_atm_repl_data (
   check_date timestamp
 );
 
--- a replenishment's overage / shortage GL entry (issue 6's gl_posting_entries) is one of ch_type 5, recon_ref 'RPL' || rid
+-- a replenishment's overage / shortage GL entry (gl_posting_entries) is one of ch_type 5, recon_ref 'RPL' || rid
 
 -- GL accounts per channel, event (with its channel type and match result), or POS settlement (GL_SETUP_EDITOR)
 -- ch_type 3 channel, 6 POS settlement 1, 7 POS settlement 2, else an event's channel type

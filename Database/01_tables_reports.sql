@@ -1,4 +1,4 @@
--- Report launchers (issue 10): Business/ReconResult, POS/ReconResult, POS/Slip, POS/SpanExtractor.
+-- Report launchers: Business/ReconResult, POS/ReconResult, POS/Slip, POS/SpanExtractor.
 -- Tables of other areas these pages read, as those areas define them (verbatim):
 create table if not exists reports_groups (
   rg_id numeric primary key,

@@ -1,4 +1,4 @@
--- SAMA daily and monthly settlement (issue 7): the settlement files' amounts, the switch (bank) side, the
+-- SAMA daily and monthly settlement: the settlement files' amounts, the switch (bank) side, the
 -- settlement ticket entries and the GL lines their approval creates.
 
 -- daily settlement amounts per date: SAMA's SPAN file, the bank's switch, reversals (EXTL) and unmatched (EXCEPTION)

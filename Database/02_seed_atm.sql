@@ -1,4 +1,4 @@
--- ATM and branches (issue 4): lookups and a little data to try the pages with.
+-- ATM and branches: lookups and a little data to try the pages with.
 insert into maker_checker_chg_types values (0, 'Add'), (1, 'Update'), (2, 'Delete') on conflict do nothing;
 insert into maker_checker_chg_status values (0, 'Pending'), (1, 'Approved'), (2, 'Declined') on conflict do nothing;
 insert into maker_checker_tables values ('atm_group_tbl', 'gid') on conflict do nothing;

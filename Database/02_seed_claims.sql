@@ -1,4 +1,4 @@
--- Claims (issue 12): claim lookups, the claim file folders and a few claims.
+-- Claims: claim lookups, the claim file folders and a few claims.
 insert into claim_statuses values ('000', 'Entered'), ('001', 'Auto Entered'), ('002', 'Rejected'), ('003', 'Approved'),
   ('004', 'Posted'), ('005', 'Declined'), ('007', 'Pre-Approved'), ('301', 'SAMA Claim (CPS)');
 insert into claim_sama_statuses values ('0', 'No CPS Action'), ('1', 'Pending'), ('2', 'Closed Accepted'), ('3', 'Closed Rejected');

@@ -1,4 +1,4 @@
--- Seed of the card-scheme settlement and billing pages (issue 8).
+-- Seed of the card-scheme settlement and billing pages.
 set client_min_messages = warning;
 alter table sama_settl_entries add column if not exists cs_rc_code numeric;      -- the card scheme (15 Visa, 12 Amex, 11 MasterCard, 7 Maestro)
 alter table sama_settl_entries add column if not exists currency varchar(3);     -- the transactions' currency (amounts are in SAR)

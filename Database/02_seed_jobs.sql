@@ -1,4 +1,4 @@
--- issue 9: seed of the jobs, loading and monitoring pages. Dates are relative to the day the database is made:
+-- seed of the jobs, loading and monitoring pages. Dates are relative to the day the database is made:
 -- D-1: files received, waiting for their load job; D-2: ATM files loaded and reconciled; D-200: old rows to archive.
 
 insert into recon_channel (rc_code, rc_name, revert_flag) values

@@ -1,4 +1,4 @@
--- issue 11: merchant lookups and a few merchants, terminals and settlements to try the pages with
+-- merchant lookups and a few merchants, terminals and settlements to try the pages with
 insert into merchant_lookups (lookup_type, code, description, rate, acct) values
   ('CLIENT_LEVEL', '001', 'Stand Alone', null, null),
   ('CLIENT_LEVEL', '002', 'Chain Member', null, null),

@@ -1,4 +1,4 @@
--- Replenishment and GL entries (issue 5): this area's columns on issue 4's replenishment table, lookups, a little data.
+-- Replenishment and GL entries: this area's columns on the replenishment table, lookups, a little data.
 alter table atm_repl_details
   add column if not exists branch_code varchar(10),
   add column if not exists status_code varchar(3),            -- atm_repl_status

@@ -1,4 +1,4 @@
--- Report launchers (issue 10): the reports of groups 2 (Business/ReconResult) and 3 (POS/ReconResult), the lookups the
+-- Report launchers: the reports of groups 2 (Business/ReconResult) and 3 (POS/ReconResult), the lookups the
 -- launchers offer, and a few rows the prepared reports (SPAN extract, rpt 9000, rpt 950) are computed from.
 -- Reports groups 1 and 2 and reports 3, 223, 49-52 are seeded by the security area (02_seed_security.sql).
 insert into reports_groups values (3, 'POS Reports') on conflict do nothing;

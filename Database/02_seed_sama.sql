@@ -1,4 +1,4 @@
--- Seed of the SAMA daily and monthly settlement pages (issue 7).
+-- Seed of the SAMA daily and monthly settlement pages.
 set client_min_messages = warning;
 alter table application_jobs add column if not exists xml_directory varchar(200);
 

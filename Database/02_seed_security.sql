@@ -1,4 +1,4 @@
--- Security administration (issue 3): columns the pages read, seed rows to try the jobs with.
+-- Security administration: columns the pages read, seed rows to try the jobs with.
 alter table sec_users add column if not exists super_user numeric default 0;
 alter table sec_users add column if not exists user_tel_no varchar(50);
 alter table sec_users add column if not exists tel_exten varchar(20);

@@ -40,7 +40,7 @@ for d in $(command psql -h 127.0.0.1 -p $PGPORT -U reconss -d reconss -Atc "sele
   mkdir -p "var/csloader/$d"
 done
 
-# issue 12: sshd (SFTP/SSH of the SAMA claim files, Business/AutomaticClaims.aspx): sshd on 127.0.0.1:22 with the test
+# sshd (SFTP/SSH of the SAMA claim files, Business/AutomaticClaims.aspx): sshd on 127.0.0.1:22 with the test
 # account of web.config's SFTPUserName/SFTPPwd (reconss/reconss); its claim folders (claim_dirs) are read and written by
 # the database through COPY ... PROGRAM; the local CPS folders of web.config (CPS_P, CPS_P_IIS, MD5EXEPATH)
 id reconss >/dev/null 2>&1 || useradd -m -s /bin/sh reconss

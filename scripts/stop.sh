@@ -2,7 +2,7 @@
 # Stops what start.sh started for a state folder (default var/).
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
 STATE=${1:-$ROOT/var}
-# issue 12: sshd
+# sshd
 [ -f "$STATE/run/sshd/sshd.pid" ] && { kill "$(cat "$STATE/run/sshd/sshd.pid")" 2>/dev/null; rm -f "$STATE/run/sshd/sshd.pid"; }
 [ -f "$STATE/run/nginx.pid" ] && nginx -c "$STATE/run/nginx.conf" -p "$STATE/run" -s stop 2>/dev/null
 [ -f "$STATE/run/fastcgi.pid" ] && { pkill -P "$(cat "$STATE/run/fastcgi.pid")" 2>/dev/null; kill "$(cat "$STATE/run/fastcgi.pid")" 2>/dev/null; rm -f "$STATE/run/fastcgi.pid"; }

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ReconSS.Tests;
 
-// Claims (issue 12): POS/ClaimsATM, POS/ClaimHistory, ClaimsSummary, Business/AutomaticClaims, CPS/MD5.
+// Claims: POS/ClaimsATM, POS/ClaimHistory, ClaimsSummary, Business/AutomaticClaims, CPS/MD5.
 // Each test works on claims of its own (ids CLT..., transaction dates in 2031) and files of its own, and removes them.
 public class ClaimsTests : IDisposable
 {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace ReconSS.Tests;
 
-// Merchants (issue 11): merchantMain, AddMerchant, UpdateMerchant, Comment, MerchantSettle.
+// Merchants: merchantMain, AddMerchant, UpdateMerchant, Comment, MerchantSettle.
 // The tests make merchants of their own (client numbers from 9000, retailer IDs "T11...") and remove them again.
 public class MerchantsTests
 {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ReconSS.Tests;
 
-// SAMA daily and monthly settlement (issue 7): DailySettlement, DailySettlementGCC, DiscoveryDailySettlement,
+// SAMA daily and monthly settlement: DailySettlement, DailySettlementGCC, DiscoveryDailySettlement,
 // MonthlySettlement. Each test works on settlement dates of its own (2030) and removes their rows afterwards.
 public class SamaTests
 {

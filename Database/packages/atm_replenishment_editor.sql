@@ -66,7 +66,7 @@ from atm_repl_details r
   left join atm_types t on t.type_code = r.record_type
   left join sec_users u on u.uid = r.created_by;
 
--- the recon result of a replenishment's balances: 1 balanced, 2 overage, 3 shortage (issue 4's atm_repl_recon_status)
+-- the recon result of a replenishment's balances: 1 balanced, 2 overage, 3 shortage (atm_repl_recon_status)
 create or replace function atm_replenishment_editor.recon_of(p_rid numeric) returns void language sql as $$
   update atm_repl_details r set recon_status = case when v.overall_atm_diff > 0 then '2' when v.overall_atm_diff < 0 then '3'
     when v.overall_atm_diff = 0 then '1' else r.recon_status end

@@ -187,7 +187,7 @@ begin
   p_res_code := 0; p_res_type := 'S'; p_res_msg := '';
 end $$;
 
--- issue 5: manual (BaNCS) GL entries of replenishments and the GL entries of their differences
+-- manual (BaNCS) GL entries of replenishments and the GL entries of their differences
 
 -- a manual GL entry of a replenishment, pre-approved: it waits for a checker on ManualGLEntry.aspx
 create or replace function atm_summary_viewer.add_manual_gl_entry(p_current_uid numeric, p_atm_num varchar, p_repl_date varchar,

@@ -382,7 +382,7 @@ begin
   p_res_code := 0; p_res_type := 'S'; p_res_msg := 'Successfully Updated';
 end $$;
 
--- issue 10: the settlement products of a card-scheme channel
+-- the settlement products of a card-scheme channel
 create or replace function cs_settl_info_editor.get_cs_channel_products(p_channel varchar, out p_output refcursor)
 language plpgsql as $$
 begin

@@ -214,7 +214,7 @@ begin
   p_res_code := 0; p_res_type := 'S'; p_res_msg := v_count || ' entries approved';
 end $$;
 
--- issue 10: prepares the card-scheme settlement GL posting report (rpt 9000): the card-scheme settlement entries
+-- prepares the card-scheme settlement GL posting report (rpt 9000): the card-scheme settlement entries
 -- (ch_type 9) of a channel, one product or all (null), settled between two dates (yyMMdd).
 create or replace function gl_posting_approver.cssettlement_glpost_rpt(p_product numeric, p_rc_code varchar,
   p_fromdate varchar, p_todate varchar, out p_res_code numeric, out p_res_type varchar, out p_res_msg varchar)

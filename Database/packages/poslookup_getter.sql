@@ -6,7 +6,7 @@ begin
   open p_output for select status_code, status_desc from banc_repl_status order by status_code;
 end $$;
 
--- issue 10: the report launchers' lookups (get_terminal_status as issue 11 wrote it)
+-- the report launchers' lookups
 create or replace function poslookup_getter.get_terminal_status(out c_terminal_status refcursor)
 language plpgsql as $$
 begin
