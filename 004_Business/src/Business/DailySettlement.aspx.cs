@@ -261,7 +261,7 @@ public partial class Business_DailySettlement : System.Web.UI.Page
             
             lbl_DebitPos_Unmtch.Text = projectRecord["p_EXCEPTION_DR_POS_ISS_AMT"].ToString("N2");
             lbl_CreditPos_Unmtch.Text = projectRecord["p_EXCEPTION_CR_POS_ACQ_AMT"].ToString("N2");
-            lbl_DebitATM_Unmtch.Text = projectRecord["p_EXCEPTION_DR_ATM_ISS_AMT"].ToString("N2"); //TSVT-279
+            lbl_DebitATM_Unmtch.Text = projectRecord["p_EXCEPTION_DR_ATM_ISS_AMT"].ToString("N2");
             lbl_CreditATM_Unmtch.Text = projectRecord["p_EXCEPTION_CR_ATM_ACQ_AMT"].ToString("N2");
 
             if (projectRecord.ContainsKey("p_pos_debit"))
@@ -312,11 +312,11 @@ public partial class Business_DailySettlement : System.Web.UI.Page
                 lbl_debitATM_Rvslamt.Text = "";
                 lbl_creditATM_Rvslamt.Text = "";
 
-                // Unmatched CR DR - TSVT-150
+                // Unmatched CR DR
                 lbl_DebitPos_Unmtch.Text = "";
                 lbl_CreditPos_Unmtch.Text = "";
-                lbl_DebitATM_Unmtch.Text = "";  //TSVT-278
-                lbl_CreditATM_Unmtch.Text = "";  //TSVT-278
+                lbl_DebitATM_Unmtch.Text = "";
+                lbl_CreditATM_Unmtch.Text = "";
                 btn_print.Enabled = false;
             }
             else if (this.ViewState["mode"].ToString().Equals("1"))
@@ -352,7 +352,6 @@ public partial class Business_DailySettlement : System.Web.UI.Page
         }
         else
         {
-            //TSVT-278
             lbl_error.Text = errorMsg;
         }
         return resCode;
@@ -360,7 +359,7 @@ public partial class Business_DailySettlement : System.Web.UI.Page
 
     private void Get_TLF_Amounts()
     {
-        //For Summary CR and DR TRX amounts as in TLF also TSVT-147
+        //For Summary CR and DR TRX amounts as in TLF
         string _con = Helper.dbConnection();
         OracleConnection _dbConnection = new OracleConnection(_con);
         _dbConnection.Open();
@@ -439,7 +438,6 @@ public partial class Business_DailySettlement : System.Web.UI.Page
     protected void btn_search_Click(object sender, EventArgs e)
     {
         lbl_error.Text = "";
-        //TSVT-278
         if(Get_Sama_Summary()==0)
         {
             Get_SPAN_Ticket_Entry();
@@ -448,7 +446,7 @@ public partial class Business_DailySettlement : System.Web.UI.Page
         else
         {
             pnl_result.Visible = false;
-            pnlResult_TicketEntry.Visible = false;  //TSVT-278
+            pnlResult_TicketEntry.Visible = false;
             tlfFilesArea.Visible = false;
         }
     }
@@ -671,7 +669,7 @@ public partial class Business_DailySettlement : System.Web.UI.Page
 
     protected void bttn_ApproveAndCreateGL(object sender, EventArgs e)
     {
-        //TSVT-280 Approval and create GL
+        //Approval and create GL
         int File_Number = Convert.ToInt32(lbl_File_Number.Text);
         if (Approval_Reject_GenerateGl(dtp_filter_sttlDate.date, File_Number, "002"))
         {
