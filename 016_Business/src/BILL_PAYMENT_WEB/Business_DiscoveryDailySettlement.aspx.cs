@@ -562,7 +562,7 @@ public partial class Business_DiscoveryDailySettlement : System.Web.UI.Page
 
 
             string eventstatus = GridView1.Rows[index].Cells[9].Text.ToString();
-            string isAuto = GridView1.Rows[index].Cells[10].Text.ToString();
+            string isManual = GridView1.Rows[index].Cells[10].Text.ToString();
 
 
 
@@ -570,7 +570,7 @@ public partial class Business_DiscoveryDailySettlement : System.Web.UI.Page
 
             if ((eventstatus.ToLower().StartsWith("cancel") || (eventstatus.ToLower().Equals("entered"))))
             {
-                if (isAuto.ToUpper().Equals("Y"))
+                if (isManual.ToUpper().Equals("Y"))
                 {
                     bool success = Delete_CS_Entry(event_code, File_no, ref err);
                     if (success)

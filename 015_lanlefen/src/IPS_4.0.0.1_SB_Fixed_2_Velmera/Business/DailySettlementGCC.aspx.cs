@@ -432,10 +432,10 @@ public partial class Business_DailySettlementGCC : System.Web.UI.Page
             string error = "";
 
             string Event_name = GridView1.Rows[index].Cells[9].Text.ToString();
-            string AutoEntry = GridView1.Rows[index].Cells[10].Text.ToString();
+            string ManualEntry = GridView1.Rows[index].Cells[10].Text.ToString();
             if (Event_name.ToLower().StartsWith("cancel") || Event_name.ToLower().Equals("entered"))
             {
-                if(AutoEntry.ToUpper().Equals("Y"))
+                if(ManualEntry.ToUpper().Equals("Y"))
                 {
                     bool IsSuccess = Delete_CS_Entry(Event_code , File_no, ref error);
                     if (IsSuccess)
