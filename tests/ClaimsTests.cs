@@ -218,6 +218,7 @@ public class ClaimsTests : IDisposable
         Assert.Equal(10, Regex.Matches(w.Text, @"CL\w+ +\d{16}").Count);
         Assert.Equal(new[] { "1", "2" }, Options(w, "ddlPages"));
         Assert.Contains("new RGraph.Pie({ id: 'cvs1'", w.Html);
+        Assert.Contains("labels: ['Entered CPS pending',", w.Html);
         w.Event("ddlPages", "", new() { ["ddlPages"] = "2" });
         Assert.Contains("CLT801", w.Text);
     }
