@@ -93,15 +93,19 @@ public class SamaTests
         try
         {
             Db.Exec("insert into sama_settl_amounts values ('300102', 'SAMA', 'ATM', 70, 20)");
-            var w = Search("DailySettlement.aspx", "02-01-2030");
+            Daily("300112");
+            var w = Search("DailySettlement.aspx", "12-01-2030");
+            Assert.Equal("-10.00", Label(w, "lbl_creditPOS_diff"));
+            w.Post("btn_search", new() { ["txtDate"] = "02-01-2030" });
             Assert.Equal("70.00", Label(w, "lbl_creditATM_SamaAmount"));
             Assert.Equal("", Label(w, "lbl_creditATM_BankAmount"));
+            Assert.Equal("", Label(w, "lbl_creditPOS_diff"));
             Assert.Equal("", Label(w, "lbl_NetDiffTotal"));
             w.Post("btn_search", new() { ["txtDate"] = "03-01-2030" });
             Assert.Equal("No SAMA settlement file loaded for 300103", Label(w, "lbl_error"));
             Assert.DoesNotContain("lbl_creditATM_SamaAmount", w.Html);
         }
-        finally { Clean("300102"); }
+        finally { Clean("300102"); Clean("300112"); }
     }
 
     [Fact]
