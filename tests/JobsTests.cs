@@ -278,6 +278,9 @@ public class JobsTests
     {
         var w = WebForm.LoggedIn();
         w.Get("Business/RECONS.aspx");
+        w.Post("Button1", new() { ["txtDate"] = Day(2) });
+        w.Event("GridView1", "v$0");
+        Assert.Contains("Matched 2 Amount 300.00", w.Text);
         w.Event("ddlChannels", "", new() { ["ddlChannels"] = "1" });
         w.Post("Button1", new() { ["txtDate"] = Day(2) });
         Assert.Contains(Day(2) + " AUTOMATIC 0410 ATM ATM Switch vs GL 2 2 2 1", w.Text);
