@@ -583,7 +583,7 @@ public partial class Business_DailySettlement : System.Web.UI.Page
 
             String eventCode = GridView1.Rows[i].Cells[9].Text.ToString();
             String Modifylevel = GridView1.Rows[i].Cells[10].Text.ToString();
-            if (eventCode.Substring(0, 6).ToLower().Equals("cancel") ||
+            if (eventCode.ToLower().StartsWith("cancel") ||
                  eventCode.ToLower().Equals("entered"))
             {
                 if (Modifylevel.ToUpper().Equals("Y"))

@@ -1303,7 +1303,7 @@ public partial class Business_MonthlySettlement : System.Web.UI.Page
             string status = GV_TicketEntry.Rows[index].Cells[9].Text.ToString();
             string evntStat = GV_TicketEntry.Rows[index].Cells[10].Text.ToString();
 
-            if (status.Substring(0, 6).ToLower().Equals("cancel") || status.ToLower().Equals("entered"))
+            if (status.ToLower().StartsWith("cancel") || status.ToLower().Equals("entered"))
             {
                 if (evntStat.ToUpper().Equals("Y"))
                 {

@@ -648,7 +648,7 @@ public partial class SettlSearch : System.Web.UI.Page
             String event_flag = GridView1.Rows[commandArgumentID].Cells[10].Text.ToString();
 
 
-            if (sGlCode.Substring(0, 6).ToLower().Equals("cancel") || sGlCode.ToLower().Equals("entered"))
+            if (sGlCode.ToLower().StartsWith("cancel") || sGlCode.ToLower().Equals("entered"))
             {
                 if (event_flag.ToUpper().Equals("Y"))
                 {
@@ -1786,7 +1786,7 @@ public partial class SettlSearch : System.Web.UI.Page
             String errors = "";
 
             String sGlCode = GridView3.Rows[commandArgumentID].Cells[7].Text.ToString();
-            if (sGlCode.Substring(0, 6).ToLower().Equals("cancel") || sGlCode.ToLower().Equals("entered"))
+            if (sGlCode.ToLower().StartsWith("cancel") || sGlCode.ToLower().Equals("entered"))
             {
                 Boolean bDel = Delete_Fee_Entry(rowID, sFile_no, ref errors);
                 if (bDel)
