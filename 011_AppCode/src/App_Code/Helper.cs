@@ -788,17 +788,17 @@ public class SFTPSender
 
                 _process.Start();
                 _process.StandardOutput.ReadToEnd();
-                _process.WaitForExit();
-                if (_process.ExitCode != 0)
-                {
-                    error = "Exit code:" + _process.ExitCode;
-                    return false;
-                }
 
                 do
                 {
 
                 } while (!_process.HasExited);
+
+                if (_process.ExitCode != 0)
+                {
+                    error = "Exit code:" + _process.ExitCode;
+                    return false;
+                }
 
                 
                 File.Delete(this._fileName);
