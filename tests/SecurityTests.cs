@@ -520,7 +520,9 @@ public class SecurityTests
     [Fact]
     public void ArchiveModeUser_OpeningALiveOnlyPage_GoesToDefaultNotAuthorized()
     {
-        var w = new WebForm();
+        var live = WebForm.LoggedIn();
+        live.Get("Business/SetParam.aspx");
+        var w = live.Tab();
         w.Get("Security/LoginPage.aspx");
         w.Post("btnLogin", new() { ["txtUserID"] = "admin", ["txtPass1"] = "Admin@123", ["mode"] = "rdArchive" });
         w.Post("btn_agree");
@@ -528,6 +530,10 @@ public class SecurityTests
         Assert.EndsWith("Business/default.aspx", w.Url.AbsolutePath);
         Assert.Equal("?err=1", w.Url.Query);
         Assert.Contains("You are not Authorized to enter this page", w.Text);
+        // the page opened before the session went to archive mode saves nothing now either
+        live.Post("btnSave", new() { ["txtPass"] = "46" });
+        Assert.Equal("?err=1", live.Url.Query);
+        Assert.Equal("90", Db.Scalar("select param_value from system_parameters where param_id = 2", Db.Archive));
     }
 
     // ---- sysparams ----

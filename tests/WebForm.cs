@@ -22,6 +22,10 @@ public class WebForm
         http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { Timeout = TimeSpan.FromMinutes(5) };
     }
 
+    // another tab of the same browser: the same cookies (and session), a page of its own
+    private WebForm(HttpClient http) { this.http = http; }
+    public WebForm Tab() => new WebForm(http);
+
     public static WebForm LoggedIn(string user = "ADMIN", string password = "Admin@123")
     {
         var w = new WebForm();

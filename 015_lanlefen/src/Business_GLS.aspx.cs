@@ -10,9 +10,9 @@ public partial class Business_GLS : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        SecurityAgent.AuthenticateArchive();
         if (!IsPostBack)
         {
-            SecurityAgent.AuthenticateArchive();
 
             loadEvents();
 

@@ -19,9 +19,9 @@ public partial class Business_Monitor : System.Web.UI.Page
     public static bool start = false;
     protected void Page_Load(object sender, EventArgs e)
     {
+        SecurityAgent.AuthenticateArchive();
         if (!IsPostBack)
         {
-            SecurityAgent.AuthenticateArchive();
             loadJobs();
             loadJobNames();
             loadFileTypes();

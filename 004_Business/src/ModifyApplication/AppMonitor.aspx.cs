@@ -12,9 +12,9 @@ public partial class Business_MonitorHistory : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        SecurityAgent.AuthenticateArchive();
         if (!IsPostBack)
         {
-            SecurityAgent.AuthenticateArchive();
             loadJobs();
         }
     }

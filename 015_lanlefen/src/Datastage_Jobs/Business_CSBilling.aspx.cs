@@ -29,9 +29,9 @@ public partial class Business_CSBilling : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        SecurityAgent.AuthenticateArchive();
         if (!IsPostBack)
         {
-            SecurityAgent.AuthenticateArchive();
             LoadCardScheme();
             start = false;
         }

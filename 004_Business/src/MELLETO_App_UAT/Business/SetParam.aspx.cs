@@ -23,9 +23,9 @@ public class Business_SetParam : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        SecurityAgent.AuthenticateArchive();
         if (!IsPostBack)
         {
-            SecurityAgent.AuthenticateArchive();
             getParams();
             getParamByID("200");
         }

@@ -19,9 +19,9 @@ public partial class VisaSettlSearch : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        SecurityAgent.AuthenticateArchive();
         if (!IsPostBack)
         {
-            SecurityAgent.AuthenticateArchive();
             loadProducts();
             loadCurrency();
             load_CS_Events();

@@ -70,9 +70,9 @@ public partial class SettlSearch : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         SetReCodeAndCS();
+        SecurityAgent.AuthenticateArchive();
         if (!IsPostBack)
         {
-            SecurityAgent.AuthenticateArchive();
             if (selectedCardScheme == "Visa")
             {
                 loadProducts(selected_RC_code);

@@ -18,9 +18,9 @@ public partial class Business_MonitorRecon : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        SecurityAgent.AuthenticateArchive();
         if (!IsPostBack)
         {
-            SecurityAgent.AuthenticateArchive();
             loadJobs(); loadChannels(); loadChannelEvents();
             btnStart.Enabled = false;
         }
