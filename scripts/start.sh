@@ -50,6 +50,9 @@ chmod 777 /home/reconss/claims/in /home/reconss/claims/out
 mkdir -p var/cps/p var/cps/published var/cps/md5 "$STATE/run/sshd" /run/sshd
 command psql -h 127.0.0.1 -p $PGPORT -U postgres -q -d postgres -c "grant pg_execute_server_program to reconss" 2>/dev/null
 [ -f "$STATE/run/sshd/host_ed25519" ] || ssh-keygen -q -t ed25519 -N '' -f "$STATE/run/sshd/host_ed25519"
+# the host key's fingerprint, the one web.config's SFTPHostKey trusts (in var/sftp.config)
+fp=$(ssh-keygen -l -E md5 -f "$STATE/run/sshd/host_ed25519.pub" | awk '{print $2}'); fp=${fp#MD5:}
+echo "<appSettings><add key=\"SFTPHostKey\" value=\"ssh-ed25519 255 $fp\" /></appSettings>" > var/sftp.config
 cat > "$STATE/run/sshd/sshd_config" <<CONF
 ListenAddress 127.0.0.1
 Port 22

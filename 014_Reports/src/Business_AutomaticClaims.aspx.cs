@@ -294,6 +294,7 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
             ConnectionInfo connectionInfo = new ConnectionInfo(host, 22, username, authenticationMethods.ToArray());
             using (var sftp = new SftpClient(connectionInfo))
             {
+                sftp.HostKeyReceived += Helper.checkSftpHostKey;
                 sftp.Connect();
                 ExceptionUtility.LogEvent_Errors(0, "", "downLoadFileFromSFTP", "Connected");
                 IEnumerable<Renci.SshNet.Sftp.SftpFile> files = sftp.ListDirectory(sftpDir);

@@ -168,6 +168,12 @@ public class Helper
         return _dbConnectionLive;
     }
 
+    /*Trusts an SFTP server only when its host key has the MD5 fingerprint that the SFTPHostKey setting ends with (as WinSCP's -hostkey takes it)*/
+    public static void checkSftpHostKey(object sender, Renci.SshNet.Common.HostKeyEventArgs e)
+    {
+        e.CanTrust = ConfigurationManager.AppSettings["SFTPHostKey"].EndsWith(BitConverter.ToString(e.FingerPrint).Replace('-', ':').ToLower());
+    }
+
     public static string dbConnection()
     {
         string _dbConnection;

@@ -479,6 +479,7 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
 
             using (Renci.SshNet.SftpClient scp = new Renci.SshNet.SftpClient(connNew))
             {
+               scp.HostKeyReceived += Helper.checkSftpHostKey;
                scp.Connect();
                Console.WriteLine("");
 
@@ -496,6 +497,7 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
 
             using (Renci.SshNet.SshClient ssh = new Renci.SshNet.SshClient(connNew))
             {
+               ssh.HostKeyReceived += Helper.checkSftpHostKey;
                ssh.Connect();
                Renci.SshNet.SshCommand cmd = ssh.RunCommand(@"chmod 777 '" + (strDirPath + fileName).Replace("'", "'\\''") + "'");
 
@@ -563,6 +565,7 @@ public partial class Business_AutomaticClaims : System.Web.UI.Page
 
          using (Renci.SshNet.SftpClient scp = new Renci.SshNet.SftpClient(connNew))
          {
+            scp.HostKeyReceived += Helper.checkSftpHostKey;
             scp.Connect();
             ExceptionUtility.LogEvent_Errors(0, "", "downLoadFileFromSFTP", "Connected");
             var files = scp.ListDirectory(strDirPath);
