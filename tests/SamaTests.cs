@@ -94,8 +94,10 @@ public class SamaTests
         {
             Db.Exec("insert into sama_settl_amounts values ('300102', 'SAMA', 'ATM', 70, 20)");
             Daily("300112");
+            Db.Exec("insert into tlf_gl_totals values ('300112', 8, 40), ('300112', 35, 25)");
             var w = Search("DailySettlement.aspx", "12-01-2030");
             Assert.Equal("-10.00", Label(w, "lbl_creditPOS_diff"));
+            Assert.Equal("325.00", Label(w, "LabelTLF04"));
             w.Post("btn_search", new() { ["txtDate"] = "02-01-2030" });
             Assert.Equal("70.00", Label(w, "lbl_creditATM_SamaAmount"));
             Assert.Equal("", Label(w, "lbl_creditATM_BankAmount"));

@@ -428,7 +428,7 @@ public partial class Business_DailySettlement : System.Web.UI.Page
         LabelTLF01.Text = atm_credit.ToString("N2");
         LabelTLF02.Text = atm_debit.ToString("N2");
         LabelTLF03.Text = (pos_credit + gcc_atm_credit).ToString("N2");
-        LabelTLF04.Text = (pos_debit + gcc_atm_credit).ToString("N2");
+        LabelTLF04.Text = (pos_debit + gcc_atm_debit).ToString("N2");
         LabelTLF05.Text = (gcc_atm_debit_fees + gcc_atm_credit_fees).ToString("N2");
         LabelTLF06.Text = (gcc_atm_debit + gcc_atm_credit_fees).ToString("N2");
         LabelTLFTotal.Text = (atm_credit + pos_credit - atm_debit - pos_debit + gcc_atm_debit_fees - gcc_atm_debit).ToString("N2");
