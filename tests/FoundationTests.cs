@@ -160,6 +160,8 @@ public class FoundationTests
         w.Get("Reports/Default.aspx?rpt=223&p1=77&p2=1");
         Assert.Contains("AtmJard.rpt", w.Text);
         Assert.Contains("CapturedReports.rpt: P_JARD_ID 77", w.Text);
+        w.Get("Reports/Default.aspx?rpt=513&p1=240301&p2=240310&p3=21&p6=2");
+        Assert.Contains("Pool_Account_Proof_POS_Claims_Details.rpt", w.Text);
     }
 
     [Fact]

@@ -879,7 +879,7 @@ namespace ASP {
                             this.rd.SetParameterValue("P_EVENT_CODE", Request.QueryString["p3"], "claims_net_amount");
                             break;
                         case "2":
-                            this.rd.Load(this.Server.MapPath("Pool_Account_Proof_ATM_Claims_Details.rpt"));
+                            this.rd.Load(this.Server.MapPath("Pool_Account_Proof_POS_Claims_Details.rpt"));
                             this.rd = this.UpdConnectionInfo(this.rd);
                             this.rd.Refresh();
                             this.rd.SetParameterValue("P_ISS_SETTL_DATE_FROM", Request.QueryString["p1"]);
