@@ -87,12 +87,14 @@ public class SecurityTests
         AddUser(9301, "TSTEDIT", 2);
         try
         {
+            Db.Exec("update sec_users set tel_exten = '12' where uid = 9301");
             var w = UsersFound("tstedit");
             w.Event("GridView1", "u$0");
             Assert.Equal("TSTEDIT", w.Value("txtUserID"));
+            Assert.Equal("0500|12", w.Value("USER_TEL_NO") + "|" + w.Value("TEL_EXTEN"));
             w.Post("btnSave", new() { ["txtUserName"] = "Test Edited", ["USER_TEL_NO"] = "0509", ["status"] = "rdInActive" });
             Assert.Contains("User Data Saved", w.Text);
-            Assert.Equal("Test Edited|0509|0", Db.Scalar("select user_name || '|' || user_tel_no || '|' || status from sec_users where uid = 9301"));
+            Assert.Equal("Test Edited|0509|12|0", Db.Scalar("select user_name || '|' || user_tel_no || '|' || tel_exten || '|' || status from sec_users where uid = 9301"));
             Assert.Equal(2m, Db.Scalar("select gid from sec_user_groups where uid = 9301"));
         }
         finally { Db.Exec("delete from sec_users where uid = 9301"); }

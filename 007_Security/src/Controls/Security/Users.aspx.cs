@@ -148,6 +148,8 @@ public partial class Security_Users : System.Web.UI.Page
 
             this.txtUserID.Text = HttpUtility.HtmlDecode(this.GridView1.Rows[rID].Cells[1].Text.Replace("&nbsp;", ""));
             this.txtUserName.Text = HttpUtility.HtmlDecode(this.GridView1.Rows[rID].Cells[2].Text.Replace("&nbsp;", ""));
+            this.USER_TEL_NO.Text = HttpUtility.HtmlDecode(this.GridView1.Rows[rID].Cells[8].Text.Replace("&nbsp;", ""));
+            this.TEL_EXTEN.Text = HttpUtility.HtmlDecode(this.GridView1.Rows[rID].Cells[9].Text.Replace("&nbsp;", ""));
             string tempGroups;
             tempGroups = GetUserGroups(txtUserID.Text);
             string[] gIDs = tempGroups.Split(':');
@@ -458,6 +460,8 @@ public partial class Security_Users : System.Web.UI.Page
     {
         this.txtUserID.Text = "";
         this.txtUserName.Text = "";
+        this.USER_TEL_NO.Text = "";
+        this.TEL_EXTEN.Text = "";
         this.chkBoxGroups.SelectedIndex = 0;
         this.chkSuper.Checked = false;
     }
