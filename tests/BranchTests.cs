@@ -7,7 +7,7 @@ public class BranchTests : IDisposable
 {
     public BranchTests() => Cleanup();
     public void Dispose() => Cleanup();
-    static void Cleanup() => Db.Exec("delete from branch_info where branch_code in ('9401', '9402')");
+    static void Cleanup() => Db.Exec("delete from branch_info where branch_code in ('9401', '9402', '0940')");
 
     static WebForm Search(string code)
     {
@@ -74,6 +74,12 @@ public class BranchTests : IDisposable
         w.Post("btnSearch", new() { ["txtEnBranch"] = "New Name" });
         Assert.Contains("Branch Saved", w.Text);
         Assert.Equal("New Name قديم", Db.Scalar("select en_branch || ' ' || ar_branch from branch_info where branch_code = '9402'"));
+        Db.Exec("insert into branch_info (branch_code, en_branch) values ('0940', 'Zero Lead')");
+        w = Search("0940");
+        w.Event("GridView1", "u$0");
+        w.Post("btnSearch", new() { ["txtEnBranch"] = "Zero Lead Renamed" });
+        Assert.Contains("Branch Saved", w.Text);
+        Assert.Equal("Zero Lead Renamed", Db.Scalar("select en_branch from branch_info where branch_code = '0940'"));
     }
 
     [Fact]

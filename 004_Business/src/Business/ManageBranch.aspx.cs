@@ -273,7 +273,7 @@ public partial class Business_ManageBranch : System.Web.UI.Page
         }
     }
 
-    private bool updateBranch(int branchCode, string enName, string arName, ref string error)
+    private bool updateBranch(string branchCode, string enName, string arName, ref string error)
     {
         string connectionString = Helper.dbConnection();
         OracleConnection con = new OracleConnection(connectionString);
@@ -346,7 +346,7 @@ public partial class Business_ManageBranch : System.Web.UI.Page
             }
             else if (mode.Equals("u"))
             {
-                int branchCode =Convert.ToInt16(ViewState["branchCode"]);
+                string branchCode = ViewState["branchCode"].ToString();
                 bool success = updateBranch(branchCode, txtEnBranch.Text,
                     txtARBranch.Text,  ref error);
 
