@@ -94,6 +94,7 @@ public class ReplTests
         Cleanup("RSS00401");
         var rid = AddRepl("RSS00401", "009", "2025-02-10", "1000", "null", "100000", "200000");
         var w = Open("Business/Repl_1.aspx", "0401", "10-02-2025");
+        w.Event("TextBox12", "", new() { ["TextBox12"] = "99000" });
         w.Post("btnSave");
         w.Post("btn_conf_ok");
         Assert.Contains("Please enter opening balance", w.Text);

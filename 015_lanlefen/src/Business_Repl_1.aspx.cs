@@ -1199,18 +1199,20 @@ public partial class Business_Repl_1 : System.Web.UI.Page
     }
     protected void TextBox11_TextChanged(object sender, EventArgs e)
     {
-        double openingBalance = double.Parse(TextBox11.Text);
-        double closingBalance = double.Parse(TextBox12.Text);
-        double glAmt = double.Parse(TextBox3.Text);
+        double openingBalance, closingBalance, glAmt;
+        if (!double.TryParse(TextBox11.Text, out openingBalance) | !double.TryParse(TextBox12.Text, out closingBalance)
+            | !double.TryParse(TextBox3.Text, out glAmt))
+            return;
         double overAll = openingBalance - closingBalance - glAmt;
         txtOverAllDiffer.Text = overAll.ToString("#,##0");
     }
 
     protected void TextBox12_TextChanged(object sender, EventArgs e)
     {
-        double openingBalance = double.Parse(TextBox11.Text);
-        double closingBalance = double.Parse(TextBox12.Text);
-        double glAmt = double.Parse(TextBox3.Text);
+        double openingBalance, closingBalance, glAmt;
+        if (!double.TryParse(TextBox11.Text, out openingBalance) | !double.TryParse(TextBox12.Text, out closingBalance)
+            | !double.TryParse(TextBox3.Text, out glAmt))
+            return;
         double overAll = openingBalance - closingBalance - glAmt;
         txtOverAllDiffer.Text = overAll.ToString("#,##0");
     }
